@@ -1,0 +1,15 @@
+namespace Assets.SimpleAndroidNotifications
+{
+    /// <summary>
+    /// Values are explicit, so reordering members never changes their numbers.
+    /// </summary>
+    public enum NotificationIcon
+    {
+        Bell = 0,
+        Clock = 1,
+        Event = 2,
+        Heart = 3,
+        Message = 4,
+        Star = 5
+    }
+}

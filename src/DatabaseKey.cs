@@ -1,0 +1,70 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+
+public class PhoenixDatabaseKey : MonoBehaviour {
+
+	public PhoenixDatabaseKey () {
+	}
+
+	public enum DatabaseKey{
+        KIsBannerShow,
+        KIsAdminAdsShow,
+        KIsAdsShow,
+        KAPICallToday,
+        KAppInstalledDate,
+        KRemoveAdsPurchaseKey,
+        KFacebookPageLink,
+        KFbAppiOSId,
+        KFbAppAndroidId,
+        KFacebookPageId,
+        KAppStoreHomepage,
+        KPlayStoreHomepage,
+        KIsOurStoreLoad,
+        KAPIOurStoreLink,
+        KIsFirstPurchaseDone,
+        KRateUsVersion,
+        KAppInstalledTime,
+        KAdsiOSInterstitialId,
+        KAdsAndroidInterstitialId,
+        KAdsiOSBannerId,
+        KAdsAndroidBannerId,
+        KRemoveAdsPopupShowInSec,
+        KRemoveAdsPopupShowGamePlay,
+        KMinimumInterstitialShowInSec,
+        KMinimumInterstitialShowInGamePlay,
+        KAdblockTimeInSec,
+        KRateCompulsoryTimeSec,
+        KPhoenixAdsBlockTime,
+        KDefaultDB,
+        KCurrentVersion,
+        KAppUpdatedTime,
+        KshareMsgAndroid,
+        KshareMsgiOS,
+        KLocalNotiLeaveTime,
+        KLocalNotiLeaveMsg,
+        KLocalNotiAndroidId,
+        KLocalNotiAndroidWeekId,
+        KInterCloseSkipPopUp,
+        KInterstitialInterval,
+        KPageInterstitialDelay,
+        KHardiOS,
+        KHardAndroid,
+        KVersioniOS,
+        KVersionAndroid,
+        KHardAnroidMsg,
+        KHardiOSMsg,
+        KHardPopUpVersion,
+        KInterSkipLoadSec,
+        KMApiLastTime,
+        KIsFbPriority,
+        KIsFbTesting,
+        KAdsAlternative,
+        KFbbannerId,
+        KFbInterstrialId,
+        KMarket,
+        KCrossConfig,
+        KAdsConfig,
+
+    }
+}

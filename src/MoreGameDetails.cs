@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class MoreGameDetails
+{
+    public MoreGameDetails()
+    {
+    }
+    public string imagePath { get; set; }
+
+    public string gameName { get; set; }
+
+    public string storeLink { get; set; }
+
+
+}
