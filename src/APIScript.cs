@@ -356,7 +356,7 @@ public class APIScript : MonoBehaviour
             // -1 equals SleepTimeout.NeverSleep, which keeps the screen on for the session.
             Screen.sleepTimeout = -1;
 
-            PhoenixNotification.Instance.SetWeeklyNotification();
+            PhoenixNotification.Instance.SetWeeklyNotification(true);
 
             // Check Version Available
             VersionUpdater.Instance.CheckUpdateAvailable();

@@ -5,6 +5,7 @@ using Ionic.Zlib;
 using AlneZo;
 using UnityEngine;
 using UnityEngine.UI;
+using WebP;
 
 /// <summary>
 /// Banner that promotes one game picked at random from the stored list. It stays hidden until that
