@@ -53,6 +53,7 @@ namespace GoogleMobileAds.Api
             bool fill = Fill;
             Engine.NextFrame(() =>
             {
+                if (sender is BannerView b && b.Destroyed) return;
                 if (fill) loaded?.Invoke(sender, EventArgs.Empty);
                 else failed?.Invoke(sender, new AdFailedToLoadEventArgs { Message = "No fill" });
             });

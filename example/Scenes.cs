@@ -1,0 +1,176 @@
+// What the scenes hold, as the scene files would: the objects, their scripts and the references
+// between them, with blank placeholder art.
+using System;
+using AlneZo;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public static class Scenes
+{
+    public static void RegisterAll()
+    {
+        SceneManager.Register(PlayerManagment.SceneNames.SplashScene.ToString(), SplashScene);
+    }
+
+    /// <summary>A canvas object with the given components.</summary>
+    public static GameObject UI(string name, Transform parent, params Type[] components)
+    {
+        var go = new GameObject(name, typeof(RectTransform));
+        foreach (Type t in components) go.AddComponent(t);
+        if (parent != null) go.transform.SetParent(parent, false);
+        return go;
+    }
+
+    /// <summary>Blank placeholder art.</summary>
+    public static Sprite Blank(int width = 4, int height = 4)
+    {
+        var t = new Texture2D(width, height);
+        return Sprite.Create(t, new Rect(0, 0, width, height), new Vector2(0.5f, 0.5f));
+    }
+
+    /// <summary>The canvas, centred on the screen.</summary>
+    public static Transform Canvas()
+    {
+        var camera = new GameObject("Main Camera") { tag = "MainCamera" };
+        camera.AddComponent<Camera>();
+        GameObject canvas = UI("Canvas", null, typeof(Canvas));
+        canvas.transform.localPosition = new Vector3(Screen.width / 2, Screen.height / 2);
+        ((RectTransform)canvas.transform).sizeDelta = new Vector2(Screen.width, Screen.height);
+        return canvas.transform;
+    }
+
+    static Text Label(string name, Transform parent) { return UI(name, parent, typeof(Text)).GetComponent<Text>(); }
+
+    static GameObject Panel(string name, Transform parent)
+    {
+        GameObject panel = UI(name, parent, typeof(Image));
+        panel.SetActive(false);
+        return panel;
+    }
+
+    /// <summary>The objects every scene's scripts reach through their Instance.</summary>
+    public static void Services(Transform canvas)
+    {
+        var services = new GameObject("Services");
+        services.AddComponent<APIScript>();
+        services.AddComponent<PhoenixAds>();
+        services.AddComponent<PhoenixIAPManager>();
+        services.AddComponent<PhoenixIAPSystem>();
+        services.AddComponent<PhoenixAndroidPermission>();
+        services.AddComponent<PhoenixNotification>();
+        services.AddComponent<VersionUpdater>();
+        services.AddComponent<CommonScript>();
+        services.AddComponent<GoogleAdsScript>();
+        services.AddComponent<PhoenixNativeSystem>();
+        services.AddComponent<NativeSharehandler>();
+        services.AddComponent<MarketingScript>();
+        services.AddComponent<AndroidBackButtonHandler>();
+        FacebookAdsScript facebook = services.AddComponent<FacebookAdsScript>();
+        facebook.BannerAdsGameObject = UI("FacebookBanner", canvas);
+
+        var sound = new GameObject("SoundManager").AddComponent<SoundManager>();
+        sound.BackgroundMusic = new AudioClip { name = "Music" };
+        sound.buttonSound = new AudioClip { name = "Button" };
+        sound.ParticleSound = new AudioClip { name = "Particle" };
+        sound.WaterShowerSound = new AudioClip { name = "Shower" };
+        sound.SteamWaterSound = new AudioClip { name = "Steam" };
+        sound.ScreenShotSound = new AudioClip { name = "ScreenShot" };
+        sound.EyeBrowSound = new AudioClip { name = "EyeBrow" };
+
+        HudScript hud = UI("Hud", canvas, typeof(HudScript)).GetComponent<HudScript>();
+        hud.HudPanel = UI("HudPanel", hud.transform, typeof(Image));
+
+        CustomPopUpScript popUp = UI("CustomPopUp", canvas, typeof(CustomPopUpScript)).GetComponent<CustomPopUpScript>();
+        popUp.GameCustomPopupPanel = Panel("CustomPopupPanel", popUp.transform);
+        popUp.TitleText = Label("Title", popUp.GameCustomPopupPanel.transform);
+        popUp.PopUpText = Label("Message", popUp.GameCustomPopupPanel.transform);
+        popUp.PopUpButtons = new GameObject[3];
+        for (int i = 0; i < 3; i++)
+        {
+            popUp.PopUpButtons[i] = UI("Button" + i, popUp.GameCustomPopupPanel.transform, typeof(Image), typeof(Button));
+            Label("Text", popUp.PopUpButtons[i].transform);
+            string param = i.ToString();
+            popUp.PopUpButtons[i].GetComponent<Button>().onClick.AddListener(() => popUp.CustomPopUpButtonClick(param));
+        }
+
+        PhoenixAdblock adblock = UI("PhoenixAdblock", canvas, typeof(PhoenixAdblock)).GetComponent<PhoenixAdblock>();
+        adblock.PhoenixAdblockPanel = Panel("AdblockPanel", adblock.transform);
+        adblock.OrTopText = Label("Top", adblock.PhoenixAdblockPanel.transform);
+        adblock.OrBottomtext = Label("Bottom", adblock.PhoenixAdblockPanel.transform);
+
+        PhoenixAdblockActivated activated = UI("PhoenixAdblockActivated", canvas, typeof(PhoenixAdblockActivated)).GetComponent<PhoenixAdblockActivated>();
+        activated.PhoenixAdblockPanel = Panel("AdblockActivatedPanel", activated.transform);
+        activated.OrToptext = Label("Top", activated.PhoenixAdblockPanel.transform);
+        activated.OrBottomtext = Label("Bottom", activated.PhoenixAdblockPanel.transform);
+
+        ArrayManager arrays = new GameObject("ArrayManager").AddComponent<ArrayManager>();
+        arrays.dressArray = Art(6); arrays.hairArray = Art(6); arrays.necklessArray = Art(6); arrays.BindiArray = Art(6);
+        arrays.NoseRingArray = Art(6); arrays.TikaArray = Art(6); arrays.backArray = Art(6); arrays.banglesArray = Art(6);
+        arrays.waistbandArray = Art(6); arrays.earringArray = Art(6); arrays.LensArray = Art(6); arrays.ChicksArray = Art(6);
+        arrays.EyeBackArray = Art(6); arrays.EyeLinerArray = Art(6); arrays.LipStickArray = Art(6);
+    }
+
+    static Sprite[] Art(int count)
+    {
+        var art = new Sprite[count];
+        for (int i = 0; i < count; i++) art[i] = Blank();
+        return art;
+    }
+
+    public static PhoenixCrossPromo CrossPromo(Transform canvas)
+    {
+        GameObject promoObject = UI("CrossPromo", null, typeof(Image), typeof(Button));
+        var promo = promoObject.AddComponent<PhoenixCrossPromo>();
+        promoObject.transform.SetParent(canvas, false);
+        promo.rawImage = UI("Icon", promoObject.transform, typeof(RawImage)).GetComponent<RawImage>();
+        promo.playNowText = Label("PlayNow", promoObject.transform);
+        promo.GameNameText = Label("GameName", promoObject.transform);
+        promo.GamePadImage = UI("GamePad", promoObject.transform, typeof(Image));
+        promo.GameAdsLabes = new[] { UI("AdLabel", promoObject.transform, typeof(Text)) };
+        promo.AdjustmentObject = new GameObject[0];
+        promo.UpdatePos = new Vector3(0, 120, 0);
+        promo.GetComponent<Button>().onClick.AddListener(promo.PromoClick);
+        return promo;
+    }
+
+    public static void SplashScene()
+    {
+        Transform canvas = Canvas();
+        Services(canvas);
+        CrossPromo(canvas);
+
+        SplashHandler menu = UI("Menu", canvas, typeof(SplashHandler)).GetComponent<SplashHandler>();
+        menu.MusicBtnToggle = UI("Music", menu.transform, typeof(Image), typeof(Button)).GetComponent<Image>();
+        menu.SoundBtnToggle = UI("Sound", menu.transform, typeof(Image), typeof(Button)).GetComponent<Image>();
+        menu.BT_Music_On = Blank(); menu.BT_Music_Off = Blank(); menu.BT_Sound_On = Blank(); menu.BT_Sound_Off = Blank();
+        menu.FacebookButton = UI("Facebook", menu.transform, typeof(Image), typeof(Button));
+        menu.MenuFacebookRestore = UI("FacebookRestore", menu.transform, typeof(Image), typeof(Button)).GetComponent<Image>();
+        menu.FacebookImage = Blank(); menu.RestoreImage = Blank();
+        menu.ChicksSprite = Blank(64, 64); menu.EyeShadowSprite = Blank(64, 64); menu.EyeLinerSprite = Blank(64, 64); menu.LipstickSprite = Blank(64, 64);
+
+        SplashSceneDollHandler doll = UI("Doll", canvas, typeof(SplashSceneDollHandler)).GetComponent<SplashSceneDollHandler>();
+        doll.Eye = UI("Eye", doll.transform, typeof(Image));
+        doll.Eye.SetActive(false);
+        doll.Dress = Part("Dress", doll); doll.Hair = Part("Hair", doll); doll.NeckLess = Part("NeckLess", doll);
+        doll.Bindi = Part("Bindi", doll); doll.Nosering = Part("Nosering", doll); doll.Tika = Part("Tika", doll);
+        doll.Back = Part("Back", doll); doll.Earring = Part("Earring", doll); doll.RLens = Part("RLens", doll);
+        doll.LLens = Part("LLens", doll); doll.Chicks = Part("Chicks", doll); doll.EyeBack = Part("EyeBack", doll);
+        doll.Lipstick = Part("Lipstick", doll);
+        doll.dollcloth = new DollCloth[3];
+        for (int i = 0; i < doll.dollcloth.Length; i++)
+            doll.dollcloth[i] = new DollCloth
+            {
+                SequenceName = "Outfit" + i, Dress = Blank(), Hair = Blank(), Neckless = Blank(), Bindi = Blank(), Nosering = Blank(),
+                Tika = Blank(), Back = Blank(), Earring = Blank(), Lens = Blank(), Chicks = Blank(), Lips = Blank(), Eyeback = Blank()
+            };
+
+        OurStoreScript store = UI("OurStore", canvas, typeof(OurStoreScript)).GetComponent<OurStoreScript>();
+        store.GameButton = UI("GameButton", store.transform, typeof(Image), typeof(Button));
+        store.GameNameText = Label("GameName", store.GameButton.transform);
+        store.ViewImg = UI("View", store.GameButton.transform, typeof(Image)).GetComponent<Image>();
+        store.GameButton.GetComponent<Button>().onClick.AddListener(store.ButtonClicked);
+    }
+
+    static Image Part(string name, SplashSceneDollHandler doll) { return UI(name, doll.transform, typeof(Image)).GetComponent<Image>(); }
+}
