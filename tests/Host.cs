@@ -70,9 +70,19 @@ public static class Host
     public static void Launch(RuntimePlatform platform = RuntimePlatform.Android, bool online = false, bool keepPrefs = false, float seconds = 0.5f)
     {
         NewProcess(keepPrefs);
+        Device(platform, online);
+        Load(PlayerManagment.SceneNames.SplashScene, seconds);
+    }
+
+    public static void Device(RuntimePlatform platform, bool online)
+    {
         Application.platform = platform;
         Application.internetReachability = online ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
-        SceneManager.LoadScene(PlayerManagment.SceneNames.SplashScene.ToString());
+    }
+
+    public static void Load(PlayerManagment.SceneNames scene, float seconds = 0.5f)
+    {
+        SceneManager.LoadScene(scene.ToString());
         Engine.Run(seconds);
     }
 

@@ -50,10 +50,50 @@ public class StartUpTests
 
         Host.NewProcess(keepPrefs: true);
         Application.version = "1.1";
-        UnityEngine.SceneManagement.SceneManager.LoadScene("SplashScene");
-        Engine.Run(0.5f);
+        Host.Load(PlayerManagment.SceneNames.SplashScene);
 
         Assert.NotEqual(string.Empty, Host.Stored(K.KAppUpdatedTime));
         Assert.Equal("1.1", Host.Stored(K.KCurrentVersion));
+    }
+
+    [Fact]
+    public void OnlineFirstLaunchStoresEachKeywordRawAndRaisesDataUpdated()
+    {
+        Host.NewProcess();
+        bool? updated = null;
+        APIScript.DataUpdated += isUpdated => updated = isUpdated;
+        Host.Device(RuntimePlatform.Android, true);
+        Host.Load(PlayerManagment.SceneNames.SplashScene);
+
+        Assert.True(updated);
+        Assert.Equal("true", DatabaseScript.GetDataWithoutKey("KIsCrossPromo"));
+        Assert.Equal("3600", Host.Stored(K.KAdblockTimeInSec));
+        Assert.Equal("3600", PlayerManagment.AdblockTimeInSec);
+        Assert.Equal(Host.Server.Url + "/store", PlayerManagment.APIOurStoreLink);
+        Assert.Contains("the server says hi", Host.Stored(K.KDefaultDB));
+    }
+
+    [Fact]
+    public void AnAnswerThatCannotBeReadFallsBackToTheBuiltInSettings()
+    {
+        Host.NewProcess();
+        PlayerManagment.OurAPIGetLink = Host.Server.Url + "/missing";
+        Host.Device(RuntimePlatform.Android, true);
+        Host.Load(PlayerManagment.SceneNames.SplashScene);
+
+        Assert.Equal("7200", PlayerManagment.AdblockTimeInSec);
+        Assert.Contains("Dress me well", Host.Stored(K.KDefaultDB));
+    }
+
+    [Fact]
+    public void NextDayFetchesTheSettingsAgain()
+    {
+        Host.Launch();
+        DatabaseScript.SetData(K.KAPICallToday, "01-01-2000");
+
+        Host.Launch(online: true, keepPrefs: true);
+
+        Assert.Equal("3600", PlayerManagment.AdblockTimeInSec);
+        Assert.Equal(Today, Host.Stored(K.KAPICallToday));
     }
 }
