@@ -1,7 +1,7 @@
 // Stand-in for Unity Purchasing (UnityEngine.Purchasing). No store is reached. The store starts
 // with the products the game adds and answers on the next frame; every purchase it is asked for
-// fails as unpaid. Only a test's own call (StandIn.Pay) completes one, and a restore returns what
-// was paid that way.
+// fails as unpaid. Only a test's own call (StandIn.Current.Pay) completes one, and a restore
+// returns what was paid that way on this store account.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -86,7 +86,7 @@ namespace UnityEngine.Purchasing
         {
             var store = new StandIn.Store(listener);
             foreach (ProductDefinition d in builder.products)
-                store.products.list.Add(new Product { definition = d, metadata = new ProductMetadata { localizedPriceString = StandIn.Price } });
+                store.products.list.Add(new Product { definition = d, hasReceipt = StandIn.Paid.Contains(d.id), metadata = new ProductMetadata { localizedPriceString = StandIn.Price } });
             StandIn.Current = store;
             Engine.NextFrame(() => listener.OnInitialized(store, store));
         }
@@ -97,6 +97,8 @@ namespace UnityEngine.Purchasing
     {
         public static string Price = "$0.99";
         public static Store Current;
+        /// <summary>The product ids paid for on this store account; a restore finds them.</summary>
+        public static readonly HashSet<string> Paid = new HashSet<string>();
         /// <summary>The product ids the store has been asked to buy, in order.</summary>
         public static readonly List<string> Asked = new List<string>();
 
@@ -128,6 +130,7 @@ namespace UnityEngine.Purchasing
                 Product p = pending;
                 pending = null;
                 p.hasReceipt = true;
+                Paid.Add(p.definition.id);
                 listener.ProcessPurchase(new PurchaseEventArgs { purchasedProduct = p });
             }
         }

@@ -1,0 +1,77 @@
+using AlneZo;
+using UnityEngine;
+using Xunit;
+using Store = UnityEngine.Purchasing.StandIn;
+using K = PhoenixDatabaseKey.DatabaseKey;
+
+/// <summary>J7: the remove-ads purchase and its restore.</summary>
+public class PurchaseTests
+{
+    static string PopUp { get { return CustomPopUpScript.Instance.PopUpText.text; } }
+    static bool Hud { get { return HudScript.Instance.HudPanel.activeSelf; } }
+
+    [Fact]
+    public void APaidPurchaseRemovesTheAds()
+    {
+        Host.Launch(online: true);
+        PhoenixIAPSystem.Instance.PurchaseButton(PlayerManagment.TypeOfPurchase.RemoveAds, 0);
+        Assert.True(Hud);
+        Assert.Equal(new[] { PlayerManagment.RemoveAdsAndroidPurchaseKey }, Store.Asked);
+
+        Store.Current.Pay();
+
+        Assert.False(Hud);
+        Assert.Equal("false", Host.Stored(K.KIsAdsShow));
+        Assert.Equal("true", Host.Stored(K.KIsFirstPurchaseDone));
+        Assert.False(PlayerManagment.IsAdsShow);
+        Assert.True(GoogleAdsScript.bannerView.Destroyed);
+        Assert.Equal("Adblock activated.", PopUp);
+    }
+
+    [Fact]
+    public void AnUnpaidPurchaseLeavesTheAds()
+    {
+        Host.Launch(online: true);
+        PhoenixIAPSystem.Instance.PurchaseButton(PlayerManagment.TypeOfPurchase.RemoveAds, 0);
+        Engine.Step();
+
+        Assert.False(Hud);
+        Assert.Equal(string.Empty, Host.Stored(K.KIsAdsShow));
+        Assert.True(PlayerManagment.IsAdsShow);
+    }
+
+    [Fact]
+    public void NoPurchaseWhenAlreadyBoughtOrOffline()
+    {
+        Host.Launch(online: true);
+        DatabaseScript.SetData(K.KIsAdsShow, "false");
+        PhoenixIAPSystem.Instance.PurchaseButton(PlayerManagment.TypeOfPurchase.RemoveAds, 0);
+        Assert.Equal("Adblock already activated.", PopUp);
+
+        DatabaseScript.SetData(K.KIsAdsShow, string.Empty);
+        Application.internetReachability = NetworkReachability.NotReachable;
+        PhoenixIAPSystem.Instance.PurchaseButton(PlayerManagment.TypeOfPurchase.RemoveAds, 0);
+        Assert.Equal(PlayerManagment.InternetMessage, PopUp);
+        Assert.Empty(Store.Asked);
+    }
+
+    [Fact]
+    public void RestoreOnIOSBringsBackAPaidRemoveAds()
+    {
+        Store.Paid.Clear();
+        Host.Launch(RuntimePlatform.IPhonePlayer, online: true);
+        PhoenixIAPSystem.Instance.PurchaseButton(PlayerManagment.TypeOfPurchase.RemoveAds, 0);
+        Store.Current.Pay();
+
+        // Installed again: nothing stored, the store account keeps the purchase.
+        Host.Launch(RuntimePlatform.IPhonePlayer, online: true);
+        Assert.Equal(string.Empty, Host.Stored(K.KIsAdsShow));
+        PhoenixIAPSystem.Instance.RestoreButton();
+        Engine.Step();
+
+        Assert.Equal("Restore Successfully.", PopUp);
+        Assert.Equal("false", Host.Stored(K.KIsAdsShow));
+        Assert.False(PlayerManagment.IsAdsShow);
+        Store.Paid.Clear();
+    }
+}
