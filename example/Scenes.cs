@@ -11,6 +11,10 @@ public static class Scenes
     public static void RegisterAll()
     {
         SceneManager.Register(PlayerManagment.SceneNames.SplashScene.ToString(), SplashScene);
+        SceneManager.Register(PlayerManagment.SceneNames.SceneSelection.ToString(), SceneSelection);
+        foreach (PlayerManagment.SceneNames scene in new[] { PlayerManagment.SceneNames.SpaScene, PlayerManagment.SceneNames.MakeUpScene,
+            PlayerManagment.SceneNames.DressUpScene, PlayerManagment.SceneNames.ReadyScene })
+            SceneManager.Register(scene.ToString(), () => InSceneMenu(SceneUI()));
     }
 
     /// <summary>A canvas object with the given components.</summary>
@@ -49,25 +53,16 @@ public static class Scenes
         return panel;
     }
 
-    /// <summary>The objects every scene's scripts reach through their Instance.</summary>
-    public static void Services(Transform canvas)
+    /// <summary>The first scene's objects that stay for the whole run.</summary>
+    public static void Services()
     {
         var services = new GameObject("Services");
-        services.AddComponent<APIScript>();
         services.AddComponent<PhoenixAds>();
         services.AddComponent<PhoenixIAPManager>();
-        services.AddComponent<PhoenixIAPSystem>();
         services.AddComponent<PhoenixAndroidPermission>();
         services.AddComponent<PhoenixNotification>();
-        services.AddComponent<VersionUpdater>();
-        services.AddComponent<CommonScript>();
-        services.AddComponent<GoogleAdsScript>();
         services.AddComponent<PhoenixNativeSystem>();
-        services.AddComponent<NativeSharehandler>();
         services.AddComponent<MarketingScript>();
-        services.AddComponent<AndroidBackButtonHandler>();
-        FacebookAdsScript facebook = services.AddComponent<FacebookAdsScript>();
-        facebook.BannerAdsGameObject = UI("FacebookBanner", canvas);
 
         var sound = new GameObject("SoundManager").AddComponent<SoundManager>();
         sound.BackgroundMusic = new AudioClip { name = "Music" };
@@ -77,6 +72,27 @@ public static class Scenes
         sound.SteamWaterSound = new AudioClip { name = "Steam" };
         sound.ScreenShotSound = new AudioClip { name = "ScreenShot" };
         sound.EyeBrowSound = new AudioClip { name = "EyeBrow" };
+
+        ArrayManager arrays = new GameObject("ArrayManager").AddComponent<ArrayManager>();
+        arrays.dressArray = Art(6); arrays.hairArray = Art(6); arrays.necklessArray = Art(6); arrays.BindiArray = Art(6);
+        arrays.NoseRingArray = Art(6); arrays.TikaArray = Art(6); arrays.backArray = Art(6); arrays.banglesArray = Art(6);
+        arrays.waistbandArray = Art(6); arrays.earringArray = Art(6); arrays.LensArray = Art(6); arrays.ChicksArray = Art(6);
+        arrays.EyeBackArray = Art(6); arrays.EyeLinerArray = Art(6); arrays.LipStickArray = Art(6);
+    }
+
+    /// <summary>Every scene's camera, canvas, ads, HUD and pop-ups.</summary>
+    public static Transform SceneUI()
+    {
+        Transform canvas = Canvas();
+        var scene = new GameObject("SceneScripts");
+        scene.AddComponent<CommonScript>();
+        scene.AddComponent<PhoenixIAPSystem>();
+        scene.AddComponent<VersionUpdater>();
+        scene.AddComponent<GoogleAdsScript>();
+        scene.AddComponent<NativeSharehandler>();
+        scene.AddComponent<AndroidBackButtonHandler>();
+        FacebookAdsScript facebook = scene.AddComponent<FacebookAdsScript>();
+        facebook.BannerAdsGameObject = UI("FacebookBanner", canvas);
 
         HudScript hud = UI("Hud", canvas, typeof(HudScript)).GetComponent<HudScript>();
         hud.HudPanel = UI("HudPanel", hud.transform, typeof(Image));
@@ -103,12 +119,7 @@ public static class Scenes
         activated.PhoenixAdblockPanel = Panel("AdblockActivatedPanel", activated.transform);
         activated.OrToptext = Label("Top", activated.PhoenixAdblockPanel.transform);
         activated.OrBottomtext = Label("Bottom", activated.PhoenixAdblockPanel.transform);
-
-        ArrayManager arrays = new GameObject("ArrayManager").AddComponent<ArrayManager>();
-        arrays.dressArray = Art(6); arrays.hairArray = Art(6); arrays.necklessArray = Art(6); arrays.BindiArray = Art(6);
-        arrays.NoseRingArray = Art(6); arrays.TikaArray = Art(6); arrays.backArray = Art(6); arrays.banglesArray = Art(6);
-        arrays.waistbandArray = Art(6); arrays.earringArray = Art(6); arrays.LensArray = Art(6); arrays.ChicksArray = Art(6);
-        arrays.EyeBackArray = Art(6); arrays.EyeLinerArray = Art(6); arrays.LipStickArray = Art(6);
+        return canvas;
     }
 
     static Sprite[] Art(int count)
@@ -134,20 +145,24 @@ public static class Scenes
         return promo;
     }
 
+    /// <summary>The in-scene menu of the Spa, Make-up, Dress-up and Ready scenes.</summary>
+    public static UIMenuHandler InSceneMenu(Transform canvas)
+    {
+        UIMenuHandler menu = UI("UIMenu", canvas, typeof(UIMenuHandler)).GetComponent<UIMenuHandler>();
+        menu.MenuOpenButton = UI("MenuPanel", menu.transform, typeof(Image), typeof(Animator));
+        menu.Musictoggle = UI("Music", menu.MenuOpenButton.transform, typeof(Image), typeof(Button)).GetComponent<Image>();
+        menu.Soundtoggle = UI("Sound", menu.MenuOpenButton.transform, typeof(Image), typeof(Button)).GetComponent<Image>();
+        menu.BT_Music_On = Blank(); menu.BT_Music_Off = Blank(); menu.BT_Sound_On = Blank(); menu.BT_Sound_Off = Blank();
+        return menu;
+    }
+
     public static void SplashScene()
     {
-        Transform canvas = Canvas();
-        Services(canvas);
+        Services();
+        Transform canvas = SceneUI();
+        new GameObject("API").AddComponent<APIScript>();
         CrossPromo(canvas);
-
-        SplashHandler menu = UI("Menu", canvas, typeof(SplashHandler)).GetComponent<SplashHandler>();
-        menu.MusicBtnToggle = UI("Music", menu.transform, typeof(Image), typeof(Button)).GetComponent<Image>();
-        menu.SoundBtnToggle = UI("Sound", menu.transform, typeof(Image), typeof(Button)).GetComponent<Image>();
-        menu.BT_Music_On = Blank(); menu.BT_Music_Off = Blank(); menu.BT_Sound_On = Blank(); menu.BT_Sound_Off = Blank();
-        menu.FacebookButton = UI("Facebook", menu.transform, typeof(Image), typeof(Button));
-        menu.MenuFacebookRestore = UI("FacebookRestore", menu.transform, typeof(Image), typeof(Button)).GetComponent<Image>();
-        menu.FacebookImage = Blank(); menu.RestoreImage = Blank();
-        menu.ChicksSprite = Blank(64, 64); menu.EyeShadowSprite = Blank(64, 64); menu.EyeLinerSprite = Blank(64, 64); menu.LipstickSprite = Blank(64, 64);
+        Menu(canvas);
 
         SplashSceneDollHandler doll = UI("Doll", canvas, typeof(SplashSceneDollHandler)).GetComponent<SplashSceneDollHandler>();
         doll.Eye = UI("Eye", doll.transform, typeof(Image));
@@ -171,6 +186,32 @@ public static class Scenes
         store.ViewImg = UI("View", store.GameButton.transform, typeof(Image)).GetComponent<Image>();
         store.GameButton.GetComponent<Button>().onClick.AddListener(store.ButtonClicked);
     }
+
+    /// <summary>The scene selection: the main menu's scene buttons and Go Home.</summary>
+    public static void SceneSelection()
+    {
+        Menu(SceneUI());
+    }
+
+    /// <summary>The main menu's buttons, toggles and the make-up layers that Play clears.</summary>
+    public static SplashHandler Menu(Transform canvas)
+    {
+        SplashHandler menu = UI("Menu", canvas, typeof(SplashHandler)).GetComponent<SplashHandler>();
+        menu.MusicBtnToggle = UI("Music", menu.transform, typeof(Image), typeof(Button)).GetComponent<Image>();
+        menu.SoundBtnToggle = UI("Sound", menu.transform, typeof(Image), typeof(Button)).GetComponent<Image>();
+        menu.BT_Music_On = Blank(); menu.BT_Music_Off = Blank(); menu.BT_Sound_On = Blank(); menu.BT_Sound_Off = Blank();
+        menu.FacebookButton = UI("Facebook", menu.transform, typeof(Image), typeof(Button));
+        menu.MenuFacebookRestore = UI("FacebookRestore", menu.transform, typeof(Image), typeof(Button)).GetComponent<Image>();
+        menu.FacebookImage = Blank(); menu.RestoreImage = Blank();
+        menu.ChicksSprite = Layers[0]; menu.EyeShadowSprite = Layers[1]; menu.EyeLinerSprite = Layers[2]; menu.LipstickSprite = Layers[3];
+        return menu;
+    }
+
+    /// <summary>
+    /// The make-up layers (chicks, eye shadow, eye liner, lipstick): art assets whose textures the
+    /// game paints on, so they outlive the scenes.
+    /// </summary>
+    public static readonly Sprite[] Layers = { Blank(64, 64), Blank(64, 64), Blank(64, 64), Blank(64, 64) };
 
     static Image Part(string name, SplashSceneDollHandler doll) { return UI(name, doll.transform, typeof(Image)).GetComponent<Image>(); }
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using AlneZo;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 using Google = GoogleMobileAds.Api;
 using K = PhoenixDatabaseKey.DatabaseKey;
@@ -16,8 +15,6 @@ public class AdsTests
     {
         Host.Launch(online: true);
         DatabaseScript.SetData(K.KAppInstalledTime, DateTime.Now.AddDays(-daysAgo).Ticks.ToString());
-        SceneManager.Register(PlayerManagment.SceneNames.SceneSelection.ToString(), () => new GameObject("Common").AddComponent<CommonScript>());
-        SceneManager.Register(PlayerManagment.SceneNames.SpaScene.ToString(), () => new GameObject("Common").AddComponent<CommonScript>());
     }
 
     static Google.BannerView Banner { get { return Google.StandIn.Banners.Last(); } }
