@@ -36,7 +36,7 @@ public class VersionUpdater : MonoBehaviour
 				}
 
 
-				if(Convert.ToSingle(PlayerManagment.VersionAndroid) > Convert.ToSingle(Application.version) && Convert.ToSingle(getHardPopUpVersion) <= Convert.ToSingle(PlayerManagment.VersionAndroid))
+				if(Convert.ToSingle(PlayerManagment.VersionAndroid) > Convert.ToSingle(Application.version) && Convert.ToSingle(getHardPopUpVersion) < Convert.ToSingle(PlayerManagment.VersionAndroid))
 				{
 					if (PlayerManagment.HardAndroid == "1")
 					{
@@ -62,7 +62,7 @@ public class VersionUpdater : MonoBehaviour
 				}
 
 
-				if (Convert.ToSingle (PlayerManagment.VersioniOS) > Convert.ToSingle (Application.version) && Convert.ToSingle (getHardPopUpVersion) <= Convert.ToSingle (PlayerManagment.VersioniOS)) {
+				if (Convert.ToSingle (PlayerManagment.VersioniOS) > Convert.ToSingle (Application.version) && Convert.ToSingle (getHardPopUpVersion) < Convert.ToSingle (PlayerManagment.VersioniOS)) {
 					if (PlayerManagment.HardiOS == "1") {
 						PlayerManagment.NativeType = PlayerManagment.NativePopType.VersionHard;
 						AlneZo.MobileNativeRequest.NativeRequest ();
