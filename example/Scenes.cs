@@ -153,6 +153,14 @@ public static class Scenes
         menu.Musictoggle = UI("Music", menu.MenuOpenButton.transform, typeof(Image), typeof(Button)).GetComponent<Image>();
         menu.Soundtoggle = UI("Sound", menu.MenuOpenButton.transform, typeof(Image), typeof(Button)).GetComponent<Image>();
         menu.BT_Music_On = Blank(); menu.BT_Music_Off = Blank(); menu.BT_Sound_On = Blank(); menu.BT_Sound_Off = Blank();
+
+        ScreenShotAndShare shot = UI("ScreenShot", canvas, typeof(ScreenShotAndShare)).GetComponent<ScreenShotAndShare>();
+        shot.ScreenShotPanel = Panel("ScreenShotPanel", shot.transform);
+        shot.ScreenShotImage = UI("Preview", shot.ScreenShotPanel.transform, typeof(Image)).GetComponent<Image>();
+        shot.TapClosePanel = UI("TapToClose", shot.ScreenShotPanel.transform, typeof(Image), typeof(Button));
+        shot.TapClosePanel.GetComponent<Button>().onClick.AddListener(shot.CloseSSPanel);
+        shot.MenuPanel = menu.MenuOpenButton;
+        shot.CloseOtherBtn = new[] { menu.Musictoggle.gameObject, menu.Soundtoggle.gameObject };
         return menu;
     }
 

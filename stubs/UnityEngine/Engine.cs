@@ -200,7 +200,7 @@ namespace UnityEngine
                 object y = e.Current;
                 if (y is IEnumerator nested) { c.stack.Push(nested); continue; }
                 if (y is WaitForSeconds ws) c.resumeAt = Time.time + ws.seconds;
-                else if (y is WaitForEndOfFrame) c.endOfFrame = true;
+                else if (y is WaitForEndOfFrame) { c.endOfFrame = true; c.resumeAt = 0; }
                 else if (y is WWW || y is Coroutine) { c.waitFor = y; c.resumeAt = 0; }
                 else c.resumeAt = Time.time + Time.deltaTime / 2;
                 return;
