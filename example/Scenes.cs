@@ -139,7 +139,7 @@ public static class Scenes
         promo.GameNameText = Label("GameName", promoObject.transform);
         promo.GamePadImage = UI("GamePad", promoObject.transform, typeof(Image));
         promo.GameAdsLabes = new[] { UI("AdLabel", promoObject.transform, typeof(Text)) };
-        promo.AdjustmentObject = new GameObject[0];
+        promo.AdjustmentObject = new[] { UI("MovedByPromo", canvas, typeof(Image)) };
         promo.UpdatePos = new Vector3(0, 120, 0);
         promo.GetComponent<Button>().onClick.AddListener(promo.PromoClick);
         return promo;
@@ -193,6 +193,7 @@ public static class Scenes
         store.GameNameText = Label("GameName", store.GameButton.transform);
         store.ViewImg = UI("View", store.GameButton.transform, typeof(Image)).GetComponent<Image>();
         store.GameButton.GetComponent<Button>().onClick.AddListener(store.ButtonClicked);
+        store.GameButton.SetActive(false);
     }
 
     /// <summary>The scene selection: the main menu's scene buttons and Go Home.</summary>

@@ -182,7 +182,8 @@ namespace UnityEngine
         static bool Ready(Coroutine c)
         {
             if (c.done || c.owner.destroyed || !c.owner.gameObject.activeInHierarchy) { c.done = true; return false; }
-            if (c.waitFor is WWW w) return w.isDone;
+            // A frame lasts until a download it waits on is done, so runs repeat.
+            if (c.waitFor is WWW w) return w.Finish() != null || w.isDone;
             if (c.waitFor is Coroutine inner) return inner.done;
             return Time.time >= c.resumeAt - 1e-5f;
         }

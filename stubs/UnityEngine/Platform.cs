@@ -204,7 +204,7 @@ namespace UnityEngine
                 return _texture;
             }
         }
-        byte[] Finish()
+        internal byte[] Finish()
         {
             try { return task.Result; } catch { return null; }
         }
