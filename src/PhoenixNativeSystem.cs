@@ -21,31 +21,32 @@ public class PhoenixNativeSystem : MonoBehaviour
     }
 
     /// <summary>
-    /// True while play has to wait for the rating; the compulsory rating pop-up is then shown.
+    /// True while play may go on. Once the rating is due it is false, and the compulsory rating
+    /// pop-up is shown instead.
     /// </summary>
     public bool NotPlayingUntilRateUs()
     {
         if (PlayerManagment.isThisTimeSkipRating)
         {
-            return false;
+            return true;
         }
         if (DatabaseScript.GetData(PhoenixDatabaseKey.DatabaseKey.KRateUsVersion) == Application.version)
         {
-            return false;
+            return true;
         }
         string installed = DatabaseScript.GetData(PhoenixDatabaseKey.DatabaseKey.KAppInstalledTime);
         if (installed == string.Empty)
         {
-            return false;
+            return true;
         }
         DateTime installTime = new DateTime(Convert.ToInt64(installed));
         if (DateTime.Now.Subtract(installTime).TotalSeconds < DefaultValues.Double(PlayerManagment.RateCompulsoryTimeSec, "1296000"))
         {
-            return false;
+            return true;
         }
         PlayerManagment.NativeType = PlayerManagment.NativePopType.CompulsoryRating;
         MobileNativeRequest.NativeRequest();
-        return true;
+        return false;
     }
 
     public void RateUsButton()

@@ -116,16 +116,16 @@ public class PopUpTests
     public void CompulsoryRatingStopsPlayOnceDueUntilRated()
     {
         Host.Launch();
-        Assert.False(PhoenixNativeSystem.Instance.NotPlayingUntilRateUs());
+        Assert.True(PhoenixNativeSystem.Instance.NotPlayingUntilRateUs());
 
         DatabaseScript.SetData(K.KAppInstalledTime, DateTime.Now.AddDays(-16).Ticks.ToString());
-        Assert.True(PhoenixNativeSystem.Instance.NotPlayingUntilRateUs());
+        Assert.False(PhoenixNativeSystem.Instance.NotPlayingUntilRateUs());
         Assert.Equal(PlayerManagment.RatingMessage, PopUp.PopUpText.text);
         Assert.True(PopUp.PopUpButtons[0].activeSelf);
 
         Click(0);
         PlayerManagment.isThisTimeSkipRating = false;
-        Assert.False(PhoenixNativeSystem.Instance.NotPlayingUntilRateUs());
+        Assert.True(PhoenixNativeSystem.Instance.NotPlayingUntilRateUs());
     }
 
     [Fact]
