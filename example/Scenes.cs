@@ -6,15 +6,16 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-public static class Scenes
+public static partial class Scenes
 {
     public static void RegisterAll()
     {
         SceneManager.Register(PlayerManagment.SceneNames.SplashScene.ToString(), SplashScene);
         SceneManager.Register(PlayerManagment.SceneNames.SceneSelection.ToString(), SceneSelection);
-        foreach (PlayerManagment.SceneNames scene in new[] { PlayerManagment.SceneNames.SpaScene, PlayerManagment.SceneNames.MakeUpScene,
-            PlayerManagment.SceneNames.DressUpScene, PlayerManagment.SceneNames.ReadyScene })
-            SceneManager.Register(scene.ToString(), () => InSceneMenu(SceneUI()));
+        SceneManager.Register(PlayerManagment.SceneNames.SpaScene.ToString(), SpaScene);
+        SceneManager.Register(PlayerManagment.SceneNames.MakeUpScene.ToString(), MakeUpScene);
+        SceneManager.Register(PlayerManagment.SceneNames.DressUpScene.ToString(), DressUpScene);
+        SceneManager.Register(PlayerManagment.SceneNames.ReadyScene.ToString(), ReadyScene);
     }
 
     /// <summary>A canvas object with the given components.</summary>
@@ -44,9 +45,9 @@ public static class Scenes
         return canvas.transform;
     }
 
-    static Text Label(string name, Transform parent) { return UI(name, parent, typeof(Text)).GetComponent<Text>(); }
+    public static Text Label(string name, Transform parent) { return UI(name, parent, typeof(Text)).GetComponent<Text>(); }
 
-    static GameObject Panel(string name, Transform parent)
+    public static GameObject Panel(string name, Transform parent)
     {
         GameObject panel = UI(name, parent, typeof(Image));
         panel.SetActive(false);
@@ -122,10 +123,10 @@ public static class Scenes
         return canvas;
     }
 
-    static Sprite[] Art(int count)
+    public static Sprite[] Art(int count, int size = 4)
     {
         var art = new Sprite[count];
-        for (int i = 0; i < count; i++) art[i] = Blank();
+        for (int i = 0; i < count; i++) art[i] = Blank(size, size);
         return art;
     }
 

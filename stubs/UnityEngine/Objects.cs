@@ -258,8 +258,8 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Anchors sit at the parent's pivot, so anchoredPosition is the local x and y; the world
-    /// position of a canvas object is its screen position in pixels.
+    /// anchoredPosition is the pivot's place from the anchor point (anchorMin) of the parent's
+    /// rect; the world position of a canvas object is its screen position in pixels.
     /// </summary>
     public class RectTransform : Transform
     {
@@ -267,10 +267,18 @@ namespace UnityEngine
         public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
         public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
         public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
+        Vector2 anchor
+        {
+            get
+            {
+                Rect r = parent is RectTransform p ? p.rect : new Rect(0, 0, 0, 0);
+                return new Vector2(r.xMin + anchorMin.x * r.width, r.yMin + anchorMin.y * r.height);
+            }
+        }
         public Vector2 anchoredPosition
         {
-            get { return new Vector2(localPosition.x, localPosition.y); }
-            set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
+            get { return new Vector2(localPosition.x, localPosition.y) - anchor; }
+            set { Vector2 a = anchor; localPosition = new Vector3(value.x + a.x, value.y + a.y, localPosition.z); }
         }
         public Rect rect { get { return new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y); } }
 
