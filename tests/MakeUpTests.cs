@@ -1,0 +1,154 @@
+using System.Linq;
+using AlneZo;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using S = PlayerManagment.SceneNames;
+
+/// <summary>J14: the Make-up scene's brushes, long press, eraser and lenses.</summary>
+public class MakeUpTests
+{
+    static readonly Color Red = new Color(1, 0, 0, 1);
+
+    static void MakeUpScene(bool reset = true)
+    {
+        Host.Launch();
+        PlayerManagment.IsMakeUpReset = reset;
+        Host.Load(S.MakeUpScene);
+    }
+
+    static void Pointer(Vector3 at, bool held, int frames = 1)
+    {
+        Input.mousePosition = at;
+        Input.SetMouseButton(held);
+        for (int i = 0; i < frames; i++) Engine.Step();
+    }
+
+    /// <summary>The screen point over a pixel of a layer.</summary>
+    static Vector3 Over(Image layer, int x, int y) { return layer.transform.position + new Vector3(x, y, 0); }
+
+    static bool ListScrolls { get { return ScrollSnapRect.Instance.GetComponent<ScrollRect>().horizontal; } }
+
+    [Fact]
+    public void ALongPressedLipstickPaintsAndTheEraserClears()
+    {
+        Scenes.Layers[3].texture.SetPixel(30, 30, Color.black);
+        MakeUpScene();
+        LipsTickDraw lips = LipsTickDraw.Instance;
+        Texture2D layer = lips.LipsTickImage.sprite.texture;
+        Assert.Equal(Color.clear, layer.GetPixel(30, 30));
+        lips.OriginalLip[2].texture.SetPixel(10, 10, Red);
+
+        Pointer(lips.OriginalLipstick[2].transform.position, true, 18);
+        Assert.True(PlayerManagment.isLongPress);
+        Assert.Same(lips.Lipstick[2], lips.LipStick.GetComponent<Image>().sprite);
+        Assert.False(lips.OriginalLipstick[2].activeSelf);
+        Assert.False(ListScrolls);
+
+        Pointer(Over(lips.LipsTickImage, 10, 10), true, 2);
+        Assert.Equal(Red, layer.GetPixel(10, 10));
+        Assert.Equal(Color.white, layer.GetPixel(13, 10));
+        Assert.Equal(Color.clear, layer.GetPixel(20, 10));
+
+        Pointer(Over(lips.LipsTickImage, 10, 10), false);
+        Assert.False(PlayerManagment.isLongPress);
+        Assert.Equal(lips.LipstickEndAnimPos.localPosition, lips.LipStick.transform.localPosition);
+        Assert.True(ListScrolls);
+
+        Vector2 eraserRest = lips.Eraser.GetComponent<RectTransform>().anchoredPosition;
+        lips.ActiveShadowBrush("Eraser");
+        Pointer(Over(lips.LipsTickImage, 60, 60), false);
+        Assert.Equal(Color.clear, layer.GetPixel(10, 10));
+        lips.DeActiveShadowBrush();
+        Assert.Equal(eraserRest, lips.Eraser.GetComponent<RectTransform>().anchoredPosition);
+    }
+
+    [Fact]
+    public void AShortPressPicksNothingUp()
+    {
+        MakeUpScene();
+        Pointer(LipsTickDraw.Instance.OriginalLipstick[1].transform.position, true, 5);
+        Pointer(LipsTickDraw.Instance.OriginalLipstick[1].transform.position, false, 20);
+        Assert.False(PlayerManagment.isLongPress);
+        Assert.Equal(-1, LipsTickDraw.Instance.LipstickIndex);
+    }
+
+    [Fact]
+    public void ChoosingAColourSlidesTheBrushInFromThePointer()
+    {
+        MakeUpScene();
+        ChicksDraw chicks = ChicksDraw.Instance;
+        Input.mousePosition = new Vector3(100, 100, 0);
+        chicks.ChicksChange(1);
+        Assert.Same(chicks.Brush[1], chicks.ChicksBrush.GetComponent<Image>().sprite);
+        Assert.False(chicks.OriginalChicksBrush[1].activeSelf);
+        Assert.True(chicks.OriginalChicksBrush[0].activeSelf);
+        Engine.Step();
+        var start = new Vector3(100 - Screen.width / 2, 100 - Screen.height / 2, 0);
+        Assert.Equal(1f, chicks.ChicksBrush.transform.localEulerAngles.z, 3);
+        Engine.Run(0.5f);
+        float left = (chicks.ChickEndAnimPos.localPosition - chicks.ChicksBrush.transform.localPosition).magnitude;
+        Assert.True(left < (chicks.ChickEndAnimPos.localPosition - start).magnitude / 2);
+    }
+
+    [Fact]
+    public void EachLayerPaintsFromItsOwnColour()
+    {
+        MakeUpScene();
+        ChicksDraw chicks = ChicksDraw.Instance;
+        EyeShadowDraw shadow = EyeShadowDraw.Instance;
+        EyeLinerDraw liner = EyeLinerDraw.Instance;
+        chicks.OriginalChicks[0].texture.SetPixel(5, 5, Red);
+        shadow.OriginalShadow[0].texture.SetPixel(6, 6, Red);
+        liner.OriginalLiner[0].texture.SetPixel(7, 7, Red);
+
+        chicks.ChicksChange(0);
+        chicks.ActiveChicksBrush("ChicksBrush");
+        Pointer(Over(chicks.ChicksImage, 5, 5), true);
+        chicks.DeActiveChicksBrush();
+        shadow.ShadowChange(0);
+        shadow.ActiveShadowBrush("BackBrush");
+        Pointer(Over(shadow.EyeShadowImage, 6, 6), true);
+        shadow.DeActiveShadowBrush();
+        liner.LinerChange(0);
+        liner.ActiveLinerBrush("BorderBrush");
+        Pointer(Over(liner.EyeLinerImage, 7, 7), true);
+        liner.DeActiveLinerBrush();
+
+        Assert.Equal(Red, chicks.ChicksImage.sprite.texture.GetPixel(5, 5));
+        Assert.Equal(Red, shadow.EyeShadowImage.sprite.texture.GetPixel(6, 6));
+        Assert.Equal(Red, liner.EyeLinerImage.sprite.texture.GetPixel(7, 7));
+        Assert.Equal(Color.clear, LipsTickDraw.Instance.LipsTickImage.sprite.texture.GetPixel(5, 5));
+        Assert.True(ListScrolls);
+
+        UIMenuHandler.Instance.ResetButtonClick(S.MakeUpScene.ToString());
+        CustomPopUpScript.Instance.CustomPopUpButtonClick("1");
+        Assert.Equal(Color.clear, chicks.ChicksImage.sprite.texture.GetPixel(5, 5));
+        Assert.Equal(Color.clear, liner.EyeLinerImage.sprite.texture.GetPixel(7, 7));
+    }
+
+    [Fact]
+    public void ALensChangeSetsBothLensesWithASparkle()
+    {
+        MakeUpScene();
+        LensChangeImageHandler lens = LensChangeImageHandler.Instance;
+        Assert.False(lens.RLens.gameObject.activeSelf);
+        lens.ChangeImageTool(2);
+        lens.ChangeImageTool(2);
+        Assert.Equal(2, PlayerManagment.LensIndex);
+        Assert.Same(ArrayManager.Instance.LensArray[2], lens.LLens.sprite);
+        Assert.True(lens.RLens.gameObject.activeSelf);
+        Assert.Equal(1, lens.RLens.transform.GetChild(0).GetComponent<ParticleSystem>().plays);
+        Assert.Equal("Particle", SoundManager.Instance.GetComponents<AudioSource>()[1].played.Single().name);
+
+        lens.OpenLensPanel();
+        Engine.Run(2);
+        Assert.False(PlayerManagment.IsLensScroll);
+        Assert.True(lens.LensScrollbar.value >= 0.99999f);
+
+        MakeUpScene(reset: false);
+        PlayerManagment.LensIndex = 3;
+        Host.Load(S.MakeUpScene);
+        Assert.Same(ArrayManager.Instance.LensArray[3], LensChangeImageHandler.Instance.RLens.sprite);
+    }
+}
