@@ -53,10 +53,9 @@ public static partial class Scenes
     {
         Transform canvas = SceneUI();
         InSceneMenu(canvas);
-        new GameObject("Resolution").AddComponent<ResoluationWiseSet>().gameArray = new ResetObj[0];
-
         SpaMaskScript spa = new GameObject("Spa").AddComponent<SpaMaskScript>();
         spa.body = UI("Body", canvas, typeof(Image), typeof(BoxCollider)).GetComponent<Image>();
+        new GameObject("Resolution").AddComponent<ResoluationWiseSet>().gameArray = new[] { new ResetObj { gameObj = spa.body.gameObject, IsScaleSet = true, IsPosSet = true } };
         spa.body.tag = "Powder";
         spa.body.GetComponent<BoxCollider>().enabled = false;
         spa.OriginalMask = Blank(64, 64);
@@ -167,11 +166,14 @@ public static partial class Scenes
     {
         Transform canvas = SceneUI();
         InSceneMenu(canvas);
-        new GameObject("Resolution").AddComponent<ResoluationWiseSet>().gameArray = new ResetObj[0];
         UI("MakeUpList", canvas, typeof(ScrollRect), typeof(ScrollSnapRect));
+        // Sizes are set before the tools record where they rest.
+        ResoluationWiseSet resolution = new GameObject("Resolution").AddComponent<ResoluationWiseSet>();
+        resolution.gameArray = new ResetObj[0];
         GameObject eraser = UI("Eraser", canvas, typeof(Image), typeof(InventoryTool));
         Corner(eraser);
         At(eraser, 450, -800);
+        resolution.Eraser = eraser;
 
         ChicksDraw chicks = new GameObject("Chicks").AddComponent<ChicksDraw>();
         chicks.ChicksImage = Layer("ChicksLayer", canvas, Layers[0]);

@@ -30,7 +30,16 @@ public static class Program
         Engine.Echo = true;
         Scenes.RegisterAll();
         SceneManager.LoadScene(PlayerManagment.SceneNames.SplashScene.ToString());
-        Engine.Run(seconds);
+        string popUp = string.Empty;
+        while (Time.time < seconds && !Application.HasQuit)
+        {
+            Engine.Step();
+            // The pop-up the game shows, once each time it opens.
+            string shown = CustomPopUpScript.Instance != null && CustomPopUpScript.Instance.GameCustomPopupPanel.activeSelf
+                ? CustomPopUpScript.Instance.TitleText.text + ": " + CustomPopUpScript.Instance.PopUpText.text : string.Empty;
+            if (shown != popUp && shown != string.Empty) Console.WriteLine("Pop-up: " + shown);
+            popUp = shown;
+        }
         if (server != null) server.Dispose();
         Console.WriteLine(Application.HasQuit ? "Quit by the game." : "Ran " + seconds + " s of game time.");
         return 0;

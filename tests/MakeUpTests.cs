@@ -151,4 +151,18 @@ public class MakeUpTests
         Host.Load(S.MakeUpScene);
         Assert.Same(ArrayManager.Instance.LensArray[3], LensChangeImageHandler.Instance.RLens.sprite);
     }
+
+    [Fact]
+    public void TheScreenshotLeavesTheLensPanelOut()
+    {
+        Host.Launch();
+        Screen.width = 40; Screen.height = 60;
+        Application.persistentDataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-tests-" + System.Environment.ProcessId);
+        Host.Load(S.MakeUpScene);
+        LensChangeImageHandler.Instance.OpenLensPanel();
+        UIMenuHandler.Instance.ScreenShotButtonClick();
+        Assert.False(LensChangeImageHandler.Instance.LensPanel.activeSelf);
+        Engine.Run(0.2f);
+        Assert.True(ScreenShotAndShare.Instance.ScreenShotPanel.activeSelf);
+    }
 }

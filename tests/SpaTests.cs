@@ -234,4 +234,15 @@ public class SpaTests
         Engine.Step();
         Assert.Equal(S.SpaScene.ToString(), UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
     }
+
+    [Fact]
+    public void ObjectsAreScaledToTheScreenWidth()
+    {
+        Host.Launch();
+        Screen.width = 768;
+        Host.Load(S.SpaScene);
+        Assert.Equal(0.5f, ResoluationWiseSet.Instance.scal);
+        Assert.Equal(new Vector3(0.5f, 0.5f, 0.5f), Spa.body.transform.localScale);
+        Assert.Equal(477f, Spa.body.rectTransform.anchoredPosition.y);
+    }
 }
