@@ -145,7 +145,7 @@ namespace UnityEngine
             try
             {
                 object result = m.Invoke(mb, pass);
-                if (result is IEnumerator e && (name == "Start" || name.StartsWith("On"))) StartCoroutine(mb, e);
+                if (result is IEnumerator e && name == "Start") StartCoroutine(mb, e);
                 return result;
             }
             catch (TargetInvocationException ex) { Debug.LogException(ex.InnerException); return null; }

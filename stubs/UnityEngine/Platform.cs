@@ -75,7 +75,7 @@ namespace UnityEngine
         public static string persistentDataPath { get; set; } = Path.Combine(Path.GetTempPath(), "game-data");
         /// <summary>Every URL opened, in order.</summary>
         public static readonly List<string> OpenedUrls = new List<string>();
-        public static bool HasQuit { get { return quit; } set { quit = value; } }
+        public static bool HasQuit { get { return quit; } }
         public static void OpenURL(string url) { OpenedUrls.Add(url); Engine.Record("URL opened: " + url); }
         public static void Quit() { quit = true; Engine.Record("Application.Quit"); }
     }
@@ -109,7 +109,6 @@ namespace UnityEngine
         public static string GetString(string key) { return GetString(key, string.Empty); }
         public static string GetString(string key, string defaultValue) { return Values.TryGetValue(key, out string v) ? v : defaultValue; }
         public static void SetString(string key, string value) { Values[key] = value; }
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
         public static void DeleteKey(string key) { Values.Remove(key); }
         public static void DeleteAll() { Values.Clear(); Save(); }
         public static void Save()
@@ -150,7 +149,6 @@ namespace UnityEngine
             if (string.IsNullOrEmpty(json)) return default(T);
             return JsonConvert.DeserializeObject<T>(json, settings);
         }
-        public static string ToJson(object obj) { return JsonConvert.SerializeObject(obj, settings); }
     }
 
     public class TextAsset : Object
@@ -193,7 +191,6 @@ namespace UnityEngine
         }
         public string url { get; private set; }
         public bool isDone { get { return task.IsCompleted; } }
-        public string error { get { return task.IsFaulted ? task.Exception.InnerException.Message : null; } }
         public byte[] bytes { get { return Finish() ?? new byte[0]; } }
         public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }
         public Texture2D texture

@@ -18,7 +18,6 @@ namespace UnityEngine.UI
     public class Image : Graphic
     {
         public Sprite sprite { get; set; }
-        public float fillAmount { get; set; } = 1f;
         public void SetNativeSize()
         {
             if (sprite != null && rectTransform != null) rectTransform.sizeDelta = new Vector2(sprite.rect.width, sprite.rect.height);
@@ -48,9 +47,7 @@ namespace UnityEngine.UI
     public class ScrollRect : Behaviour
     {
         public bool horizontal { get; set; } = true;
-        public bool vertical { get; set; } = true;
         public RectTransform content { get; set; }
-        public float horizontalNormalizedPosition { get; set; }
     }
 
     public class LayoutElement : Behaviour
@@ -67,7 +64,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) { listeners.Add(call); }
-        public void RemoveAllListeners() { listeners.Clear(); }
         public void Invoke() { foreach (UnityAction a in listeners.ToList()) a(); }
     }
 }
