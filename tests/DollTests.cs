@@ -193,7 +193,6 @@ public class DollTests
     {
         Host.Launch(online: true);
         Screen.width = 40; Screen.height = 60;
-        Application.persistentDataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-tests-" + Environment.ProcessId);
         Host.Load(S.ReadyScene);
         int banners = GoogleMobileAds.Api.StandIn.Banners.Count;
         Assert.True(GoogleAdsScript.bannerView.Shown);

@@ -60,6 +60,7 @@ public static class Host
         UnityEngine.Purchasing.StandIn.Asked.Clear();
         iOSShareSheet.Shared.Clear();
         PlayerPrefs.FilePath = prefs;
+        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId);
         if (!keepPrefs) File.Delete(prefs);
         UnityEngine.Random.Source = new System.Random(1);
         PlayerManagment.OurAPIGetLink = Settings;

@@ -157,7 +157,6 @@ public class MakeUpTests
     {
         Host.Launch();
         Screen.width = 40; Screen.height = 60;
-        Application.persistentDataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-tests-" + System.Environment.ProcessId);
         Host.Load(S.MakeUpScene);
         LensChangeImageHandler.Instance.OpenLensPanel();
         UIMenuHandler.Instance.ScreenShotButtonClick();

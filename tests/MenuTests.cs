@@ -190,7 +190,6 @@ public class MenuTests
         Host.Launch();
         Screen.width = 40; Screen.height = 60;
         Host.Load(S.DressUpScene);
-        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId);
         UIMenuHandler.Instance.ScreenShotButtonClick();
         Assert.Equal("ScreenShot", SoundManager.Instance.GetComponents<AudioSource>()[1].played.Last().name);
         Engine.Run(0.2f);
