@@ -18,8 +18,6 @@ public class VersionUpdater : MonoBehaviour
 	{
 		string getHardPopUpVersion = DatabaseScript.GetData (PhoenixDatabaseKey.DatabaseKey.KHardPopUpVersion);
 
-		if (getHardPopUpVersion!=Application.version)
-		{
 			if (Application.platform == RuntimePlatform.Android)
 			{
 
@@ -72,7 +70,6 @@ public class VersionUpdater : MonoBehaviour
 					}
 				}
 			}
-		}
 	}
 
     void OnApplicationPause(bool isPause)

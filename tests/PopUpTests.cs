@@ -166,6 +166,13 @@ public class PopUpTests
         VersionUpdater.Instance.CheckUpdateAvailable();
         Assert.True(Open);
 
+        // The acknowledged version installed, a still newer one is offered.
+        PopUp.GameCustomPopupPanel.SetActive(false);
+        Application.version = "1.2";
+        PlayerManagment.VersionAndroid = "1.8";
+        VersionUpdater.Instance.CheckUpdateAvailable();
+        Assert.True(Open);
+
         PopUp.GameCustomPopupPanel.SetActive(false);
         PlayerManagment.HardAnroidMsg = string.Empty;
         VersionUpdater.Instance.CheckUpdateAvailable();
