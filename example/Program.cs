@@ -11,20 +11,15 @@ public static class Program
     {
         float seconds = args.Length > 0 ? Convert.ToSingle(args[0], System.Globalization.CultureInfo.InvariantCulture) : 5f;
         // GAME_SERVER_PORT starts the game-server stand-in on that port; the device is then online,
-        // the settings come from it (GAME_API_URL names another settings address) and the IP
-        // lookup reaches it as the HTTP proxy. Without either setting the device is offline.
+        // the settings come from it and the IP lookup reaches it as the HTTP proxy. Without it the
+        // device is offline.
         string port = Environment.GetEnvironmentVariable("GAME_SERVER_PORT");
-        string api = Environment.GetEnvironmentVariable("GAME_API_URL");
         GameServer server = null;
         if (!string.IsNullOrEmpty(port))
         {
             server = new GameServer(System.IO.Path.Combine(AppContext.BaseDirectory, "GameServer"), Convert.ToInt32(port));
             Environment.SetEnvironmentVariable("http_proxy", server.Url);
-            api = string.IsNullOrEmpty(api) ? server.Url + "/settings" : api;
-        }
-        if (!string.IsNullOrEmpty(api))
-        {
-            PlayerManagment.OurAPIGetLink = api;
+            PlayerManagment.OurAPIGetLink = server.Url + "/settings";
             Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         }
         Engine.Echo = true;

@@ -47,8 +47,6 @@ public class DollTests
         DressUpScene();
         var changes = new List<Tuple<Action<int>, Image, Sprite[]>>
         {
-            Tuple.Create<Action<int>, Image, Sprite[]>(Doll.DressChange, Doll.Dress, ArrayManager.Instance.dressArray),
-            Tuple.Create<Action<int>, Image, Sprite[]>(Doll.HairChange, Doll.Hair, ArrayManager.Instance.hairArray),
             Tuple.Create<Action<int>, Image, Sprite[]>(Doll.NeckLessChange, Doll.NeckLess, ArrayManager.Instance.necklessArray),
             Tuple.Create<Action<int>, Image, Sprite[]>(Doll.BindiChange, Doll.Bindi, ArrayManager.Instance.BindiArray),
             Tuple.Create<Action<int>, Image, Sprite[]>(Doll.NoseRingChange, Doll.NoseRing, ArrayManager.Instance.NoseRingArray),

@@ -58,6 +58,7 @@ public static class Host
         GoogleMobileAds.Api.StandIn.Reset();
         AudienceNetwork.StandIn.Reset();
         UnityEngine.Purchasing.StandIn.Asked.Clear();
+        UnityEngine.Purchasing.StandIn.Paid.Clear();
         iOSShareSheet.Shared.Clear();
         PlayerPrefs.FilePath = prefs;
         Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId);

@@ -46,7 +46,8 @@ public class PopUpTests
         Assert.False(PopUp.PopUpButtons[1].activeSelf);
         Assert.Equal(PlayerManagment.InternetButtonContent, PopUp.PopUpButtons[0].GetComponentInChildren<Text>().text);
 
-        foreach (Type type in Enum.GetValues(typeof(Type)).Cast<Type>().Where(t => t != Type.None))
+        foreach (Type type in new[] { Type.CompulsoryRating, Type.RatingButton, Type.GoHome, Type.ResetPage, Type.HomeRemoveAds,
+            Type.MoreGamesShow, Type.Internet, Type.VersionHard, Type.VersionSoft, Type.Permission, Type.CrossPromoInfo })
         {
             PopUp.GameCustomPopupPanel.SetActive(false);
             PopUp.PopUpText.text = string.Empty;
@@ -185,7 +186,7 @@ public class PopUpTests
         Host.Launch();
         Input.ReleaseKey(KeyCode.Escape);
         Engine.Step();
-        Assert.Equal("com.alnezo.nativeui.NativeDialog.ShowTwoButtonAlert", AndroidDevice.StaticCalls.Single().Key);
+        Assert.Equal("nativeui.NativeDialog.ShowTwoButtonAlert", AndroidDevice.StaticCalls.Single().Key);
 
         AndroidDevice.UnitySendMessage("NativeDialog", "OnButtonClicked", "1");
         Assert.False(Application.HasQuit);

@@ -1,3 +1,4 @@
+using System.Linq;
 using AlneZo;
 using UnityEngine;
 using Xunit;
@@ -58,13 +59,16 @@ public class PurchaseTests
     [Fact]
     public void RestoreOnIOSBringsBackAPaidRemoveAds()
     {
-        Store.Paid.Clear();
         Host.Launch(RuntimePlatform.IPhonePlayer, online: true);
         PhoenixIAPSystem.Instance.PurchaseButton(PlayerManagment.TypeOfPurchase.RemoveAds, 0);
         Store.Current.Pay();
 
         // Installed again: nothing stored, the store account keeps the purchase.
-        Host.Launch(RuntimePlatform.IPhonePlayer, online: true);
+        string[] paid = Store.Paid.ToArray();
+        Host.NewProcess();
+        Store.Paid.UnionWith(paid);
+        Host.Device(RuntimePlatform.IPhonePlayer, online: true);
+        Host.Load(PlayerManagment.SceneNames.SplashScene);
         Assert.Equal(string.Empty, Host.Stored(K.KIsAdsShow));
         PhoenixIAPSystem.Instance.RestoreButton();
         Engine.Step();
@@ -72,6 +76,5 @@ public class PurchaseTests
         Assert.Equal("Restore Successfully.", PopUp);
         Assert.Equal("false", Host.Stored(K.KIsAdsShow));
         Assert.False(PlayerManagment.IsAdsShow);
-        Store.Paid.Clear();
     }
 }

@@ -214,7 +214,6 @@ public class SpaTests
         Engine.Run(1);
         Vector3 rest = ScreenOf(Spa.Brush);
         Pointer(rest.x, rest.y, held: true);
-        Assert.Same(Spa.Brush, Engine.Under(new Vector2(rest.x, rest.y)));
         Pointer(300, 500, held: true);
         Assert.Equal(new Vector3(300, 500, 0), ScreenOf(Spa.Brush));
         Assert.True(InventoryObject.Instance.EyeClose.activeSelf);

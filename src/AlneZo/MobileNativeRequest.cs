@@ -14,7 +14,6 @@ namespace AlneZo
                 case PlayerManagment.NativePopType.CompulsoryRating:
                     OneButton(PlayerManagment.RatingTitle + PlayerManagment.GameName, PlayerManagment.RatingMessage, PlayerManagment.RatingRateNowButtonContent, "RateNowTemp");
                     break;
-                case PlayerManagment.NativePopType.StoreRatingButton:
                 case PlayerManagment.NativePopType.RatingButton:
                     TwoButton(PlayerManagment.RatingTitle + PlayerManagment.GameName, PlayerManagment.RatingMessage, PlayerManagment.RatingRateNowButtonContent, PlayerManagment.RatingLaterButtonContent, "RateNowTemp");
                     break;
@@ -38,21 +37,6 @@ namespace AlneZo
                     break;
                 case PlayerManagment.NativePopType.VersionSoft:
                     TwoButton(PlayerManagment.HardUpdateTitle, UpdateMessage(), PlayerManagment.HardUpdateButtonContent, PlayerManagment.HardUpdateNoButtonContent, "VersionHardPopTemp");
-                    break;
-                case PlayerManagment.NativePopType.OneImp:
-                    OneButton(PlayerManagment.OneImpTitle, PlayerManagment.OneImpMessage, PlayerManagment.OneImpButtonContent, "OneImp");
-                    break;
-                case PlayerManagment.NativePopType.SuccessImp:
-                    OneButton(PlayerManagment.SuccessImpTitle, PlayerManagment.SuccessImpMessage, PlayerManagment.SuccessImpButtonContent, "SuccessImp");
-                    break;
-                case PlayerManagment.NativePopType.CompleteImp:
-                    OneButton(PlayerManagment.CompleteImpTitle, PlayerManagment.CompleteImpMessage, PlayerManagment.CompleteImpButtonContent, string.Empty);
-                    break;
-                case PlayerManagment.NativePopType.FailedImp:
-                    OneButton(PlayerManagment.FailedImpTitle, PlayerManagment.FailedImpMessage, PlayerManagment.FailedImpButtonContent, string.Empty);
-                    break;
-                case PlayerManagment.NativePopType.ClickFailed:
-                    OneButton(PlayerManagment.ClickFailedImpTitle, PlayerManagment.ClickFailedImpMessage, PlayerManagment.ClickFailedImpButtonContent, string.Empty);
                     break;
                 case PlayerManagment.NativePopType.Permission:
                     OneButton(PlayerManagment.PermissionTitle, PlayerManagment.PermissionMessage, PlayerManagment.PermissionButtonContent, "Permission");

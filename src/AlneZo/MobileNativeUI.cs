@@ -9,7 +9,7 @@ namespace AlneZo
     /// </summary>
     public static class MobileNativeUI
     {
-        const string JavaClass = "com.alnezo.nativeui.NativeDialog";
+        const string JavaClass = "nativeui.NativeDialog";
 
         /// <summary>
         /// Only Android has the native dialog; elsewhere nothing opens and null is returned.

@@ -24,12 +24,11 @@ namespace GoogleMobileAds.Api
     public class AdRequest
     {
         public const string TestDeviceSimulator = "SIMULATOR";
-        public List<string> TestDevices { get; private set; } = new List<string>();
 
         public class Builder
         {
             readonly AdRequest request = new AdRequest();
-            public Builder AddTestDevice(string deviceId) { request.TestDevices.Add(deviceId); return this; }
+            public Builder AddTestDevice(string deviceId) { return this; }
             public Builder AddKeyword(string keyword) { return this; }
             public Builder SetGender(Gender gender) { return this; }
             public Builder SetBirthday(DateTime birthday) { return this; }
@@ -79,7 +78,6 @@ namespace GoogleMobileAds.Api
             StandIn.Load(this, "banner", AdUnitId, (s, e) => OnAdLoaded?.Invoke(s, e), (s, e) => OnAdFailedToLoad?.Invoke(s, e));
         }
         public void Show() { if (!Destroyed) { Shown = true; Engine.Record("Google banner shown at " + Position); } }
-        public void Hide() { Shown = false; }
         public void Destroy() { Destroyed = true; Shown = false; Engine.Record("Google banner removed"); }
 
         /// <summary>Test: the user taps the banner, leaves for the advertiser and comes back.</summary>

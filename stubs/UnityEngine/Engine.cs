@@ -174,11 +174,6 @@ namespace UnityEngine
             return c;
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner, Coroutine which)
-        {
-            foreach (Coroutine c in coroutines) if (c.owner == owner && (which == null || c == which)) c.done = true;
-        }
-
         static bool Ready(Coroutine c)
         {
             if (c.done || c.owner.destroyed || !c.owner.gameObject.activeInHierarchy) { c.done = true; return false; }

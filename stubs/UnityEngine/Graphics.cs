@@ -127,7 +127,6 @@ namespace UnityEngine
     {
         public AudioClip clip { get; set; }
         public bool loop { get; set; }
-        public bool mute { get; set; }
         public float volume { get; set; } = 1f;
         public bool isPlaying { get; private set; }
         /// <summary>Every clip this source was told to play, in order.</summary>

@@ -104,8 +104,6 @@ namespace UnityEngine
                 return values;
             }
         }
-        /// <summary>Host: forgets what is in memory, so the next read comes from the file.</summary>
-        public static void Reload() { values = null; }
         public static string GetString(string key) { return GetString(key, string.Empty); }
         public static string GetString(string key, string defaultValue) { return Values.TryGetValue(key, out string v) ? v : defaultValue; }
         public static void SetString(string key, string value) { Values[key] = value; }
