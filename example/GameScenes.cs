@@ -6,6 +6,7 @@ using AlneZo;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
+using Names = PlayerManagment.SceneNames;
 
 public static partial class Scenes
 {
@@ -52,7 +53,7 @@ public static partial class Scenes
     public static void SpaScene()
     {
         Transform canvas = SceneUI();
-        InSceneMenu(canvas);
+        InSceneMenu(canvas, Names.SceneSelection.ToString(), Names.MakeUpScene.ToString());
         SpaMaskScript spa = new GameObject("Spa").AddComponent<SpaMaskScript>();
         spa.body = UI("Body", canvas, typeof(Image), typeof(BoxCollider)).GetComponent<Image>();
         new GameObject("Resolution").AddComponent<ResoluationWiseSet>().gameArray = new[] { new ResetObj { gameObj = spa.body.gameObject, IsScaleSet = true, IsPosSet = true } };
@@ -82,6 +83,9 @@ public static partial class Scenes
         spa.OriginalCreamShower = UI("TrayCreamShower", canvas, typeof(Image)); spa.OriginalBrush = UI("TrayBrush", canvas, typeof(Image));
         spa.OriginalSteam = UI("TraySteam", canvas, typeof(Image)); spa.OriginalPimpleRemover = UI("TrayPimpleRemover", canvas, typeof(Image));
         spa.OriginalEyeBrowRemover = UI("TrayEyeBrowRemover", canvas, typeof(Image)); spa.OriginalCotton = UI("TrayCotton", canvas, typeof(Image));
+        // A tool is picked up while the pointer holds it and goes back on release.
+        foreach (GameObject tool in new[] { spa.Soap, spa.Shower, spa.Brush, spa.Steam, spa.PimpleRemover, spa.EyeBrowRemover, spa.Cotton })
+            Trigger(tool, () => spa.ActiveBrush(tool.name), () => CommonScript.Instance.ToolResetPosition());
 
         PimpleRemoverTool remover = spa.PimpleRemover.GetComponent<PimpleRemoverTool>();
         remover.pimple = UI("Pimples", canvas);
@@ -118,6 +122,8 @@ public static partial class Scenes
         covers.EyeLeft = UI("EyeLeft", canvas, typeof(Image)); covers.EyeRight = UI("EyeRight", canvas, typeof(Image));
         covers.CoverLeft = UI("CoverLeft", canvas, typeof(Image)); covers.CoverRight = UI("CoverRight", canvas, typeof(Image));
         covers.EyeLeft.SetActive(false); covers.EyeRight.SetActive(false);
+        Wire(covers.CoverLeft, covers.EyeCoverLeftButton); Wire(covers.CoverRight, covers.EyeCoverRightButton);
+        Wire(covers.EyeLeft, covers.EyeCoverResetLeftButton); Wire(covers.EyeRight, covers.EyeCoverResetRightButton);
 
         InventoryObject eyes = new GameObject("InventoryObject").AddComponent<InventoryObject>();
         eyes.EyeClose = spa.Eye;
@@ -127,6 +133,8 @@ public static partial class Scenes
         tray.SpaInventoryScrollPanel = UI("TrayScroll", canvas, typeof(ScrollRect));
         tray.SpaInventoryToolScrollPanel = UI("TrayContent", tray.SpaInventoryScrollPanel.transform);
         tray.SpaInventoryScrollbar = UI("TrayScrollbar", canvas, typeof(Scrollbar)).GetComponent<Scrollbar>();
+        Control("TrayNext", canvas, tray.NextInventoryToolItem);
+        Control("TrayPrevious", canvas, tray.PreviousInventoryToolItem);
         tray.SpaInventoryMainPanel = new SpaInventoryPanel[3];
         for (int i = 0; i < tray.SpaInventoryMainPanel.Length; i++)
         {
@@ -136,36 +144,42 @@ public static partial class Scenes
         }
     }
 
-    /// <summary>A make-up tray: swatches that a long press picks up, and the brush's resting place.</summary>
-    static GameObject[] Swatches(Transform canvas, string name, int count, Action<int> longPress)
+    /// <summary>
+    /// A make-up tray in its own row: swatches that a tap chooses and a long press picks up, and
+    /// the brush's resting place at the row's end.
+    /// </summary>
+    static GameObject[] Swatches(Transform canvas, string name, int row, Action<int> tap, Action<int> longPress)
     {
-        var swatches = new GameObject[count];
-        for (int i = 0; i < count; i++)
+        var swatches = new GameObject[4];
+        for (int i = 0; i < swatches.Length; i++)
         {
-            swatches[i] = UI(name + i, canvas, typeof(Image), typeof(ButtonLongPress));
-            ((RectTransform)swatches[i].transform).sizeDelta = new Vector2(60, 60);
-            At(swatches[i], -300 + 80 * i, -700);
             int index = i;
-            swatches[i].GetComponent<ButtonLongPress>().onLongPress.AddListener(() => longPress(index));
+            swatches[i] = Control(name + i, canvas, () => tap(index));
+            swatches[i].AddComponent<ButtonLongPress>().onLongPress.AddListener(() => longPress(index));
+            ((RectTransform)swatches[i].transform).sizeDelta = new Vector2(60, 60);
+            At(swatches[i], -300 + 80 * i, Row(row));
         }
         return swatches;
     }
 
-    static GameObject Brush(string name, Transform canvas)
+    static float Row(int row) { return -700 + 120 * row; }
+
+    /// <summary>A brush that the pointer picks up while it holds it, as the named tool of its script.</summary>
+    static GameObject Brush(string name, Transform canvas, int row, Action<string> pickUp)
     {
         GameObject brush = UI(name, canvas, typeof(Image));
         Corner(brush);
         UI("Tip", brush.transform);
-        At(brush, 400, -600);
-        return brush;
+        At(brush, 400, Row(row));
+        return Trigger(brush, () => pickUp(name), () => CommonScript.Instance.ToolResetPosition());
     }
 
-    static RectTransform Rest(string name, Transform canvas) { return (RectTransform)At(UI(name, canvas), 400, -600); }
+    static RectTransform Rest(string name, Transform canvas, int row) { return (RectTransform)At(UI(name, canvas), 400, Row(row)); }
 
     public static void MakeUpScene()
     {
         Transform canvas = SceneUI();
-        InSceneMenu(canvas);
+        InSceneMenu(canvas, Names.SpaScene.ToString(), Names.DressUpScene.ToString());
         UI("MakeUpList", canvas, typeof(ScrollRect), typeof(ScrollSnapRect));
         // Sizes are set before the tools record where they rest.
         ResoluationWiseSet resolution = new GameObject("Resolution").AddComponent<ResoluationWiseSet>();
@@ -177,46 +191,57 @@ public static partial class Scenes
 
         ChicksDraw chicks = new GameObject("Chicks").AddComponent<ChicksDraw>();
         chicks.ChicksImage = Layer("ChicksLayer", canvas, Layers[0]);
-        chicks.ChicksBrush = Brush("ChicksBrush", canvas); chicks.Eraser = eraser; chicks.BrushRadius = 4;
+        chicks.ChicksBrush = Brush("ChicksBrush", canvas, 0, chicks.ActiveChicksBrush); chicks.Eraser = eraser; chicks.BrushRadius = 4;
         chicks.OriginalChicks = Art(4, 64); chicks.Brush = Art(4);
-        chicks.OriginalChicksBrush = Swatches(canvas, "ChicksSwatch", 4, chicks.LongPress);
-        chicks.ChickEndAnimPos = Rest("ChicksRest", canvas);
+        chicks.OriginalChicksBrush = Swatches(canvas, "ChicksSwatch", 0, chicks.ChicksChange, chicks.LongPress);
+        chicks.ChickEndAnimPos = Rest("ChicksRest", canvas, 0);
 
         EyeShadowDraw shadow = new GameObject("EyeShadow").AddComponent<EyeShadowDraw>();
         shadow.EyeShadowImage = Layer("EyeShadowLayer", canvas, Layers[1]);
-        shadow.BackBrush = Brush("EyeShadowBrush", canvas); shadow.Eraser = eraser; shadow.BrushRadius = 4;
+        shadow.BackBrush = Brush("BackBrush", canvas, 1, shadow.ActiveShadowBrush); shadow.Eraser = eraser; shadow.BrushRadius = 4;
         shadow.OriginalShadow = Art(4, 64); shadow.EyeBrush = Art(4);
-        shadow.OriginalShadBrush = Swatches(canvas, "EyeShadowSwatch", 4, shadow.LongPress);
-        shadow.EyeShadowEndAnimPos = Rest("EyeShadowRest", canvas);
+        shadow.OriginalShadBrush = Swatches(canvas, "EyeShadowSwatch", 1, shadow.ShadowChange, shadow.LongPress);
+        shadow.EyeShadowEndAnimPos = Rest("EyeShadowRest", canvas, 1);
 
         EyeLinerDraw liner = new GameObject("EyeLiner").AddComponent<EyeLinerDraw>();
         liner.EyeLinerImage = Layer("EyeLinerLayer", canvas, Layers[2]);
-        liner.BorderBrush = Brush("EyeLinerBrush", canvas); liner.Eraser = eraser; liner.BrushRadius = 4;
+        liner.BorderBrush = Brush("BorderBrush", canvas, 2, liner.ActiveLinerBrush); liner.Eraser = eraser; liner.BrushRadius = 4;
         liner.OriginalLiner = Art(4, 64); liner.EyeBrush = Art(4);
-        liner.OriginalLinerBrush = Swatches(canvas, "EyeLinerSwatch", 4, liner.LongPress);
-        liner.EyeLinerEndAnimPos = Rest("EyeLinerRest", canvas);
+        liner.OriginalLinerBrush = Swatches(canvas, "EyeLinerSwatch", 2, liner.LinerChange, liner.LongPress);
+        liner.EyeLinerEndAnimPos = Rest("EyeLinerRest", canvas, 2);
 
         LipsTickDraw lips = new GameObject("Lips").AddComponent<LipsTickDraw>();
         lips.LipsTickImage = Layer("LipsLayer", canvas, Layers[3]);
-        lips.LipStick = Brush("LipStick", canvas); lips.Eraser = eraser; lips.BrushRadius = 4;
+        lips.LipStick = Brush("LipStick", canvas, 3, lips.ActiveShadowBrush); lips.Eraser = eraser; lips.BrushRadius = 4;
         lips.OriginalLip = Art(4, 64); lips.Lipstick = Art(4);
-        lips.OriginalLipstick = Swatches(canvas, "LipstickSwatch", 4, lips.LongPress);
-        lips.LipstickEndAnimPos = Rest("LipstickRest", canvas);
+        lips.OriginalLipstick = Swatches(canvas, "LipstickSwatch", 3, lips.LipsTickChange, lips.LongPress);
+        lips.LipstickEndAnimPos = Rest("LipstickRest", canvas, 3);
+        // The eraser clears every layer under it while the pointer holds it.
+        Trigger(eraser, () => { chicks.ActiveChicksBrush("Eraser"); shadow.ActiveShadowBrush("Eraser"); liner.ActiveLinerBrush("Eraser"); lips.ActiveShadowBrush("Eraser"); },
+            () => CommonScript.Instance.ToolResetPosition());
 
         LensChangeImageHandler lens = UI("Lens", canvas, typeof(LensChangeImageHandler)).GetComponent<LensChangeImageHandler>();
         lens.RLens = WithChild(UI("RLens", canvas, typeof(Image)), typeof(ParticleSystem)).GetComponent<Image>();
         lens.LLens = WithChild(UI("LLens", canvas, typeof(Image)), typeof(ParticleSystem)).GetComponent<Image>();
         lens.LensPanel = Panel("LensPanel", canvas);
         lens.LensScrollbar = UI("LensScrollbar", lens.LensPanel.transform, typeof(Scrollbar)).GetComponent<Scrollbar>();
+        Control("LensButton", canvas, lens.OpenLensPanel);
+        for (int i = 0; i < 6; i++)
+        {
+            int index = i;
+            Control("Lens" + i, lens.LensPanel.transform, () => lens.ChangeImageTool(index));
+        }
     }
 
     public static void DressUpScene()
     {
         Transform canvas = SceneUI();
-        InSceneMenu(canvas);
+        InSceneMenu(canvas, Names.MakeUpScene.ToString(), Names.ReadyScene.ToString());
         new GameObject("Resolution").AddComponent<ResoluationWiseSet>().gameArray = new ResetObj[0];
         DollClothChanger doll = new GameObject("Doll").AddComponent<DollClothChanger>();
         doll.myCanvas = canvas.GetComponent<Canvas>();
+        Action<int>[] changes = { doll.DressChange, doll.HairChange, doll.NeckLessChange, doll.BindiChange, doll.NoseRingChange,
+            doll.TikaChange, doll.EairringChange, doll.BackChange, doll.BanglesChange, doll.waistbandChange };
         BottomToolSelection bottom = new GameObject("BottomTools").AddComponent<BottomToolSelection>();
         bottom.InventoryPanelSelection = new GameObject[10];
         bottom.InventoryPanelScroll = new Scrollbar[10];
@@ -230,9 +255,12 @@ public static partial class Scenes
             template.SetActive(false);
             GameObject panel = Panel(names[c] + "Panel", canvas);
             var buttons = new GameObject[6];
+            int category = c;
+            Control(names[c] + "Category", canvas, () => bottom.ToolSelection(category));
             for (int i = 0; i < buttons.Length; i++)
             {
-                buttons[i] = UI(names[c] + "Button" + i, panel.transform, typeof(Image), typeof(Button));
+                int index = i;
+                buttons[i] = Control(names[c] + "Button" + i, panel.transform, () => changes[category](index));
                 At(buttons[i], -400 + 150 * i, -800);
                 UI("Icon", buttons[i].transform, typeof(Image)).transform.localScale = new Vector3(0.8f, 0.8f, 1);
             }
@@ -240,6 +268,13 @@ public static partial class Scenes
             bottom.InventoryPanelScroll[c] = UI(names[c] + "Scrollbar", panel.transform, typeof(Scrollbar)).GetComponent<Scrollbar>();
             SetCategory(doll, names[c], part, basement, template, buttons);
         }
+
+        // The doll wears the make-up chosen in the Make-up scene.
+        SetMakeUpHandler face = new GameObject("Face").AddComponent<SetMakeUpHandler>();
+        face.Chicks = UI("FaceChicks", canvas, typeof(Image)).GetComponent<Image>(); face.Lip = UI("FaceLips", canvas, typeof(Image)).GetComponent<Image>();
+        face.EyeBorder = UI("FaceEyeLiner", canvas, typeof(Image)).GetComponent<Image>(); face.EyeBack = UI("FaceEyeShadow", canvas, typeof(Image)).GetComponent<Image>();
+        face.RLens = UI("FaceRLens", canvas, typeof(Image)).GetComponent<Image>(); face.LLens = UI("FaceLLens", canvas, typeof(Image)).GetComponent<Image>();
+        face.ChickSprite = Layers[0]; face.eyebackSprite = Layers[1]; face.eyelinerSprite = Layers[2]; face.LipSprite = Layers[3];
     }
 
     static void SetCategory(DollClothChanger doll, string name, Image part, GameObject basement, GameObject template, GameObject[] buttons)
@@ -262,10 +297,16 @@ public static partial class Scenes
     public static void ReadyScene()
     {
         Transform canvas = SceneUI();
-        InSceneMenu(canvas);
+        InSceneMenu(canvas, Names.DressUpScene.ToString(), null);
         PhoenixCrossPromo promo = CrossPromo(canvas);
         canvas.Find("ScreenShot").GetComponent<ScreenShotAndShare>().PhoenixPromo = promo.gameObject;
         new GameObject("Resolution").AddComponent<ResoluationWiseSet>().gameArray = new ResetObj[0];
+
+        BackGroundChange background = new GameObject("Background").AddComponent<BackGroundChange>();
+        background.BGImage = UI("BackgroundImage", canvas, typeof(Image)).GetComponent<Image>();
+        background.BackGround = Art(3);
+        background._particle = Enumerable.Range(0, 3).Select(i => UI("BackgroundParticle" + i, canvas, typeof(ParticleSystem))).ToArray();
+        Control("BackgroundButton", canvas, background.ChangeBg);
 
         GameObject dollObject = UI("Doll", canvas, typeof(Image));
         SetAllImageToDoll doll = dollObject.AddComponent<SetAllImageToDoll>();
@@ -279,10 +320,6 @@ public static partial class Scenes
         PinchZoomPan zoom = dollObject.AddComponent<PinchZoomPan>();
         zoom.ZoomImage = (RectTransform)dollObject.transform;
         zoom.canvas = canvas.GetComponent<Canvas>();
-
-        BackGroundChange background = new GameObject("Background").AddComponent<BackGroundChange>();
-        background.BGImage = UI("BackgroundImage", canvas, typeof(Image)).GetComponent<Image>();
-        background.BackGround = Art(3);
-        background._particle = Enumerable.Range(0, 3).Select(i => UI("BackgroundParticle" + i, canvas, typeof(ParticleSystem))).ToArray();
+        Trigger(dollObject, zoom.MouseDown, zoom.MouseUp);
     }
 }

@@ -3,6 +3,8 @@
 using System;
 using AlneZo;
 using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
@@ -45,6 +47,32 @@ public static partial class Scenes
         return canvas.transform;
     }
 
+    /// <summary>A button on the object, wired to its handler as the scene file's onClick entries are.</summary>
+    public static GameObject Wire(GameObject go, params UnityAction[] clicks)
+    {
+        Button button = go.GetComponent<Button>() ?? go.AddComponent<Button>();
+        foreach (UnityAction click in clicks) button.onClick.AddListener(click);
+        return go;
+    }
+
+    public static GameObject Control(string name, Transform parent, params UnityAction[] clicks)
+    {
+        return Wire(UI(name, parent, typeof(Image)), clicks);
+    }
+
+    /// <summary>A press-and-release control: a pointer trigger with its down and up entries.</summary>
+    public static GameObject Trigger(GameObject go, UnityAction down, UnityAction up)
+    {
+        EventTrigger trigger = go.AddComponent<EventTrigger>();
+        foreach (var pair in new[] { Tuple.Create(EventTriggerType.PointerDown, down), Tuple.Create(EventTriggerType.PointerUp, up) })
+        {
+            var entry = new EventTrigger.Entry { eventID = pair.Item1 };
+            entry.callback.AddListener(data => pair.Item2());
+            trigger.triggers.Add(entry);
+        }
+        return go;
+    }
+
     public static Text Label(string name, Transform parent) { return UI(name, parent, typeof(Text)).GetComponent<Text>(); }
 
     public static GameObject Panel(string name, Transform parent)
@@ -64,6 +92,13 @@ public static partial class Scenes
         services.AddComponent<PhoenixNotification>();
         services.AddComponent<PhoenixNativeSystem>();
         services.AddComponent<MarketingScript>();
+        // One Facebook ads object for the run: it keeps its ad objects in instance fields.
+        if (FacebookAdsScript.Instance == null)
+        {
+            FacebookAdsScript facebook = services.AddComponent<FacebookAdsScript>();
+            facebook.BannerAdsGameObject = new GameObject("FacebookBanner");
+            facebook.BannerAdsGameObject.transform.SetParent(services.transform);
+        }
 
         var sound = new GameObject("SoundManager").AddComponent<SoundManager>();
         sound.BackgroundMusic = new AudioClip { name = "Music" };
@@ -92,8 +127,6 @@ public static partial class Scenes
         scene.AddComponent<GoogleAdsScript>();
         scene.AddComponent<NativeSharehandler>();
         scene.AddComponent<AndroidBackButtonHandler>();
-        FacebookAdsScript facebook = scene.AddComponent<FacebookAdsScript>();
-        facebook.BannerAdsGameObject = UI("FacebookBanner", canvas);
 
         HudScript hud = UI("Hud", canvas, typeof(HudScript)).GetComponent<HudScript>();
         hud.HudPanel = UI("HudPanel", hud.transform, typeof(Image));
@@ -108,18 +141,23 @@ public static partial class Scenes
             popUp.PopUpButtons[i] = UI("Button" + i, popUp.GameCustomPopupPanel.transform, typeof(Image), typeof(Button));
             Label("Text", popUp.PopUpButtons[i].transform);
             string param = i.ToString();
-            popUp.PopUpButtons[i].GetComponent<Button>().onClick.AddListener(() => popUp.CustomPopUpButtonClick(param));
+            Wire(popUp.PopUpButtons[i], popUp.ButtonClickSound, () => popUp.CustomPopUpButtonClick(param));
         }
+        Control("PopUpClose", popUp.GameCustomPopupPanel.transform, popUp.ButtonClickSound, popUp.CustomPopUpClose);
 
         PhoenixAdblock adblock = UI("PhoenixAdblock", canvas, typeof(PhoenixAdblock)).GetComponent<PhoenixAdblock>();
         adblock.PhoenixAdblockPanel = Panel("AdblockPanel", adblock.transform);
         adblock.OrTopText = Label("Top", adblock.PhoenixAdblockPanel.transform);
         adblock.OrBottomtext = Label("Bottom", adblock.PhoenixAdblockPanel.transform);
+        Control("AdblockRemoveAds", adblock.PhoenixAdblockPanel.transform, adblock.RemoveAdsButton);
+        Control("AdblockClose", adblock.PhoenixAdblockPanel.transform, adblock.CloseButton);
 
         PhoenixAdblockActivated activated = UI("PhoenixAdblockActivated", canvas, typeof(PhoenixAdblockActivated)).GetComponent<PhoenixAdblockActivated>();
         activated.PhoenixAdblockPanel = Panel("AdblockActivatedPanel", activated.transform);
         activated.OrToptext = Label("Top", activated.PhoenixAdblockPanel.transform);
         activated.OrBottomtext = Label("Bottom", activated.PhoenixAdblockPanel.transform);
+        Control("AdblockActivatedRemoveAds", activated.PhoenixAdblockPanel.transform, activated.RemoveAdsButton);
+        Control("AdblockActivatedClose", activated.PhoenixAdblockPanel.transform, activated.CloseButton);
         return canvas;
     }
 
@@ -143,23 +181,39 @@ public static partial class Scenes
         promo.AdjustmentObject = new[] { UI("MovedByPromo", canvas, typeof(Image)) };
         promo.UpdatePos = new Vector3(0, 120, 0);
         promo.GetComponent<Button>().onClick.AddListener(promo.PromoClick);
+        Control("PromoInfo", promoObject.transform, promo.GameAdsInfoButton);
         return promo;
     }
 
-    /// <summary>The in-scene menu of the Spa, Make-up, Dress-up and Ready scenes.</summary>
-    public static UIMenuHandler InSceneMenu(Transform canvas)
+    /// <summary>
+    /// The in-scene menu of the Spa, Make-up, Dress-up and Ready scenes; previous and next name
+    /// the scenes on either side (none after the last).
+    /// </summary>
+    public static UIMenuHandler InSceneMenu(Transform canvas, string previous, string next)
     {
         UIMenuHandler menu = UI("UIMenu", canvas, typeof(UIMenuHandler)).GetComponent<UIMenuHandler>();
+        Control("MenuOpen", menu.transform, menu.MenuOpenClick);
         menu.MenuOpenButton = UI("MenuPanel", menu.transform, typeof(Image), typeof(Animator));
-        menu.Musictoggle = UI("Music", menu.MenuOpenButton.transform, typeof(Image), typeof(Button)).GetComponent<Image>();
-        menu.Soundtoggle = UI("Sound", menu.MenuOpenButton.transform, typeof(Image), typeof(Button)).GetComponent<Image>();
+        Transform panel = menu.MenuOpenButton.transform;
+        menu.Musictoggle = Control("Music", panel, () => menu.MusicButtonClick(false)).GetComponent<Image>();
+        menu.Soundtoggle = Control("Sound", panel, () => menu.SoundButtonClick(false)).GetComponent<Image>();
         menu.BT_Music_On = Blank(); menu.BT_Music_Off = Blank(); menu.BT_Sound_On = Blank(); menu.BT_Sound_Off = Blank();
+        string scene = SceneManager.GetActiveScene().name;
+        Control("MenuClose", panel, menu.MenuCloseClick);
+        Control("Previous", panel, () => menu.PrivousButtonClick(previous));
+        if (next != null) Control("Next", panel, () => menu.NextButtonClick(next));
+        Control("Home", panel, menu.HomeButtonClick);
+        Control("Reset", panel, () => menu.ResetButtonClick(scene));
+        Control("MoreGames", panel, menu.MoreGamesButtonClick);
+        Control("RateUs", panel, menu.RateUsButtonClick);
+        Control("TakeScreenShot", panel, menu.ScreenShotButtonClick);
 
         ScreenShotAndShare shot = UI("ScreenShot", canvas, typeof(ScreenShotAndShare)).GetComponent<ScreenShotAndShare>();
         shot.ScreenShotPanel = Panel("ScreenShotPanel", shot.transform);
         shot.ScreenShotImage = UI("Preview", shot.ScreenShotPanel.transform, typeof(Image)).GetComponent<Image>();
         shot.TapClosePanel = UI("TapToClose", shot.ScreenShotPanel.transform, typeof(Image), typeof(Button));
         shot.TapClosePanel.GetComponent<Button>().onClick.AddListener(shot.CloseSSPanel);
+        Control("Share", shot.ScreenShotPanel.transform, shot.TaptoShare);
         shot.MenuPanel = menu.MenuOpenButton;
         shot.CloseOtherBtn = new[] { menu.Musictoggle.gameObject, menu.Soundtoggle.gameObject };
         return menu;
@@ -171,7 +225,8 @@ public static partial class Scenes
         Transform canvas = SceneUI();
         new GameObject("API").AddComponent<APIScript>();
         CrossPromo(canvas);
-        Menu(canvas);
+        SplashHandler menu = Menu(canvas);
+        Control("Play", menu.transform, menu.PlayButton);
 
         SplashSceneDollHandler doll = UI("Doll", canvas, typeof(SplashSceneDollHandler)).GetComponent<SplashSceneDollHandler>();
         doll.Eye = UI("Eye", doll.transform, typeof(Image));
@@ -200,19 +255,29 @@ public static partial class Scenes
     /// <summary>The scene selection: the main menu's scene buttons and Go Home.</summary>
     public static void SceneSelection()
     {
-        Menu(SceneUI());
+        SplashHandler menu = Menu(SceneUI());
+        foreach (PlayerManagment.SceneNames scene in new[] { PlayerManagment.SceneNames.SpaScene, PlayerManagment.SceneNames.MakeUpScene,
+            PlayerManagment.SceneNames.DressUpScene, PlayerManagment.SceneNames.ReadyScene })
+            Control(scene + "Button", menu.transform, () => menu.SceneSelectionButton(scene.ToString()));
+        Control("GoHome", menu.transform, menu.GoHomeButton);
     }
 
     /// <summary>The main menu's buttons, toggles and the make-up layers that Play clears.</summary>
     public static SplashHandler Menu(Transform canvas)
     {
         SplashHandler menu = UI("Menu", canvas, typeof(SplashHandler)).GetComponent<SplashHandler>();
-        menu.MusicBtnToggle = UI("Music", menu.transform, typeof(Image), typeof(Button)).GetComponent<Image>();
-        menu.SoundBtnToggle = UI("Sound", menu.transform, typeof(Image), typeof(Button)).GetComponent<Image>();
+        menu.MusicBtnToggle = Control("Music", menu.transform, () => menu.UpdateMusicButtons(false)).GetComponent<Image>();
+        menu.SoundBtnToggle = Control("Sound", menu.transform, () => menu.UpdateMuteButtons(false)).GetComponent<Image>();
         menu.BT_Music_On = Blank(); menu.BT_Music_Off = Blank(); menu.BT_Sound_On = Blank(); menu.BT_Sound_Off = Blank();
-        menu.FacebookButton = UI("Facebook", menu.transform, typeof(Image), typeof(Button));
-        menu.MenuFacebookRestore = UI("FacebookRestore", menu.transform, typeof(Image), typeof(Button)).GetComponent<Image>();
+        menu.FacebookButton = UI("Facebook", menu.transform, typeof(Image), typeof(FacebookLike));
+        FacebookLike like = menu.FacebookButton.GetComponent<FacebookLike>();
+        Wire(menu.FacebookButton, like.ButtonClickSound, like.FaceookButton);
+        menu.MenuFacebookRestore = Control("FacebookRestore", menu.transform, menu.ReStoreButton).GetComponent<Image>();
         menu.FacebookImage = Blank(); menu.RestoreImage = Blank();
+        Control("RateUs", menu.transform, menu.RateUsButton);
+        Control("MoreGames", menu.transform, menu.MoreGameButton);
+        Control("RemoveAds", menu.transform, menu.RemoveAdsButton);
+        Control("Share", menu.transform, menu.ShareApp);
         menu.ChicksSprite = Layers[0]; menu.EyeShadowSprite = Layers[1]; menu.EyeLinerSprite = Layers[2]; menu.LipstickSprite = Layers[3];
         return menu;
     }

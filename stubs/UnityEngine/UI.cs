@@ -59,6 +59,7 @@ namespace UnityEngine.UI
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
 
     public class UnityEvent
     {
@@ -66,17 +67,43 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction call) { listeners.Add(call); }
         public void Invoke() { foreach (UnityAction a in listeners.ToList()) a(); }
     }
+
+    public class UnityEvent<T0>
+    {
+        readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
+        public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
+        public void Invoke(T0 arg0) { foreach (UnityAction<T0> a in listeners.ToList()) a(arg0); }
+    }
 }
 
 namespace UnityEngine.EventSystems
 {
-    public class PointerEventData
+    public class BaseEventData { }
+    public class PointerEventData : BaseEventData
     {
         public Vector2 position { get; set; }
     }
     public interface IPointerDownHandler { void OnPointerDown(PointerEventData eventData); }
     public interface IPointerUpHandler { void OnPointerUp(PointerEventData eventData); }
     public interface IPointerExitHandler { void OnPointerExit(PointerEventData eventData); }
+
+    public enum EventTriggerType { PointerDown, PointerUp }
+
+    /// <summary>A scene's pointer trigger: its entries run when the pointer goes down on the object and up again.</summary>
+    public class EventTrigger : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
+    {
+        public class TriggerEvent : UnityEvent<BaseEventData> { }
+        public class Entry
+        {
+            public EventTriggerType eventID;
+            public TriggerEvent callback = new TriggerEvent();
+        }
+        public List<Entry> triggers = new List<Entry>();
+
+        public void OnPointerDown(PointerEventData eventData) { Run(EventTriggerType.PointerDown, eventData); }
+        public void OnPointerUp(PointerEventData eventData) { Run(EventTriggerType.PointerUp, eventData); }
+        void Run(EventTriggerType id, BaseEventData data) { foreach (Entry e in triggers.ToList()) if (e.eventID == id) e.callback.Invoke(data); }
+    }
 }
 
 namespace UnityEngine.SceneManagement
