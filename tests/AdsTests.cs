@@ -91,6 +91,31 @@ public class AdsTests
     }
 
     [Fact]
+    public void FacebookAdsOutliveTheSceneTheyWereLoadedIn()
+    {
+        Installed();
+        FacebookAdsScript.Instance.ShowBanner();
+        Engine.Step();
+        AudienceNetwork.AdView banner = AudienceNetwork.StandIn.Banners.Single();
+        Assert.NotNull(banner.ShownAt);
+        Host.Load(PlayerManagment.SceneNames.SceneSelection);
+        // Facebook first where its filter matches the device's country.
+        PhoenixAdsModel.Is_FbPriority = false;
+        PhoenixAdsModel.Facebook_Filter_Country = new List<string> { "IN" };
+        PlayerManagment.GameInterstitialTime = DateTime.Now.AddMinutes(-5).Ticks.ToString();
+        Host.Press("SpaSceneButton");
+        Engine.Step();
+        Assert.True(banner.Disposed);
+        Assert.True(FacebookAdsScript.isInterstrialLoaded);
+
+        PlayerManagment.GameInterstitialTime = DateTime.Now.AddMinutes(-5).Ticks.ToString();
+        Host.Press("Next");
+        Assert.True(AudienceNetwork.StandIn.Interstitials.Single().Shown);
+        Engine.Step();
+        Assert.Equal("MakeUpScene", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
     public void AnInterstitialIsRequestedWhenNoneIsLoadedAndShownOnceLoaded()
     {
         Installed();
@@ -187,7 +212,7 @@ public class AdsTests
         Engine.Step();
         Assert.True(adblock.PhoenixAdblockPanel.activeSelf);
         Assert.Contains("for 1 hour", adblock.OrTopText.text);
-        adblock.RemoveAdsButton();
+        Host.Press("AdblockRemoveAds");
         Engine.Step();
         Assert.False(adblock.PhoenixAdblockPanel.activeSelf);
         Assert.Equal(new[] { PlayerManagment.RemoveAdsAndroidPurchaseKey }, UnityEngine.Purchasing.StandIn.Asked);
@@ -199,7 +224,7 @@ public class AdsTests
             Assert.Equal(close == 3, adblock.PhoenixAdblockPanel.activeSelf);
         }
         PlayerManagment.GameInterstitialTime = string.Empty;
-        adblock.CloseButton();
+        Host.Press("AdblockClose");
         Assert.False(adblock.PhoenixAdblockPanel.activeSelf);
         Assert.NotEqual(string.Empty, PlayerManagment.GameInterstitialTime);
     }

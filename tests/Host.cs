@@ -88,6 +88,23 @@ public static class Host
         Engine.Run(seconds);
     }
 
+    /// <summary>A player's tap on the control of that name in the loaded scene; a disabled button does nothing.</summary>
+    public static void Press(string name)
+    {
+        GameObject control = GameObject.Find(name);
+        Assert.True(control != null, name + " is not in the scene");
+        UnityEngine.UI.Button button = control.GetComponent<UnityEngine.UI.Button>();
+        if (button.enabled) button.onClick.Invoke();
+    }
+
+    /// <summary>The pointer at a point of the screen, held or not, for some frames.</summary>
+    public static void Pointer(Vector3 at, bool held, int frames = 1)
+    {
+        Input.mousePosition = at;
+        Input.SetMouseButton(held);
+        for (int i = 0; i < frames; i++) Engine.Step();
+    }
+
     public static string Stored(PhoenixDatabaseKey.DatabaseKey key) { return DatabaseScript.GetData(key); }
 
     public static T Find<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType<T>(); }

@@ -19,8 +19,8 @@ public class MenuTests
         Host.Launch();
         SplashHandler menu = SplashHandler.Instance;
         Assert.Same(menu.BT_Music_On, menu.MusicBtnToggle.sprite);
-        menu.UpdateMusicButtons(false);
-        menu.UpdateMuteButtons(false);
+        Host.Press("Music");
+        Host.Press("Sound");
         Assert.Same(menu.BT_Music_Off, menu.MusicBtnToggle.sprite);
         Assert.Same(menu.BT_Sound_Off, menu.SoundBtnToggle.sprite);
         Assert.False(SoundManager.Instance.GetComponents<AudioSource>()[0].isPlaying);
@@ -29,7 +29,7 @@ public class MenuTests
         menu = SplashHandler.Instance;
         Assert.Same(menu.BT_Music_Off, menu.MusicBtnToggle.sprite);
         Assert.Same(menu.BT_Sound_Off, menu.SoundBtnToggle.sprite);
-        menu.UpdateMusicButtons(false);
+        Host.Press("Music");
         Assert.True(SoundManager.Instance.GetComponents<AudioSource>()[0].isPlaying);
     }
 
@@ -40,7 +40,7 @@ public class MenuTests
         foreach (Sprite layer in Scenes.Layers) layer.texture.SetPixel(3, 3, Color.black);
         PlayerManagment.LensIndex = 2;
 
-        SplashHandler.Instance.PlayButton();
+        Host.Press("Play");
         Engine.Step();
 
         Assert.All(Scenes.Layers, layer => Assert.Equal(Color.clear, layer.texture.GetPixel(3, 3)));
@@ -54,8 +54,8 @@ public class MenuTests
         Host.Launch();
         Host.Load(S.SceneSelection);
         PlayerManagment.DressUpButtonSelectedIndex = 4;
-        SplashHandler.Instance.SceneSelectionButton(S.DressUpScene.ToString());
-        SplashHandler.Instance.SceneSelectionButton(S.MakeUpScene.ToString());
+        Host.Press("DressUpSceneButton");
+        Host.Press("MakeUpSceneButton");
         Engine.Step();
         Assert.Equal(S.DressUpScene.ToString(), Scene);
         Assert.True(PlayerManagment.IsDressUpReset);
@@ -63,13 +63,13 @@ public class MenuTests
         Assert.Equal(0, PlayerManagment.DressUpButtonSelectedIndex);
 
         Host.Load(S.SceneSelection);
-        SplashHandler.Instance.SceneSelectionButton(S.MakeUpScene.ToString());
+        Host.Press("MakeUpSceneButton");
         Assert.True(PlayerManagment.IsMakeUpReset);
         Engine.Step();
         Assert.Equal(S.MakeUpScene.ToString(), Scene);
 
         Host.Load(S.SceneSelection);
-        SplashHandler.Instance.GoHomeButton();
+        Host.Press("GoHome");
         Engine.Step();
         Assert.Equal(S.SplashScene.ToString(), Scene);
         Assert.True(PlayerManagment.isRemovePopUpShow);
@@ -79,10 +79,10 @@ public class MenuTests
     public void TheSharedButtonRestoresOnIOSAndOpensFacebookOnAndroid()
     {
         Host.Launch();
-        SplashHandler.Instance.ReStoreButton();
+        Host.Press("FacebookRestore");
         Assert.Equal(PlayerManagment.FacebookPageLink, Application.OpenedUrls.Last());
         AndroidDevice.InstalledPackages.Add("com.facebook.katana");
-        SplashHandler.Instance.FaceookButton();
+        Host.Press("FacebookRestore");
         Assert.Equal(PlayerManagment.FbAppAndroidId, Application.OpenedUrls.Last());
         Assert.Same(SplashHandler.Instance.FacebookImage, SplashHandler.Instance.MenuFacebookRestore.sprite);
 
@@ -90,7 +90,7 @@ public class MenuTests
         Assert.False(SplashHandler.Instance.FacebookButton.activeSelf);
         Engine.Run(1);
         Assert.True(SplashHandler.Instance.FacebookButton.activeSelf);
-        SplashHandler.Instance.ReStoreButton();
+        Host.Press("FacebookRestore");
         Engine.Step();
         Assert.Equal("Restore Successfully.", CustomPopUpScript.Instance.PopUpText.text);
     }
@@ -103,8 +103,9 @@ public class MenuTests
         {
             Host.Launch(RuntimePlatform.IPhonePlayer, online: true);
             DatabaseScript.SetData(K.KAppInstalledTime, DateTime.Now.AddDays(-20).Ticks.ToString());
+            Host.Load(S.SceneSelection);
             UnityEngine.Random.Source = new System.Random(run);
-            SplashHandler.Instance.GoHomeButton();
+            Host.Press("GoHome");
             Engine.Step();
             if (PlayerManagment.NativeType == PlayerManagment.NativePopType.HomeRemoveAds) offers++;
         }
@@ -114,7 +115,8 @@ public class MenuTests
         DatabaseScript.SetData(K.KAppInstalledTime, DateTime.Now.AddDays(-20).Ticks.ToString());
         for (int run = 0; run < 6; run++)
         {
-            SplashHandler.Instance.GoHomeButton();
+            Host.Load(S.SceneSelection);
+            Host.Press("GoHome");
             Engine.Step();
             Assert.NotEqual(PlayerManagment.NativePopType.HomeRemoveAds, PlayerManagment.NativeType);
         }
@@ -139,23 +141,23 @@ public class MenuTests
     public void TheInSceneMenuOpensClosesAndMovesBetweenScenes()
     {
         Host.Launch();
-        Host.Load(S.DressUpScene);
+        Host.Load(S.SpaScene);
         Animator panel = UIMenuHandler.Instance.MenuOpenButton.GetComponent<Animator>();
         Assert.Equal(new[] { "UIMenu_Panel_Close" }, panel.played);
         Assert.Equal(0.5f, panel.speed);
-        UIMenuHandler.Instance.MenuOpenClick();
+        Host.Press("MenuOpen");
         Assert.Equal(1.2f, panel.speed);
-        UIMenuHandler.Instance.MenuCloseClick();
+        Host.Press("MenuClose");
         Assert.Equal(2, panel.played.Count);
 
         PlayerManagment.LensIndex = 3;
-        UIMenuHandler.Instance.NextButtonClick(S.MakeUpScene.ToString());
+        Host.Press("Next");
         Assert.True(PlayerManagment.IsMakeUpReset);
         Assert.Equal(-1, PlayerManagment.LensIndex);
         Engine.Step();
         Assert.Equal(S.MakeUpScene.ToString(), Scene);
 
-        UIMenuHandler.Instance.PrivousButtonClick(S.SpaScene.ToString());
+        Host.Press("Previous");
         Assert.True(PlayerManagment.IsPrivousSceneLoad);
         Assert.False(PlayerManagment.IsMakeUpReset || PlayerManagment.IsSpaReset || PlayerManagment.IsDressUpReset);
         Engine.Step();
@@ -168,17 +170,17 @@ public class MenuTests
         Host.Launch();
         Host.Load(S.DressUpScene);
         UIMenuHandler menu = UIMenuHandler.Instance;
-        menu.RateUsButtonClick();
+        Host.Press("RateUs");
         Assert.Equal(PlayerManagment.InternetMessage, CustomPopUpScript.Instance.PopUpText.text);
-        menu.MoreGamesButtonClick();
+        Host.Press("MoreGames");
         Assert.Equal(PlayerManagment.MoreGamesMessage, CustomPopUpScript.Instance.PopUpText.text);
 
         CommonScript.Instance.SetButtonClickEnable();
-        menu.MusicButtonClick(false);
+        Host.Press("Music");
         Assert.False(SoundManager.Instance.IsMusicOff());
         CommonScript.Instance.ResetButtonClickPress();
-        menu.MusicButtonClick(false);
-        menu.SoundButtonClick(false);
+        Host.Press("Music");
+        Host.Press("Sound");
         Assert.True(SoundManager.Instance.IsMusicOff());
         Assert.Same(menu.BT_Music_Off, menu.Musictoggle.sprite);
         Assert.Same(menu.BT_Sound_Off, menu.Soundtoggle.sprite);
@@ -190,7 +192,7 @@ public class MenuTests
         Host.Launch();
         Screen.width = 40; Screen.height = 60;
         Host.Load(S.DressUpScene);
-        UIMenuHandler.Instance.ScreenShotButtonClick();
+        Host.Press("TakeScreenShot");
         Assert.Equal("ScreenShot", SoundManager.Instance.GetComponents<AudioSource>()[1].played.Last().name);
         Engine.Run(0.2f);
 

@@ -79,7 +79,7 @@ public class PopUpTests
         Engine.Step();
         Request(Type.HomeRemoveAds, 1);
         CustomPopUpScript.CustomPopUpButtonClickEvent = "RemoveAds";
-        PopUp.CustomPopUpButtonClick("1");
+        Click(1);
         Assert.Equal(2, UnityEngine.Purchasing.StandIn.Asked.Count);
     }
 
@@ -89,25 +89,26 @@ public class PopUpTests
         Host.Launch();
         Host.Load(PlayerManagment.SceneNames.DressUpScene);
         PlayerManagment.DressUpSelectedIndex = 3;
-        UIMenuHandler.Instance.ResetButtonClick(PlayerManagment.SceneNames.DressUpScene.ToString());
+        Host.Press("Reset");
         Click(2);
         Engine.Step();
         Assert.Equal(3, PlayerManagment.DressUpSelectedIndex);
 
-        Request(Type.ResetPage, 1);
+        Host.Press("Reset");
+        Click(1);
         Assert.Equal(0, PlayerManagment.DressUpSelectedIndex);
         Assert.True(PlayerManagment.IsDressUpReset);
         Engine.Step();
         Assert.Contains("Scene loaded: DressUpScene", Engine.Log.Last(l => l.StartsWith("Scene")));
 
-        UIMenuHandler.Instance.HomeButtonClick();
-        PopUp.CustomPopUpClose();
+        Host.Press("Home");
+        Host.Press("PopUpClose");
         Assert.False(Open);
         Assert.Equal(Type.None, PlayerManagment.NativeType);
         Engine.Step();
         Assert.Equal("DressUpScene", SceneManager.GetActiveScene().name);
 
-        UIMenuHandler.Instance.HomeButtonClick();
+        Host.Press("Home");
         Click(1);
         Engine.Step();
         Assert.Equal("SplashScene", SceneManager.GetActiveScene().name);
@@ -133,11 +134,11 @@ public class PopUpTests
     public void RateUsAndMoreGamesButtonsOpenTheirPopUps()
     {
         Host.Launch(RuntimePlatform.IPhonePlayer);
-        PhoenixNativeSystem.Instance.RateUsButton();
+        Host.Press("RateUs");
         Assert.Equal(PlayerManagment.RatingMessage, PopUp.PopUpText.text);
         Assert.True(PopUp.PopUpButtons[2].activeSelf);
 
-        PhoenixNativeSystem.Instance.MoreGamesButton();
+        Host.Press("MoreGames");
         Assert.Equal(PlayerManagment.MoreGamesMessage, PopUp.PopUpText.text);
         Click(1);
         Assert.Equal(new[] { PlayerManagment.AppStoreHomepage }, Application.OpenedUrls);
