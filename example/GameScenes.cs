@@ -310,7 +310,8 @@ public static partial class Scenes
 
         GameObject dollObject = UI("Doll", canvas, typeof(Image));
         SetAllImageToDoll doll = dollObject.AddComponent<SetAllImageToDoll>();
-        Image Part(string name) { return UI(name, dollObject.transform, typeof(Image)).GetComponent<Image>(); }
+        // The parts let the pointer through to the doll, which pans and zooms.
+        Image Part(string name) { Image part = UI(name, dollObject.transform, typeof(Image)).GetComponent<Image>(); part.raycastTarget = false; return part; }
         doll.chicks = Part("Chicks"); doll.lip = Part("Lips"); doll.eyeBorder = Part("EyeLiner"); doll.eyeBack = Part("EyeShadow");
         doll.rLens = Part("RLens"); doll.lLens = Part("LLens"); doll.dress = Part("Dress"); doll.hair = Part("Hair");
         doll.neckless = Part("NeckLess"); doll.Bindi = Part("Bindi"); doll.Nosering = Part("NoseRing"); doll.Tika = Part("Tika");

@@ -20,14 +20,22 @@ public class DollTests
         Host.Load(S.DressUpScene);
     }
 
+    /// <summary>The player opens a category and taps one of its items.</summary>
+    static void Choose(string category, int item)
+    {
+        Host.Press(category + "Category");
+        Engine.Step();
+        Host.Press(category + "Button" + item);
+    }
+
     [Fact]
     public void AChosenDressFliesToTheDollAndSparkles()
     {
         DressUpScene();
         Assert.Equal(0, PlayerManagment.dressIndx);
-        Doll.DressChange(2);
+        Host.Press("DressButton2");
         Assert.Equal(1, Doll.DressBasement.transform.childCount);
-        Doll.HairChange(1);
+        Choose("Hair", 1);
         Assert.Equal(0, PlayerManagment.hairIndx);
 
         Engine.Run(1);
@@ -37,7 +45,7 @@ public class DollTests
         Assert.Equal(0, Doll.DressBasement.transform.childCount);
         Assert.Equal("Particle", SoundManager.Instance.GetComponents<AudioSource>()[1].played.Last().name);
 
-        Doll.DressChange(2);
+        Choose("Dress", 2);
         Assert.Equal(0, Doll.DressBasement.transform.childCount);
     }
 
@@ -45,25 +53,25 @@ public class DollTests
     public void EveryCategoryDressesItsPartAndIndexZeroHidesTheSparkle()
     {
         DressUpScene();
-        var changes = new List<Tuple<Action<int>, Image, Sprite[]>>
+        var changes = new List<Tuple<string, Image, Sprite[]>>
         {
-            Tuple.Create<Action<int>, Image, Sprite[]>(Doll.NeckLessChange, Doll.NeckLess, ArrayManager.Instance.necklessArray),
-            Tuple.Create<Action<int>, Image, Sprite[]>(Doll.BindiChange, Doll.Bindi, ArrayManager.Instance.BindiArray),
-            Tuple.Create<Action<int>, Image, Sprite[]>(Doll.NoseRingChange, Doll.NoseRing, ArrayManager.Instance.NoseRingArray),
-            Tuple.Create<Action<int>, Image, Sprite[]>(Doll.TikaChange, Doll.Tika, ArrayManager.Instance.TikaArray),
-            Tuple.Create<Action<int>, Image, Sprite[]>(Doll.EairringChange, Doll.Earring, ArrayManager.Instance.earringArray),
-            Tuple.Create<Action<int>, Image, Sprite[]>(Doll.BackChange, Doll.Back, ArrayManager.Instance.backArray),
-            Tuple.Create<Action<int>, Image, Sprite[]>(Doll.BanglesChange, Doll.Bangles, ArrayManager.Instance.banglesArray),
-            Tuple.Create<Action<int>, Image, Sprite[]>(Doll.waistbandChange, Doll.WaistBand, ArrayManager.Instance.waistbandArray),
+            Tuple.Create("NeckLess", Doll.NeckLess, ArrayManager.Instance.necklessArray),
+            Tuple.Create("Bindi", Doll.Bindi, ArrayManager.Instance.BindiArray),
+            Tuple.Create("NoseRing", Doll.NoseRing, ArrayManager.Instance.NoseRingArray),
+            Tuple.Create("Tika", Doll.Tika, ArrayManager.Instance.TikaArray),
+            Tuple.Create("Earring", Doll.Earring, ArrayManager.Instance.earringArray),
+            Tuple.Create("Back", Doll.Back, ArrayManager.Instance.backArray),
+            Tuple.Create("Bangles", Doll.Bangles, ArrayManager.Instance.banglesArray),
+            Tuple.Create("WaistBand", Doll.WaistBand, ArrayManager.Instance.waistbandArray),
         };
         foreach (var change in changes)
         {
-            change.Item1(3);
+            Choose(change.Item1, 3);
             Engine.Run(1);
             Assert.Same(change.Item3[3], change.Item2.sprite);
             Assert.True(change.Item2.transform.GetChild(0).gameObject.activeSelf);
         }
-        Doll.BindiChange(0);
+        Choose("Bindi", 0);
         Engine.Run(1);
         Assert.False(Doll.Bindi.transform.GetChild(0).gameObject.activeSelf);
     }
@@ -72,13 +80,14 @@ public class DollTests
     public void ChoicesAreKeptAcrossScenesAndResetOnRequest()
     {
         DressUpScene();
-        Doll.TikaChange(4);
+        Choose("Tika", 4);
         Engine.Run(1);
-        UIMenuHandler.Instance.NextButtonClick(S.ReadyScene.ToString());
+        Host.Press("Next");
         Engine.Step();
-        UIMenuHandler.Instance.PrivousButtonClick(S.DressUpScene.ToString());
+        Host.Press("Previous");
         Engine.Run(0.2f);
         Assert.Same(ArrayManager.Instance.TikaArray[4], Doll.Tika.sprite);
+        Assert.Same(Scenes.Layers[3], UnityEngine.Object.FindObjectOfType<SetMakeUpHandler>().Lip.sprite);
 
         PlayerManagment.IsDressUpReset = true;
         Host.Load(S.DressUpScene);
@@ -90,12 +99,12 @@ public class DollTests
     {
         DressUpScene();
         DatabaseScript.SetData(K.KAppInstalledTime, DateTime.Now.AddDays(-16).Ticks.ToString());
-        Doll.DressChange(2);
-        Doll.HairChange(2);
+        Host.Press("DressButton2");
+        Choose("Hair", 2);
         Assert.Equal(0, PlayerManagment.dressIndx);
         Assert.Equal(0, PlayerManagment.hairIndx);
         Assert.Equal(PlayerManagment.RatingMessage, CustomPopUpScript.Instance.PopUpText.text);
-        Doll.BindiChange(2);
+        Choose("Bindi", 2);
         Assert.Equal(2, PlayerManagment.BindiIndx);
     }
 
@@ -105,7 +114,7 @@ public class DollTests
         DressUpScene();
         BottomToolSelection tools = BottomToolSelection.Instance;
         Assert.True(tools.InventoryPanelSelection[0].activeSelf);
-        tools.ToolSelection(4);
+        Host.Press("NoseRingCategory");
         Engine.Run(1);
         Assert.True(tools.InventoryPanelSelection[4].activeSelf);
         Assert.Equal(1, tools.InventoryPanelSelection.Count(p => p.activeSelf));
@@ -151,7 +160,7 @@ public class DollTests
         Touch(new Touch { fingerId = 0, phase = TouchPhase.Began, position = new Vector2(100, 100) });
         Assert.Equal(start, zoom.transform.localPosition);
 
-        zoom.MouseDown();
+        Host.Pointer(zoom.transform.position, true);
         Touch(new Touch { fingerId = 0, phase = TouchPhase.Began, position = new Vector2(100, 100) });
         Touch(new Touch { fingerId = 0, phase = TouchPhase.Moved, position = new Vector2(110, 105), deltaPosition = new Vector2(10, 5) });
         Assert.Equal(start + new Vector3(10, 5, 0), zoom.transform.localPosition);
@@ -162,12 +171,12 @@ public class DollTests
         float max = 1.5f * ResoluationWiseSet.Instance.scal;
         Assert.Equal(max, zoom.ZoomImage.localScale.x, 4);
 
-        zoom.MouseUp();
+        Host.Pointer(zoom.transform.position, false);
         Touch(new Touch { fingerId = 0, phase = TouchPhase.Moved, position = new Vector2(110, 105), deltaPosition = new Vector2(10, 5) });
         Assert.Equal(start + new Vector3(10, 5, 0), zoom.transform.localPosition);
 
         PlayerManagment.isZoomEnable = false;
-        zoom.MouseDown();
+        Host.Pointer(zoom.transform.position, true);
         Touch(new Touch { fingerId = 0, phase = TouchPhase.Moved, position = new Vector2(110, 105), deltaPosition = new Vector2(10, 5) });
         Assert.Equal(start + new Vector3(10, 5, 0), zoom.transform.localPosition);
     }
@@ -179,7 +188,7 @@ public class DollTests
         BackGroundChange background = UnityEngine.Object.FindObjectOfType<BackGroundChange>();
         foreach (int expected in new[] { 1, 2, 0 })
         {
-            background.ChangeBg();
+            Host.Press("BackgroundButton");
             Assert.Same(background.BackGround[expected], background.BGImage.sprite);
             Assert.Equal(expected, Array.FindIndex(background._particle, p => p.activeSelf));
             Assert.Single(background._particle, p => p.activeSelf);
@@ -195,7 +204,7 @@ public class DollTests
         int banners = GoogleMobileAds.Api.StandIn.Banners.Count;
         Assert.True(GoogleAdsScript.bannerView.Shown);
 
-        UIMenuHandler.Instance.ScreenShotButtonClick();
+        Host.Press("TakeScreenShot");
         Assert.True(GoogleAdsScript.bannerView.Destroyed);
         Assert.Equal(RenderMode.ScreenSpaceCamera, PinchZoomPan.Instance.canvas.renderMode);
         Assert.False(ScreenShotAndShare.Instance.PhoenixPromo.activeSelf);
@@ -204,13 +213,13 @@ public class DollTests
         Assert.True(ScreenShotAndShare.Instance.PhoenixPromo.activeSelf);
         Assert.False(PlayerManagment.isZoomEnable);
 
-        ScreenShotAndShare.Instance.TaptoShare();
+        Host.Press("Share");
         string intent = AndroidDevice.StartedActivities.Single().ToString();
         Assert.Contains("ScreenShot.png", intent);
         Assert.Contains(PlayerManagment.shareMsgAndroid, intent);
 
         Engine.Run(1.5f);
-        ScreenShotAndShare.Instance.TapClosePanel.GetComponent<Button>().onClick.Invoke();
+        Host.Press("TapToClose");
         Assert.False(ScreenShotAndShare.Instance.ScreenShotPanel.activeSelf);
         Assert.True(PlayerManagment.isZoomEnable);
         Assert.Equal(RenderMode.ScreenSpaceOverlay, PinchZoomPan.Instance.canvas.renderMode);

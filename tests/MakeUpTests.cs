@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using AlneZo;
 using UnityEngine;
@@ -17,12 +18,7 @@ public class MakeUpTests
         Host.Load(S.MakeUpScene);
     }
 
-    static void Pointer(Vector3 at, bool held, int frames = 1)
-    {
-        Input.mousePosition = at;
-        Input.SetMouseButton(held);
-        for (int i = 0; i < frames; i++) Engine.Step();
-    }
+    static void Pointer(Vector3 at, bool held, int frames = 1) { Host.Pointer(at, held, frames); }
 
     /// <summary>The screen point over a pixel of a layer.</summary>
     static Vector3 Over(Image layer, int x, int y) { return layer.transform.position + new Vector3(x, y, 0); }
@@ -56,10 +52,10 @@ public class MakeUpTests
         Assert.True(ListScrolls);
 
         Vector2 eraserRest = lips.Eraser.GetComponent<RectTransform>().anchoredPosition;
-        lips.ActiveShadowBrush("Eraser");
-        Pointer(Over(lips.LipsTickImage, 60, 60), false);
+        Pointer(lips.Eraser.transform.position, true);
+        Pointer(Over(lips.LipsTickImage, 60, 60), true);
         Assert.Equal(Color.clear, layer.GetPixel(10, 10));
-        lips.DeActiveShadowBrush();
+        Pointer(Over(lips.LipsTickImage, 60, 60), false);
         Assert.Equal(eraserRest, lips.Eraser.GetComponent<RectTransform>().anchoredPosition);
     }
 
@@ -79,7 +75,7 @@ public class MakeUpTests
         MakeUpScene();
         ChicksDraw chicks = ChicksDraw.Instance;
         Input.mousePosition = new Vector3(100, 100, 0);
-        chicks.ChicksChange(1);
+        Host.Press("ChicksSwatch1");
         Assert.Same(chicks.Brush[1], chicks.ChicksBrush.GetComponent<Image>().sprite);
         Assert.False(chicks.OriginalChicksBrush[1].activeSelf);
         Assert.True(chicks.OriginalChicksBrush[0].activeSelf);
@@ -102,18 +98,16 @@ public class MakeUpTests
         shadow.OriginalShadow[0].texture.SetPixel(6, 6, Red);
         liner.OriginalLiner[0].texture.SetPixel(7, 7, Red);
 
-        chicks.ChicksChange(0);
-        chicks.ActiveChicksBrush("ChicksBrush");
-        Pointer(Over(chicks.ChicksImage, 5, 5), true);
-        chicks.DeActiveChicksBrush();
-        shadow.ShadowChange(0);
-        shadow.ActiveShadowBrush("BackBrush");
-        Pointer(Over(shadow.EyeShadowImage, 6, 6), true);
-        shadow.DeActiveShadowBrush();
-        liner.LinerChange(0);
-        liner.ActiveLinerBrush("BorderBrush");
-        Pointer(Over(liner.EyeLinerImage, 7, 7), true);
-        liner.DeActiveLinerBrush();
+        // Each colour is chosen, its brush slides to rest, then the pointer takes it, paints and lets go.
+        foreach (var layer in new[] { Tuple.Create("ChicksSwatch0", chicks.ChicksBrush, chicks.ChicksImage, 5),
+            Tuple.Create("EyeShadowSwatch0", shadow.BackBrush, shadow.EyeShadowImage, 6), Tuple.Create("EyeLinerSwatch0", liner.BorderBrush, liner.EyeLinerImage, 7) })
+        {
+            Host.Press(layer.Item1);
+            Engine.Run(2);
+            Pointer(layer.Item2.transform.position, true);
+            Pointer(Over(layer.Item3, layer.Item4, layer.Item4), true);
+            Pointer(Over(layer.Item3, layer.Item4, layer.Item4), false);
+        }
 
         Assert.Equal(Red, chicks.ChicksImage.sprite.texture.GetPixel(5, 5));
         Assert.Equal(Red, shadow.EyeShadowImage.sprite.texture.GetPixel(6, 6));
@@ -121,8 +115,8 @@ public class MakeUpTests
         Assert.Equal(Color.clear, LipsTickDraw.Instance.LipsTickImage.sprite.texture.GetPixel(5, 5));
         Assert.True(ListScrolls);
 
-        UIMenuHandler.Instance.ResetButtonClick(S.MakeUpScene.ToString());
-        CustomPopUpScript.Instance.CustomPopUpButtonClick("1");
+        Host.Press("Reset");
+        Host.Press("Button1");
         Assert.Equal(Color.clear, chicks.ChicksImage.sprite.texture.GetPixel(5, 5));
         Assert.Equal(Color.clear, liner.EyeLinerImage.sprite.texture.GetPixel(7, 7));
     }
@@ -133,15 +127,15 @@ public class MakeUpTests
         MakeUpScene();
         LensChangeImageHandler lens = LensChangeImageHandler.Instance;
         Assert.False(lens.RLens.gameObject.activeSelf);
-        lens.ChangeImageTool(2);
-        lens.ChangeImageTool(2);
+        Host.Press("LensButton");
+        Host.Press("Lens2");
+        Host.Press("Lens2");
         Assert.Equal(2, PlayerManagment.LensIndex);
         Assert.Same(ArrayManager.Instance.LensArray[2], lens.LLens.sprite);
         Assert.True(lens.RLens.gameObject.activeSelf);
         Assert.Equal(1, lens.RLens.transform.GetChild(0).GetComponent<ParticleSystem>().plays);
         Assert.Equal("Particle", SoundManager.Instance.GetComponents<AudioSource>()[1].played.Single().name);
 
-        lens.OpenLensPanel();
         Engine.Run(2);
         Assert.False(PlayerManagment.IsLensScroll);
         Assert.True(lens.LensScrollbar.value >= 0.99999f);
@@ -158,8 +152,8 @@ public class MakeUpTests
         Host.Launch();
         Screen.width = 40; Screen.height = 60;
         Host.Load(S.MakeUpScene);
-        LensChangeImageHandler.Instance.OpenLensPanel();
-        UIMenuHandler.Instance.ScreenShotButtonClick();
+        Host.Press("LensButton");
+        Host.Press("TakeScreenShot");
         Assert.False(LensChangeImageHandler.Instance.LensPanel.activeSelf);
         Engine.Run(0.2f);
         Assert.True(ScreenShotAndShare.Instance.ScreenShotPanel.activeSelf);

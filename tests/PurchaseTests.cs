@@ -15,7 +15,7 @@ public class PurchaseTests
     public void APaidPurchaseRemovesTheAds()
     {
         Host.Launch(online: true);
-        PhoenixIAPSystem.Instance.PurchaseButton(PlayerManagment.TypeOfPurchase.RemoveAds, 0);
+        Host.Press("RemoveAds");
         Assert.True(Hud);
         Assert.Equal(new[] { PlayerManagment.RemoveAdsAndroidPurchaseKey }, Store.Asked);
 
@@ -33,7 +33,7 @@ public class PurchaseTests
     public void AnUnpaidPurchaseLeavesTheAds()
     {
         Host.Launch(online: true);
-        PhoenixIAPSystem.Instance.PurchaseButton(PlayerManagment.TypeOfPurchase.RemoveAds, 0);
+        Host.Press("RemoveAds");
         Engine.Step();
 
         Assert.False(Hud);
@@ -46,12 +46,12 @@ public class PurchaseTests
     {
         Host.Launch(online: true);
         DatabaseScript.SetData(K.KIsAdsShow, "false");
-        PhoenixIAPSystem.Instance.PurchaseButton(PlayerManagment.TypeOfPurchase.RemoveAds, 0);
+        Host.Press("RemoveAds");
         Assert.Equal("Adblock already activated.", PopUp);
 
         DatabaseScript.SetData(K.KIsAdsShow, string.Empty);
         Application.internetReachability = NetworkReachability.NotReachable;
-        PhoenixIAPSystem.Instance.PurchaseButton(PlayerManagment.TypeOfPurchase.RemoveAds, 0);
+        Host.Press("RemoveAds");
         Assert.Equal(PlayerManagment.InternetMessage, PopUp);
         Assert.Empty(Store.Asked);
     }
@@ -60,7 +60,7 @@ public class PurchaseTests
     public void RestoreOnIOSBringsBackAPaidRemoveAds()
     {
         Host.Launch(RuntimePlatform.IPhonePlayer, online: true);
-        PhoenixIAPSystem.Instance.PurchaseButton(PlayerManagment.TypeOfPurchase.RemoveAds, 0);
+        Host.Press("RemoveAds");
         Store.Current.Pay();
 
         // Installed again: nothing stored, the store account keeps the purchase.
@@ -70,7 +70,7 @@ public class PurchaseTests
         Host.Device(RuntimePlatform.IPhonePlayer, online: true);
         Host.Load(PlayerManagment.SceneNames.SplashScene);
         Assert.Equal(string.Empty, Host.Stored(K.KIsAdsShow));
-        PhoenixIAPSystem.Instance.RestoreButton();
+        Host.Press("FacebookRestore");
         Engine.Step();
 
         Assert.Equal("Restore Successfully.", PopUp);

@@ -25,7 +25,7 @@ public class ServicesTests
         Assert.True(store.GameButton.activeSelf);
         Assert.Equal("Mermaid Spa", store.GameNameText.text);
         Assert.Equal(new Color(0, 0, 1, 1), store.ViewImg.sprite.texture.GetPixel(1, 1));
-        store.GameButton.GetComponent<Button>().onClick.Invoke();
+        Host.Press("GameButton");
         Assert.Equal("com.example.mermaidspa", Application.OpenedUrls.Last());
 
         Host.Launch(RuntimePlatform.IPhonePlayer, online: true);
@@ -58,13 +58,13 @@ public class ServicesTests
         Assert.True(promo.GameAdsLabes[0].activeSelf);
         Assert.Equal(promo.UpdatePos, promo.AdjustmentObject[0].transform.localPosition);
 
-        promo.PromoClick();
+        Host.Press("CrossPromo");
         Assert.Equal("https://play.google.com/store/apps/details?id=com.example.icequeen", Application.OpenedUrls.Last());
         AndroidDevice.InstalledPackages.Add("com.example.icequeen");
-        promo.PromoClick();
+        Host.Press("CrossPromo");
         Assert.Contains("package=com.example.icequeen", AndroidDevice.StartedActivities.Single().ToString());
 
-        promo.GameAdsInfoButton();
+        Host.Press("PromoInfo");
         Assert.Equal(PlayerManagment.CrossPromoInfoMessage, CustomPopUpScript.Instance.PopUpText.text);
     }
 
@@ -171,17 +171,17 @@ public class ServicesTests
     public void ShareSendsTheTextThroughTheDevice()
     {
         Host.Launch();
-        SplashHandler.Instance.ShareApp();
+        Host.Press("Share");
         string intent = AndroidDevice.StartedActivities.Single().ToString();
         Assert.Contains("action=android.intent.action.SEND", intent);
         Assert.Contains("extra:android.intent.extra.TEXT=" + PlayerManagment.shareMsgAndroid, intent);
         Assert.Contains("type=text/plain", intent);
 
         Host.Launch(RuntimePlatform.IPhonePlayer);
-        CommonScript.Instance.ShareMessage();
+        Host.Press("Share");
         Assert.Equal(PlayerManagment.shareMsgiOS, iOSShareSheet.Shared.Single().Key);
         Application.isEditor = true;
-        CommonScript.Instance.ShareMessage();
+        Host.Press("Share");
         Assert.Single(iOSShareSheet.Shared);
     }
 
@@ -189,14 +189,14 @@ public class ServicesTests
     public void FacebookOpensTheAppLinkOnlyWhenTheAppIsInstalled()
     {
         Host.Launch();
-        FacebookLike like = new GameObject("Like").AddComponent<FacebookLike>();
-        like.FaceookButton();
+        Host.Load(PlayerManagment.SceneNames.SceneSelection);
+        Host.Press("Facebook");
         Assert.Equal(PlayerManagment.FacebookPageLink, Application.OpenedUrls.Last());
         AndroidDevice.InstalledPackages.Add("com.facebook.katana");
-        like.FaceookButton();
+        Host.Press("Facebook");
         Assert.Equal(PlayerManagment.FbAppAndroidId, Application.OpenedUrls.Last());
         Application.platform = RuntimePlatform.IPhonePlayer;
-        like.FaceookButton();
+        Host.Press("Facebook");
         Assert.Equal(PlayerManagment.FacebookPageLink, Application.OpenedUrls.Last());
     }
 

@@ -17,16 +17,16 @@ public class SpaTests
     }
 
     /// <summary>The pointer at a point of the screen, held or not, for one frame.</summary>
-    static void Pointer(float x, float y, bool held = false)
-    {
-        Input.mousePosition = new Vector3(x, y, 0);
-        Input.SetMouseButton(held);
-        Engine.Step();
-    }
+    static void Pointer(float x, float y, bool held = true) { Host.Pointer(new Vector3(x, y, 0), held); }
 
     static Vector3 ScreenOf(GameObject go) { return go.transform.position; }
 
-    /// <summary>The pointer over a pixel of the mask.</summary>
+    /// <summary>The player takes a tool from the tray: the pointer holds it until Release.</summary>
+    static void Take(GameObject tool) { Vector3 at = ScreenOf(tool); Pointer(at.x, at.y); }
+
+    static void Release() { Pointer(Input.mousePosition.x, Input.mousePosition.y, held: false); }
+
+    /// <summary>The held pointer over a pixel of the mask.</summary>
     static void OverMask(int x, int y) { Vector3 m = ScreenOf(Spa.mask.gameObject); Pointer(m.x + x, m.y + y); }
 
     [Fact]
@@ -37,7 +37,7 @@ public class SpaTests
         Assert.Equal(Color.clear, mask.GetPixel(20, 20));
         Vector2 rest = Spa.Soap.GetComponent<RectTransform>().anchoredPosition;
 
-        Spa.ActiveBrush("Soap");
+        Take(Spa.Soap);
         Assert.False(Spa.OriginalSoap.activeSelf);
         OverMask(20, 20);
 
@@ -46,7 +46,7 @@ public class SpaTests
         Assert.Equal(Color.clear, mask.GetPixel(40, 40));
         Assert.Equal(ScreenOf(Spa.mask.gameObject) + new Vector3(20, 20, 0), ScreenOf(Spa.Soap));
 
-        CommonScript.Instance.ToolResetPosition();
+        Release();
         Assert.True(Spa.OriginalSoap.activeSelf);
         Assert.Equal(rest, Spa.Soap.GetComponent<RectTransform>().anchoredPosition);
         OverMask(50, 50);
@@ -62,13 +62,13 @@ public class SpaTests
         Spa.mask.color = new Color(1, 1, 1, 0.5f);
         Spa.OriginalCreamMask.texture.SetPixel(10, 10, new Color(1, 0, 0, 1));
 
-        Spa.ActiveBrush("Brush");
+        Take(Spa.Brush);
         OverMask(10, 10);
         Assert.Equal(Color.clear, mask.GetPixel(50, 50));
         Assert.Equal(new Color(1, 0, 0, 1), mask.GetPixel(10, 10));
         Assert.Equal(1f, Spa.mask.color.a);
 
-        Spa.DeActiveBrush();
+        Release();
         PlayerManagment.IsSpaReset = true;
         Engine.Step();
         Assert.Equal(Color.clear, mask.GetPixel(10, 10));
@@ -79,8 +79,8 @@ public class SpaTests
     {
         SpaScene();
         AudioSource clock = SoundManager.Instance.GetComponents<AudioSource>()[2];
-        covers().EyeCoverLeftButton();
-        Spa.ActiveBrush("Shower");
+        Host.Press("CoverLeft");
+        Take(Spa.Shower);
         Assert.Equal("Shower", clock.clip.name);
         Assert.True(clock.isPlaying);
         Assert.True(covers().CoverLeft.activeSelf);
@@ -91,15 +91,15 @@ public class SpaTests
         OverMask(10, 10);
         Assert.True(Spa.Shower.GetComponent<Animator>().enabled);
 
-        Spa.DeActiveBrush();
+        Release();
         Assert.False(clock.isPlaying);
         Engine.Step();
         Assert.False(Spa.Shower.GetComponent<Animator>().enabled);
 
-        Spa.ActiveBrush("Steam");
+        Take(Spa.Steam);
         Assert.Equal("Steam", clock.clip.name);
         Assert.True(PimpleRemoverTool.pimpleImg.All(p => p.GetComponent<BoxCollider>().enabled));
-        Spa.DeActiveBrush();
+        Release();
         Assert.False(clock.isPlaying);
         Assert.True(PimpleRemoverTool.pimpleImg.All(p => !p.GetComponent<BoxCollider>().enabled));
     }
@@ -112,13 +112,13 @@ public class SpaTests
         SpaScene();
         GameObject pimple = PimpleRemoverTool.pimpleImg[0];
         Vector3 at = ScreenOf(pimple);
-        Spa.ActiveBrush("Steam");
+        Take(Spa.Steam);
         Pointer(at.x, at.y);
         Pointer(at.x, at.y);
         Assert.Same(Spa.Pimple_2, pimple.GetComponent<Image>().sprite);
-        Spa.DeActiveBrush();
+        Release();
 
-        Spa.ActiveBrush("PimpleRemover");
+        Take(Spa.PimpleRemover);
         Pointer(at.x, at.y);
         Pointer(at.x, at.y);
         Pointer(at.x, at.y);
@@ -135,7 +135,7 @@ public class SpaTests
         SpaScene();
         GameObject hair = EyeBrowRemoverTool.EyeBrowImage[1];
         Vector3 at = ScreenOf(hair);
-        Spa.ActiveBrush("EyeBrowRemover");
+        Take(Spa.EyeBrowRemover);
         Pointer(at.x, at.y);
         Pointer(at.x, at.y);
 
@@ -153,12 +153,12 @@ public class SpaTests
     {
         SpaScene();
         Vector3 at = ScreenOf(Spa.body.gameObject);
-        Spa.ActiveBrush("Cotton");
+        Take(Spa.Cotton);
         for (int i = 0; i < 40; i++) Pointer(at.x, at.y);
         Assert.Equal(255, PowderTool.Instance.dollcolor);
         Assert.Equal(Color.white, Spa.body.color);
         Assert.Equal(Color.white, Spa.Eye.GetComponent<Image>().color);
-        Spa.DeActiveBrush();
+        Release();
         Assert.False(Spa.body.GetComponent<BoxCollider>().enabled);
     }
 
@@ -166,16 +166,16 @@ public class SpaTests
     public void EyeCoversDecideTheBlinking()
     {
         SpaScene();
-        covers().EyeCoverRightButton();
+        Host.Press("CoverRight");
         Assert.True(covers().EyeRight.activeSelf);
         Assert.False(Spa.IsEyeBlink);
-        covers().EyeCoverResetRightButton();
+        Host.Press("EyeRight");
         Assert.True(covers().CoverRight.activeSelf);
         Assert.True(Spa.IsEyeBlink);
 
         Assert.True(Blinks(5.1f));
         Assert.False(Spa.Eye.activeSelf);
-        Spa.ActiveBrush("Steam");
+        Take(Spa.Steam);
         Spa.Eye.SetActive(false);
         Assert.False(Blinks(5.1f));
     }
@@ -198,12 +198,12 @@ public class SpaTests
         SpaInventoryTool tray = SpaInventoryTool.Instance;
         Assert.Equal(3, tray.SpaInventoryToolScrollPanel.transform.childCount);
         Assert.False(tray.SpaInventoryScrollPanel.GetComponent<ScrollRect>().horizontal);
-        tray.NextInventoryToolItem();
+        Host.Press("TrayNext");
         Assert.Equal(0.5f, tray.SpaInventoryScrollbar.value);
-        tray.NextInventoryToolItem();
-        tray.NextInventoryToolItem();
+        Host.Press("TrayNext");
+        Host.Press("TrayNext");
         Assert.Equal(1f, tray.SpaInventoryScrollbar.value);
-        tray.PreviousInventoryToolItem();
+        Host.Press("TrayPrevious");
         Assert.Equal(0.5f, tray.SpaInventoryScrollbar.value);
     }
 
@@ -213,11 +213,11 @@ public class SpaTests
         SpaScene();
         Engine.Run(1);
         Vector3 rest = ScreenOf(Spa.Brush);
-        Pointer(rest.x, rest.y, held: true);
-        Pointer(300, 500, held: true);
+        Take(Spa.Brush);
+        Pointer(300, 500);
         Assert.Equal(new Vector3(300, 500, 0), ScreenOf(Spa.Brush));
         Assert.True(InventoryObject.Instance.EyeClose.activeSelf);
-        Pointer(300, 500);
+        Release();
         Assert.Equal(rest, ScreenOf(Spa.Brush));
         Assert.False(InventoryObject.Instance.EyeClose.activeSelf);
     }
@@ -227,8 +227,8 @@ public class SpaTests
     {
         SpaScene();
         Spa.mask.sprite.texture.SetPixel(5, 5, Color.white);
-        UIMenuHandler.Instance.ResetButtonClick(S.SpaScene.ToString());
-        CustomPopUpScript.Instance.CustomPopUpButtonClick("1");
+        Host.Press("Reset");
+        Host.Press("Button1");
         Assert.Equal(Color.clear, SpaMaskScript.Instance.mask.sprite.texture.GetPixel(5, 5));
         Engine.Step();
         Assert.Equal(S.SpaScene.ToString(), UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
