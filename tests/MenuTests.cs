@@ -165,6 +165,23 @@ public class MenuTests
     }
 
     [Fact]
+    public void EverySceneIsReachedFromTheFirstByItsControls()
+    {
+        Host.Launch();
+        foreach (string control in new[] { "Play", "SpaSceneButton", "Next", "Next", "Next" })
+        {
+            Host.Press(control);
+            Engine.Run(0.5f);
+        }
+        Assert.Equal(S.ReadyScene.ToString(), Scene);
+        Host.Press("Home");
+        Host.Press("Button1");
+        Engine.Step();
+        Assert.Equal(new[] { "SplashScene", "SceneSelection", "SpaScene", "MakeUpScene", "DressUpScene", "ReadyScene", "SplashScene" },
+            Engine.Log.Where(l => l.StartsWith("Scene loaded: ")).Select(l => l.Substring(14)));
+    }
+
+    [Fact]
     public void InSceneButtonsAskFirstAndAreGuardedAgainstDoubleTaps()
     {
         Host.Launch();
