@@ -138,10 +138,9 @@ public static partial class Scenes
         popUp.PopUpButtons = new GameObject[3];
         for (int i = 0; i < 3; i++)
         {
-            popUp.PopUpButtons[i] = UI("Button" + i, popUp.GameCustomPopupPanel.transform, typeof(Image), typeof(Button));
-            Label("Text", popUp.PopUpButtons[i].transform);
             string param = i.ToString();
-            Wire(popUp.PopUpButtons[i], popUp.ButtonClickSound, () => popUp.CustomPopUpButtonClick(param));
+            popUp.PopUpButtons[i] = Control("Button" + i, popUp.GameCustomPopupPanel.transform, popUp.ButtonClickSound, () => popUp.CustomPopUpButtonClick(param));
+            Label("Text", popUp.PopUpButtons[i].transform);
         }
         Control("PopUpClose", popUp.GameCustomPopupPanel.transform, popUp.ButtonClickSound, popUp.CustomPopUpClose);
 
@@ -211,8 +210,7 @@ public static partial class Scenes
         ScreenShotAndShare shot = UI("ScreenShot", canvas, typeof(ScreenShotAndShare)).GetComponent<ScreenShotAndShare>();
         shot.ScreenShotPanel = Panel("ScreenShotPanel", shot.transform);
         shot.ScreenShotImage = UI("Preview", shot.ScreenShotPanel.transform, typeof(Image)).GetComponent<Image>();
-        shot.TapClosePanel = UI("TapToClose", shot.ScreenShotPanel.transform, typeof(Image), typeof(Button));
-        shot.TapClosePanel.GetComponent<Button>().onClick.AddListener(shot.CloseSSPanel);
+        shot.TapClosePanel = Control("TapToClose", shot.ScreenShotPanel.transform, shot.CloseSSPanel);
         Control("Share", shot.ScreenShotPanel.transform, shot.TaptoShare);
         shot.MenuPanel = menu.MenuOpenButton;
         shot.CloseOtherBtn = new[] { menu.Musictoggle.gameObject, menu.Soundtoggle.gameObject };
@@ -245,10 +243,9 @@ public static partial class Scenes
             };
 
         OurStoreScript store = UI("OurStore", canvas, typeof(OurStoreScript)).GetComponent<OurStoreScript>();
-        store.GameButton = UI("GameButton", store.transform, typeof(Image), typeof(Button));
+        store.GameButton = Control("GameButton", store.transform, store.ButtonClicked);
         store.GameNameText = Label("GameName", store.GameButton.transform);
         store.ViewImg = UI("View", store.GameButton.transform, typeof(Image)).GetComponent<Image>();
-        store.GameButton.GetComponent<Button>().onClick.AddListener(store.ButtonClicked);
         store.GameButton.SetActive(false);
     }
 
