@@ -18,8 +18,6 @@ public class MakeUpTests
         Host.Load(S.MakeUpScene);
     }
 
-    static void Pointer(Vector3 at, bool held, int frames = 1) { Host.Pointer(at, held, frames); }
-
     /// <summary>The screen point over a pixel of a layer.</summary>
     static Vector3 Over(Image layer, int x, int y) { return layer.transform.position + new Vector3(x, y, 0); }
 
@@ -35,27 +33,27 @@ public class MakeUpTests
         Assert.Equal(Color.clear, layer.GetPixel(30, 30));
         lips.OriginalLip[2].texture.SetPixel(10, 10, Red);
 
-        Pointer(lips.OriginalLipstick[2].transform.position, true, 18);
+        Host.Pointer(lips.OriginalLipstick[2].transform.position, true, 18);
         Assert.True(PlayerManagment.isLongPress);
         Assert.Same(lips.Lipstick[2], lips.LipStick.GetComponent<Image>().sprite);
         Assert.False(lips.OriginalLipstick[2].activeSelf);
         Assert.False(ListScrolls);
 
-        Pointer(Over(lips.LipsTickImage, 10, 10), true, 2);
+        Host.Pointer(Over(lips.LipsTickImage, 10, 10), true, 2);
         Assert.Equal(Red, layer.GetPixel(10, 10));
         Assert.Equal(Color.white, layer.GetPixel(13, 10));
         Assert.Equal(Color.clear, layer.GetPixel(20, 10));
 
-        Pointer(Over(lips.LipsTickImage, 10, 10), false);
+        Host.Pointer(Over(lips.LipsTickImage, 10, 10), false);
         Assert.False(PlayerManagment.isLongPress);
         Assert.Equal(lips.LipstickEndAnimPos.localPosition, lips.LipStick.transform.localPosition);
         Assert.True(ListScrolls);
 
         Vector2 eraserRest = lips.Eraser.GetComponent<RectTransform>().anchoredPosition;
-        Pointer(lips.Eraser.transform.position, true);
-        Pointer(Over(lips.LipsTickImage, 60, 60), true);
+        Host.Pointer(lips.Eraser.transform.position, true);
+        Host.Pointer(Over(lips.LipsTickImage, 60, 60), true);
         Assert.Equal(Color.clear, layer.GetPixel(10, 10));
-        Pointer(Over(lips.LipsTickImage, 60, 60), false);
+        Host.Pointer(Over(lips.LipsTickImage, 60, 60), false);
         Assert.Equal(eraserRest, lips.Eraser.GetComponent<RectTransform>().anchoredPosition);
     }
 
@@ -63,8 +61,8 @@ public class MakeUpTests
     public void AShortPressPicksNothingUp()
     {
         MakeUpScene();
-        Pointer(LipsTickDraw.Instance.OriginalLipstick[1].transform.position, true, 5);
-        Pointer(LipsTickDraw.Instance.OriginalLipstick[1].transform.position, false, 20);
+        Host.Pointer(LipsTickDraw.Instance.OriginalLipstick[1].transform.position, true, 5);
+        Host.Pointer(LipsTickDraw.Instance.OriginalLipstick[1].transform.position, false, 20);
         Assert.False(PlayerManagment.isLongPress);
         Assert.Equal(-1, LipsTickDraw.Instance.LipstickIndex);
     }
@@ -104,9 +102,9 @@ public class MakeUpTests
         {
             Host.Press(layer.Item1);
             Engine.Run(2);
-            Pointer(layer.Item2.transform.position, true);
-            Pointer(Over(layer.Item3, layer.Item4, layer.Item4), true);
-            Pointer(Over(layer.Item3, layer.Item4, layer.Item4), false);
+            Host.Pointer(layer.Item2.transform.position, true);
+            Host.Pointer(Over(layer.Item3, layer.Item4, layer.Item4), true);
+            Host.Pointer(Over(layer.Item3, layer.Item4, layer.Item4), false);
         }
 
         Assert.Equal(Red, chicks.ChicksImage.sprite.texture.GetPixel(5, 5));
