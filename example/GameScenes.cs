@@ -145,8 +145,8 @@ public static partial class Scenes
     }
 
     /// <summary>
-    /// A make-up tray in its own row: swatches that a tap chooses and a long press picks up, and
-    /// the brush's resting place at the row's end.
+    /// A make-up tray in its own row: swatches that a tap chooses and a long press picks up. The
+    /// brush rests past the row's end, above it.
     /// </summary>
     static GameObject[] Swatches(Transform canvas, string name, int row, Action<int> tap, Action<int> longPress)
     {
@@ -164,17 +164,21 @@ public static partial class Scenes
 
     static float Row(int row) { return -700 + 120 * row; }
 
-    /// <summary>A brush that the pointer picks up while it holds it, as the named tool of its script.</summary>
-    static GameObject Brush(string name, Transform canvas, int row, Action<string> pickUp)
+    /// <summary>
+    /// A brush that the pointer picks up while it holds it, as the named tool of its script. It waits
+    /// below the canvas, out of the pointer's reach, until a chosen colour brings it in.
+    /// </summary>
+    static GameObject Brush(string name, Transform canvas, Action<string> pickUp)
     {
         GameObject brush = UI(name, canvas, typeof(Image));
         Corner(brush);
         UI("Tip", brush.transform);
-        At(brush, 400, Row(row));
+        At(brush, 400, -Screen.height);
         return Trigger(brush, () => pickUp(name), () => CommonScript.Instance.ToolResetPosition());
     }
 
-    static RectTransform Rest(string name, Transform canvas, int row) { return (RectTransform)At(UI(name, canvas), 400, Row(row)); }
+    /// <summary>Where a brush rests, off its swatch row: a slide ends once either axis reaches it.</summary>
+    static RectTransform Rest(string name, Transform canvas, int row) { return (RectTransform)At(UI(name, canvas), 400, Row(row) + 60); }
 
     public static void MakeUpScene()
     {
@@ -191,28 +195,30 @@ public static partial class Scenes
 
         ChicksDraw chicks = new GameObject("Chicks").AddComponent<ChicksDraw>();
         chicks.ChicksImage = Layer("ChicksLayer", canvas, Layers[0]);
-        chicks.ChicksBrush = Brush("ChicksBrush", canvas, 0, chicks.ActiveChicksBrush); chicks.Eraser = eraser; chicks.BrushRadius = 4;
+        chicks.ChicksBrush = Brush("ChicksBrush", canvas, chicks.ActiveChicksBrush); chicks.Eraser = eraser; chicks.BrushRadius = 4;
         chicks.OriginalChicks = Art(4, 64); chicks.Brush = Art(4);
         chicks.OriginalChicksBrush = Swatches(canvas, "ChicksSwatch", 0, chicks.ChicksChange, chicks.LongPress);
         chicks.ChickEndAnimPos = Rest("ChicksRest", canvas, 0);
 
         EyeShadowDraw shadow = new GameObject("EyeShadow").AddComponent<EyeShadowDraw>();
         shadow.EyeShadowImage = Layer("EyeShadowLayer", canvas, Layers[1]);
-        shadow.BackBrush = Brush("BackBrush", canvas, 1, shadow.ActiveShadowBrush); shadow.Eraser = eraser; shadow.BrushRadius = 4;
+        shadow.BackBrush = Brush("BackBrush", canvas, shadow.ActiveShadowBrush); shadow.Eraser = eraser; shadow.BrushRadius = 4;
         shadow.OriginalShadow = Art(4, 64); shadow.EyeBrush = Art(4);
         shadow.OriginalShadBrush = Swatches(canvas, "EyeShadowSwatch", 1, shadow.ShadowChange, shadow.LongPress);
         shadow.EyeShadowEndAnimPos = Rest("EyeShadowRest", canvas, 1);
 
         EyeLinerDraw liner = new GameObject("EyeLiner").AddComponent<EyeLinerDraw>();
         liner.EyeLinerImage = Layer("EyeLinerLayer", canvas, Layers[2]);
-        liner.BorderBrush = Brush("BorderBrush", canvas, 2, liner.ActiveLinerBrush); liner.Eraser = eraser; liner.BrushRadius = 4;
+        liner.BorderBrush = Brush("BorderBrush", canvas, liner.ActiveLinerBrush); liner.Eraser = eraser; liner.BrushRadius = 4;
         liner.OriginalLiner = Art(4, 64); liner.EyeBrush = Art(4);
         liner.OriginalLinerBrush = Swatches(canvas, "EyeLinerSwatch", 2, liner.LinerChange, liner.LongPress);
         liner.EyeLinerEndAnimPos = Rest("EyeLinerRest", canvas, 2);
 
         LipsTickDraw lips = new GameObject("Lips").AddComponent<LipsTickDraw>();
         lips.LipsTickImage = Layer("LipsLayer", canvas, Layers[3]);
-        lips.LipStick = Brush("LipStick", canvas, 3, lips.ActiveShadowBrush); lips.Eraser = eraser; lips.BrushRadius = 4;
+        lips.LipStick = Brush("LipStick", canvas, lips.ActiveShadowBrush); lips.Eraser = eraser; lips.BrushRadius = 4;
+        // A chosen lipstick colour shows it.
+        lips.LipStick.SetActive(false);
         lips.OriginalLip = Art(4, 64); lips.Lipstick = Art(4);
         lips.OriginalLipstick = Swatches(canvas, "LipstickSwatch", 3, lips.LipsTickChange, lips.LongPress);
         lips.LipstickEndAnimPos = Rest("LipstickRest", canvas, 3);

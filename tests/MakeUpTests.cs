@@ -72,17 +72,41 @@ public class MakeUpTests
     {
         MakeUpScene();
         ChicksDraw chicks = ChicksDraw.Instance;
-        Input.mousePosition = new Vector3(100, 100, 0);
+        EyeShadowDraw shadow = EyeShadowDraw.Instance;
+        LipsTickDraw lips = LipsTickDraw.Instance;
+        var brushes = new[] { chicks.ChicksBrush, shadow.BackBrush, EyeLinerDraw.Instance.BorderBrush, lips.LipStick };
+        // Before any choice no brush is under the pointer, so a drag from where they rest takes none.
+        for (int x = 0; x < Screen.width; x += 50)
+            for (int y = 0; y < Screen.height; y += 50)
+                Assert.DoesNotContain(Engine.Under(new Vector2(x, y)), brushes);
+        foreach (RectTransform rest in new[] { chicks.ChickEndAnimPos, shadow.EyeShadowEndAnimPos, EyeLinerDraw.Instance.EyeLinerEndAnimPos, lips.LipstickEndAnimPos })
+        {
+            Host.Pointer(rest.position, true);
+            Host.Pointer(Over(lips.LipsTickImage, 10, 10), true, 2);
+            Host.Pointer(Over(lips.LipsTickImage, 10, 10), false);
+        }
+
+        Host.Pointer(new Vector3(100, 100, 0), false);
         Host.Press("ChicksSwatch1");
         Assert.Same(chicks.Brush[1], chicks.ChicksBrush.GetComponent<Image>().sprite);
         Assert.False(chicks.OriginalChicksBrush[1].activeSelf);
         Assert.True(chicks.OriginalChicksBrush[0].activeSelf);
         Engine.Step();
-        var start = new Vector3(100 - Screen.width / 2, 100 - Screen.height / 2, 0);
         Assert.Equal(1f, chicks.ChicksBrush.transform.localEulerAngles.z, 3);
-        Engine.Run(0.5f);
-        float left = (chicks.ChickEndAnimPos.localPosition - chicks.ChicksBrush.transform.localPosition).magnitude;
-        Assert.True(left < (chicks.ChickEndAnimPos.localPosition - start).magnitude / 2);
+
+        // A tap on a swatch puts the brush at the tap point, and it slides to its rest from there.
+        foreach (var choice in new[] { Tuple.Create("ChicksSwatch2", chicks.ChicksBrush, chicks.ChickEndAnimPos),
+            Tuple.Create("EyeShadowSwatch2", shadow.BackBrush, shadow.EyeShadowEndAnimPos), Tuple.Create("LipstickSwatch3", lips.LipStick, lips.LipstickEndAnimPos) })
+        {
+            Transform swatch = GameObject.Find(choice.Item1).transform;
+            Host.Pointer(swatch.position, false);
+            Host.Press(choice.Item1);
+            Engine.Step();
+            Vector3 rest = choice.Item3.localPosition, way = rest - swatch.localPosition;
+            Assert.True((choice.Item2.transform.localPosition - swatch.localPosition).magnitude < way.magnitude / 4);
+            Engine.Run(2);
+            Assert.True((rest - choice.Item2.transform.localPosition).magnitude < way.magnitude / 10);
+        }
     }
 
     [Fact]
