@@ -75,7 +75,7 @@ public class MakeUpTests
         EyeShadowDraw shadow = EyeShadowDraw.Instance;
         LipsTickDraw lips = LipsTickDraw.Instance;
         var brushes = new[] { chicks.ChicksBrush, shadow.BackBrush, EyeLinerDraw.Instance.BorderBrush, lips.LipStick };
-        // Before any choice no brush is under the pointer, so a drag from where they rest takes none.
+        // Before any choice no brush is under the pointer, so a drag from where they rest takes none and throws nothing.
         for (int x = 0; x < Screen.width; x += 50)
             for (int y = 0; y < Screen.height; y += 50)
                 Assert.DoesNotContain(Engine.Under(new Vector2(x, y)), brushes);
@@ -85,6 +85,7 @@ public class MakeUpTests
             Host.Pointer(Over(lips.LipsTickImage, 10, 10), true, 2);
             Host.Pointer(Over(lips.LipsTickImage, 10, 10), false);
         }
+        Assert.DoesNotContain(Engine.Log, line => line.StartsWith("Exception"));
 
         Host.Pointer(new Vector3(100, 100, 0), false);
         Host.Press("ChicksSwatch1");
