@@ -73,13 +73,14 @@ public class MakeUpTests
         MakeUpScene();
         ChicksDraw chicks = ChicksDraw.Instance;
         EyeShadowDraw shadow = EyeShadowDraw.Instance;
+        EyeLinerDraw liner = EyeLinerDraw.Instance;
         LipsTickDraw lips = LipsTickDraw.Instance;
-        var brushes = new[] { chicks.ChicksBrush, shadow.BackBrush, EyeLinerDraw.Instance.BorderBrush, lips.LipStick };
+        var brushes = new[] { chicks.ChicksBrush, shadow.BackBrush, liner.BorderBrush, lips.LipStick };
         // Before any choice no brush is under the pointer, so a drag from where they rest takes none and throws nothing.
         for (int x = 0; x < Screen.width; x += 50)
             for (int y = 0; y < Screen.height; y += 50)
                 Assert.DoesNotContain(Engine.Under(new Vector2(x, y)), brushes);
-        foreach (RectTransform rest in new[] { chicks.ChickEndAnimPos, shadow.EyeShadowEndAnimPos, EyeLinerDraw.Instance.EyeLinerEndAnimPos, lips.LipstickEndAnimPos })
+        foreach (RectTransform rest in new[] { chicks.ChickEndAnimPos, shadow.EyeShadowEndAnimPos, liner.EyeLinerEndAnimPos, lips.LipstickEndAnimPos })
         {
             Host.Pointer(rest.position, true);
             Host.Pointer(Over(lips.LipsTickImage, 10, 10), true, 2);
