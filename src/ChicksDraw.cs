@@ -142,9 +142,9 @@ public class ChicksDraw : MonoBehaviour {
 		ChickStartPoint = new Vector3 (-Screen.width / 2,-Screen.height / 2) + Input.mousePosition;
 		ChickEmptyPos.localPosition =ChickStartPoint;
 		ChickEmptyPos.localEulerAngles = new Vector3 (ChickEmptyPos.localEulerAngles.x, ChickEmptyPos.localEulerAngles.y,1);
-		// Because of &&, the loop stops when either axis rounds equal, not only when both do.
+		// The loop runs until both axes round equal to the rest.
 		while (Mathf.RoundToInt(ChickEmptyPos.localPosition.x)!=Mathf.RoundToInt(ChickEndAnimPos.localPosition.x) 
-			&& Mathf.RoundToInt(ChickEmptyPos.localPosition.y)!=Mathf.RoundToInt(ChickEndAnimPos.localPosition.y)
+			|| Mathf.RoundToInt(ChickEmptyPos.localPosition.y)!=Mathf.RoundToInt(ChickEndAnimPos.localPosition.y)
 		) {
 			// Stops the slide once the player starts drawing, so the animation and the drag do not
 			// both move the brush.

@@ -87,10 +87,9 @@ public class EyeShadowDraw : MonoBehaviour
         EyeShadowStartPoint = new Vector3(-Screen.width / 2, -Screen.height / 2) + Input.mousePosition;
         EyeShadowEmptyPos.localPosition = EyeShadowStartPoint;
         EyeShadowEmptyPos.localEulerAngles = new Vector3(EyeShadowEmptyPos.localEulerAngles.x, EyeShadowEmptyPos.localEulerAngles.y, 1);
-        // The loop runs only while both rounded coordinates differ from the target, so it stops as
-        // soon as either x or y lines up, even if the other axis is still far away.
+        // The loop runs until both rounded coordinates match the target.
         while (Mathf.RoundToInt(EyeShadowEmptyPos.localPosition.x) != Mathf.RoundToInt(EyeShadowEndAnimPos.localPosition.x)
-             && Mathf.RoundToInt(EyeShadowEmptyPos.localPosition.y) != Mathf.RoundToInt(EyeShadowEndAnimPos.localPosition.y))
+             || Mathf.RoundToInt(EyeShadowEmptyPos.localPosition.y) != Mathf.RoundToInt(EyeShadowEndAnimPos.localPosition.y))
         {
             // Picking the brush up mid-flight stops the glide so the drag in Update owns the
             // position from then on.

@@ -85,10 +85,9 @@ public class LipsTickDraw : MonoBehaviour
         // The lipstick starts turned 90 degrees and rotates back to 0 while it glides into its
         // slot.
         LipStickEmptyPos.localEulerAngles = new Vector3(LipStickEmptyPos.localEulerAngles.x, LipStickEmptyPos.localEulerAngles.y, 90);
-        // Like the eye shadow glide, this stops once either rounded axis matches the target, not
-        // both.
+        // Like the eye shadow glide, this runs until both rounded axes match the target.
         while (Mathf.RoundToInt(LipStickEmptyPos.localPosition.x) != Mathf.RoundToInt(LipstickEndAnimPos.localPosition.x)
-             && Mathf.RoundToInt(LipStickEmptyPos.localPosition.y) != Mathf.RoundToInt(LipstickEndAnimPos.localPosition.y))
+             || Mathf.RoundToInt(LipStickEmptyPos.localPosition.y) != Mathf.RoundToInt(LipstickEndAnimPos.localPosition.y))
         {
             if (IsActiveLipsTick)
             {

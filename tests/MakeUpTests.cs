@@ -96,7 +96,7 @@ public class MakeUpTests
         Engine.Step();
         Assert.Equal(1f, chicks.ChicksBrush.transform.localEulerAngles.z, 3);
 
-        // A tap on a swatch puts the brush at the tap point, and it slides to its rest from there.
+        // A tap on a swatch puts the brush at the tap point, and it slides all the way to its rest from there.
         foreach (var choice in new[] { Tuple.Create("ChicksSwatch2", chicks.ChicksBrush, chicks.ChickEndAnimPos),
             Tuple.Create("EyeShadowSwatch2", shadow.BackBrush, shadow.EyeShadowEndAnimPos), Tuple.Create("LipstickSwatch3", lips.LipStick, lips.LipstickEndAnimPos) })
         {
@@ -107,7 +107,7 @@ public class MakeUpTests
             Vector3 rest = choice.Item3.localPosition, way = rest - swatch.localPosition;
             Assert.True((choice.Item2.transform.localPosition - swatch.localPosition).magnitude < way.magnitude / 4);
             Engine.Run(2);
-            Assert.True((rest - choice.Item2.transform.localPosition).magnitude < way.magnitude / 10);
+            Assert.True((rest - choice.Item2.transform.localPosition).magnitude < 1);
         }
     }
 
