@@ -16,7 +16,7 @@ public class CountryModel {
 	public static void
 	SetData() {
 		var
-		textAsset = Resources.Load("Location\\Location") as TextAsset;
+		textAsset = Resources.Load("Location/Location") as TextAsset;
 		var
 		gj = AlneZo.PhoenixSecurity.Decrypt(textAsset.text, PhoenixSecurityKeys.locationKey);
 		// The decrypted text is a bare array, and JsonUtility cannot parse a top-level array, so

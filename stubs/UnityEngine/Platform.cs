@@ -157,11 +157,14 @@ namespace UnityEngine
 
     public static class Resources
     {
-        /// <summary>The Resources folder; the program's own folder holds the copy the build makes.</summary>
+        /// <summary>
+        /// The Resources folder; the program's own folder holds the copy the build makes. Paths take
+        /// forward slashes, as on a device.
+        /// </summary>
         public static string Folder = Path.Combine(AppContext.BaseDirectory, "Resources");
         public static Object Load(string path)
         {
-            string p = Path.Combine(Folder, path.Replace('\\', '/'));
+            string p = Path.Combine(Folder, path);
             string file = Directory.Exists(Path.GetDirectoryName(p))
                 ? Directory.GetFiles(Path.GetDirectoryName(p), Path.GetFileName(p) + ".*").FirstOrDefault() : null;
             if (file == null) return null;
