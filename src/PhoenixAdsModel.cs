@@ -206,21 +206,19 @@ public class PhoenixAdsModel
             string[] Google_Country         = data.Android.CountryCode.Google.Split(',');
             for (int index = 0; index < Google_Country.Length; index++)
             {
-                Google_Filter_Country.Add(Google_Country[index]);
+                Google_Filter_Country.Add(Google_Country[index].Trim());
             }
             string[] Facebook_Country       = data.Android.CountryCode.Facebook.Split(',');
             for (int index = 0; index < Facebook_Country.Length; index++)
             {
-                Facebook_Filter_Country.Add(Facebook_Country[index]);
+                Facebook_Filter_Country.Add(Facebook_Country[index].Trim());
             }
         }
         else
         {
-            // Convert.ToBoolean accepts only "true" or "false" in any case; an empty or missing
-            // value throws here, whereas the Android branch falls back through DefaultValues.Bool.
-            Is_FbTesting                    = Convert.ToBoolean(data.iOS.IsFbTesting);
-            Is_FbPriority                   = Convert.ToBoolean(data.iOS.IsFbPriority);
-            Is_Alternative                  = Convert.ToBoolean(data.iOS.IsAlternative);
+            Is_FbTesting                    = DefaultValues.Bool(data.iOS.IsFbTesting, Is_iOS_FbTesting.ToString().ToLower());
+            Is_FbPriority                   = DefaultValues.Bool(data.iOS.IsFbPriority, Is_iOS_FbPriority.ToString().ToLower());
+            Is_Alternative                  = DefaultValues.Bool(data.iOS.IsAlternative, Is_iOS_Alternative.ToString().ToLower());
             Facebook_BannerId               = data.iOS.FbBannerId;
             Facebook_InterstrialId          = data.iOS.FbInterstrialId;
             Unity_GameId                    = data.iOS.UnityGameId;
@@ -233,15 +231,15 @@ public class PhoenixAdsModel
             for (int index = 0; index < Google_Country.Length; index++)
             {
                 // Blank pieces are dropped, so an empty setting gives an empty list. Kept pieces
-                // are not trimmed, so "US, IN" stores " IN" with its leading space.
+                // are trimmed, so "US, IN" stores "IN".
                 if(Google_Country[index].Trim() != string.Empty)
-                    Google_Filter_Country.Add(Google_Country[index]);
+                    Google_Filter_Country.Add(Google_Country[index].Trim());
             }
             string[] Facebook_Country       = data.iOS.CountryCode.Facebook.Split(',');
             for (int index = 0; index < Facebook_Country.Length; index++)
             {
                 if (Facebook_Country[index].Trim() != string.Empty)
-                    Facebook_Filter_Country.Add(Facebook_Country[index]);
+                    Facebook_Filter_Country.Add(Facebook_Country[index].Trim());
             }
         }   
     }

@@ -174,6 +174,13 @@ public class AdsTests
         PhoenixAdsModel.Facebook_Filter_Country = new List<string>();
         PhoenixAds.Instance.AlternativeInterstitialAds(true);
         Assert.True(Google.StandIn.Interstitials[0].Shown);
+
+        // On iOS an empty priority in the stored config takes the built-in one, as on Android.
+        Host.NewProcess();
+        DatabaseScript.SetData(K.KAdsConfig, "{\"iOS\":{\"IsFbPriority\":\"\",\"CountryCode\":{\"Google\":\"\",\"Facebook\":\"\"}}}");
+        Host.Device(RuntimePlatform.IPhonePlayer, false);
+        Host.Load(PlayerManagment.SceneNames.SplashScene);
+        Assert.True(PhoenixAdsModel.Is_FbPriority);
     }
 
     [Fact]
