@@ -425,6 +425,7 @@ public class SpaMaskScript : MonoBehaviour
         if (PlayerManagment.IsSpaReset)
         {
             ResetImage();
+            mask.sprite.texture.Apply();
             PlayerManagment.IsSpaReset = false;
         }
 

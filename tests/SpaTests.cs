@@ -69,9 +69,11 @@ public class SpaTests
         Assert.Equal(1f, Spa.mask.color.a);
 
         Release();
+        int applied = mask.applied;
         PlayerManagment.IsSpaReset = true;
         Engine.Step();
         Assert.Equal(Color.clear, mask.GetPixel(10, 10));
+        Assert.Equal(applied + 1, mask.applied);
     }
 
     [Fact]
