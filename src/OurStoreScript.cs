@@ -47,6 +47,10 @@ public class OurStoreScript:MonoBehaviour {
 		PlayerManagment.moreList = new List < MoreGameDetails > ();
 		var
 		json = HttpGet(PlayerManagment.APIOurStoreLink);
+		// A failed request gives no text, and the store stays hidden.
+		if (json == null) {
+			return;
+		}
 		RootObjectOurStore rm = JsonUtility.FromJson < RootObjectOurStore > (json);
 		// The stored length counts every entry in the feed, including games filtered out below.
 		PlayerManagment.OurStoreItemLenght = rm.data.Length;
@@ -136,7 +140,8 @@ public class OurStoreScript:MonoBehaviour {
 		return www;
 		// The pivot at (0.5, 0.5) centres the sprite, and SetNativeSize then sizes the image to
 		// the picture's pixels.
-		ViewImg.sprite = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0.5f, 0.5f));
+		Texture2D texture = www.texture;
+		ViewImg.sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
 		ViewImg.SetNativeSize();
 	}
 	public

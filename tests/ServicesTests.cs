@@ -43,6 +43,13 @@ public class ServicesTests
         OurStoreScript.Instance.GameButton.SetActive(true);
         OurStoreScript.Instance.GetRandomGame();
         Assert.False(OurStoreScript.Instance.GameButton.activeSelf);
+
+        // A failed store request leaves the store hidden and throws nothing.
+        PlayerManagment.IsOurStoreLoad = true;
+        PlayerManagment.APIOurStoreLink = Host.Server.Url + "/missing";
+        Host.Load(PlayerManagment.SceneNames.SplashScene);
+        Assert.False(OurStoreScript.Instance.GameButton.activeSelf);
+        Assert.DoesNotContain(Engine.Log, line => line.StartsWith("Exception"));
     }
 
     [Fact]
