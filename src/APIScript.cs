@@ -53,7 +53,7 @@ public class APIScript : MonoBehaviour
             {""keyword"":""KIsFbPriority"",""value"":""false""},
             {""keyword"":""KIsFbTesting"",""value"":""false""},
             {""keyword"":""KAdsAlternative"",""value"":""false""},
-            {""keyword"":""KFbbannerId"",""value"":""""},
+            {""keyword"":""KFbbannerId"",""value"":""""}
            
                 ]
     }";

@@ -145,6 +145,9 @@ namespace UnityEngine
         public static T FromJson<T>(string json)
         {
             if (string.IsNullOrEmpty(json)) return default(T);
+            // Only strict JSON is read: a trailing comma, for one, is a parse error.
+            try { System.Text.Json.JsonDocument.Parse(json).Dispose(); }
+            catch (System.Text.Json.JsonException e) { throw new ArgumentException("JSON parse error: " + e.Message); }
             return JsonConvert.DeserializeObject<T>(json, settings);
         }
     }
