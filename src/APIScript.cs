@@ -136,6 +136,7 @@ public class APIScript : MonoBehaviour
         yield return lWebStream;
         WebP.Error lError;
         Texture2D _textureDownloaded =  WebP.Texture2DExt.CreateTexture2DFromWebP(lWebStream.bytes, true, true, out lError);
+        lWebStream.Dispose();
         if (lError == WebP.Error.Success)
         {
             items.Icon = _textureDownloaded;

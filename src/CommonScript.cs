@@ -147,6 +147,8 @@ public class CommonScript : MonoBehaviour
                         AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
                         AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
                         currentActivity.Call("startActivity", intentObject);
+                        currentActivity.Dispose();
+                        unity.Dispose();
                     }
                 }
             }

@@ -102,6 +102,8 @@ public class FacebookAdsScript : MonoBehaviour
       return;
     if (IsInterstitialRequesting)
       return;
+    if (interstitialAd != null)
+      interstitialAd.Dispose ();
     interstitialAd = new InterstitialAd (PhoenixAdsModel.Facebook_InterstrialId);
     interstitialAd.Register (gameObject);
     interstitialAd.InterstitialAdDidLoad = delegate() {

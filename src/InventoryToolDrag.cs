@@ -41,9 +41,7 @@ public class InventoryToolDrag : MonoBehaviour
 
         } else if (this.gameObject.tag == "Shower")
         {
-            // This changes only the local variable; the Image sprite stays as it was.
-            Sprite spr = this.gameObject.GetComponent<Image>().sprite;
-            spr = icon_Shower_2;
+            this.gameObject.GetComponent<Image>().sprite = icon_Shower_2;
 
             Vector3 screenPoint = Camera.main.WorldToScreenPoint(transform.position);
             this.transform.position = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, screenPoint.z));

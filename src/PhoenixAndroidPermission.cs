@@ -22,6 +22,9 @@ public class PhoenixAndroidPermission : MonoBehaviour {
 			DontDestroyOnLoad(this.gameObject);
 			PlayerManagment.IsOneTimePermissionLoad = true;
 		}
+		else {
+			Destroy(this);
+		}
 	}
 
 	/// <summary>

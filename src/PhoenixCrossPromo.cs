@@ -50,6 +50,8 @@ public class PhoenixCrossPromo : MonoBehaviour
 
     public void ShowCrossPromoUI()
     {
+        // A banner still waiting from an earlier call is dropped.
+        StopAllCoroutines();
         for (int i1 = 0; i1 < AdjustmentObject.Length; i1++)
         {
             AdjustmentObject[i1].transform.localPosition = InitPos;

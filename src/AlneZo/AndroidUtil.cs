@@ -17,6 +17,7 @@ namespace AlneZo
                 targetClass.CallStatic(method, args);
                 targetClass.Dispose();
             }));
+            player.Dispose();
         }
     }
 }

@@ -54,6 +54,7 @@ namespace AudienceNetwork
             Engine.NextFrame(() => { if (fill) InterstitialAdDidLoad?.Invoke(); else InterstitialAdDidFailWithError?.Invoke("No fill"); });
         }
         public bool Show() { Shown = true; Engine.Record("Facebook interstitial shown"); InterstitialAdWillLogImpression?.Invoke(); return true; }
+        public void Dispose() { }
         /// <summary>Test: the user taps the shown ad.</summary>
         public void UserClick() { InterstitialAdDidClick?.Invoke(); }
         /// <summary>Test: the user closes the shown ad.</summary>

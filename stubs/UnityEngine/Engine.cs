@@ -174,6 +174,11 @@ namespace UnityEngine
             return c;
         }
 
+        internal static void StopCoroutines(MonoBehaviour owner)
+        {
+            foreach (Coroutine c in coroutines.Where(c => c.owner == owner)) c.done = true;
+        }
+
         static bool Ready(Coroutine c)
         {
             if (c.done || c.owner.destroyed || !c.owner.gameObject.activeInHierarchy) { c.done = true; return false; }
