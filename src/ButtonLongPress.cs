@@ -8,10 +8,6 @@ public class ButtonLongPress : MonoBehaviour, IPointerDownHandler, IPointerUpHan
 	private float holdTime = 0.5f;
 	public UnityEvent onLongPress = new UnityEvent();
 
-	public ButtonLongPress()
-	{
-	}
-
 
 	public void OnPointerDown(PointerEventData eventData)
 	{

@@ -7,10 +7,6 @@ using AlneZo;
 public class CommonScript : MonoBehaviour
 {
     public static CommonScript Instance;
-    public CommonScript()
-    {
-    }
-
     void Awake()
     {
         Instance = this;

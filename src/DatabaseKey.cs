@@ -4,9 +4,6 @@ using UnityEngine.UI;
 
 public class PhoenixDatabaseKey : MonoBehaviour {
 
-	public PhoenixDatabaseKey () {
-	}
-
 	public enum DatabaseKey{
         KIsBannerShow,
         KIsAdminAdsShow,

@@ -2,9 +2,6 @@ using UnityEngine;
 
 public class MoreGameDetails
 {
-    public MoreGameDetails()
-    {
-    }
     public string imagePath { get; set; }
 
     public string gameName { get; set; }

@@ -11,10 +11,6 @@ public class PhoenixAdblock : MonoBehaviour {
 	public Text OrBottomtext;
 	public Text OrTopText;
 
-	public PhoenixAdblock() {
-		
-	}
-
 	void Awake() {
 		Instance = this;
 	}

@@ -11,10 +11,6 @@ public class PhoenixAdblockActivated : MonoBehaviour {
 	public Text OrToptext;
 	public Text OrBottomtext;
 
-	public PhoenixAdblockActivated() {
-		
-	}
-
 	void Awake() {
 		Instance = this;
 	}

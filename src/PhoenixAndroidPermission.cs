@@ -13,9 +13,6 @@ public class PhoenixAndroidPermission : MonoBehaviour {
 	public static PhoenixAndroidPermission Instance;
 	static string alreadyOurUserCheack = string.Empty;
 
-	public PhoenixAndroidPermission() {
-	}
-
 	void Awake() {
 		if(!PlayerManagment.IsOneTimePermissionLoad) {
 			Instance = this;

@@ -6,10 +6,6 @@ using UnityEngine.SceneManagement;
 public class VersionUpdater : MonoBehaviour
 {
     public static VersionUpdater Instance;
-    public VersionUpdater()
-    {
-    }
-
     void Awake()
     {
         Instance = this;

@@ -8,9 +8,6 @@ using AlneZo;
 
 public class DatabaseScript : MonoBehaviour {
 
-	public DatabaseScript () {
-	}
-
 	internal static void SetData(PhoenixDatabaseKey.DatabaseKey key,string value,bool removeOldEntry=true){
 		if (removeOldEntry) {
 			DeleteData (key);
