@@ -239,7 +239,7 @@ public class DollClothChanger : MonoBehaviour
 
         // Parent to the button first, so the local position below copies the button's first child
         // in the same space.
-        GameObject dressCollection = (GameObject)Instantiate(dressprefabs);
+        GameObject dressCollection = Instantiate(dressprefabs);
         dressCollection.transform.SetParent(dressButtonPos[PlayerManagment.dressIndx].transform);
         dressCollection.SetActive(true);
         dressCollection.transform.localScale = Vector3.one * dressButtonPos[PlayerManagment.dressIndx].transform.GetChild(0).gameObject.GetComponent<RectTransform>().localScale.x * ResoluationWiseSet.Instance.scal;
@@ -285,7 +285,7 @@ public class DollClothChanger : MonoBehaviour
         Vector2 afterlocalPos;
         RectTransformUtility.ScreenPointToLocalPointInRectangle(Hair.GetComponent<RectTransform>(), myCanvas.GetComponent<RectTransform>().localPosition, Camera.main, out afterlocalPos);
 
-        GameObject hairCollection = (GameObject)Instantiate(hairprefab);
+        GameObject hairCollection = Instantiate(hairprefab);
         hairCollection.transform.SetParent(hairbuttonPos[PlayerManagment.hairIndx].transform);
         hairCollection.SetActive(true);
         hairCollection.transform.localScale = Vector3.one * hairbuttonPos[PlayerManagment.hairIndx].transform.GetChild(0).gameObject.GetComponent<RectTransform>().localScale.x * ResoluationWiseSet.Instance.scal;
@@ -323,7 +323,7 @@ public class DollClothChanger : MonoBehaviour
         Vector2 afterlocalPos;
         RectTransformUtility.ScreenPointToLocalPointInRectangle(NeckLess.GetComponent<RectTransform>(), myCanvas.GetComponent<RectTransform>().localPosition, Camera.main, out afterlocalPos);
 
-        GameObject necklessCollection = (GameObject)Instantiate(necklessprefab);
+        GameObject necklessCollection = Instantiate(necklessprefab);
         necklessCollection.transform.SetParent(necklessbuttonPos[PlayerManagment.necklessIndx].transform);
         necklessCollection.SetActive(true);
         necklessCollection.transform.localScale = Vector3.one * necklessbuttonPos[PlayerManagment.necklessIndx].transform.GetChild(0).gameObject.GetComponent<RectTransform>().localScale.x * ResoluationWiseSet.Instance.scal;
@@ -361,7 +361,7 @@ public class DollClothChanger : MonoBehaviour
         Vector2 afterlocalPos;
         RectTransformUtility.ScreenPointToLocalPointInRectangle(Bindi.GetComponent<RectTransform>(), myCanvas.GetComponent<RectTransform>().localPosition, Camera.main, out afterlocalPos);
 
-        GameObject bindiCollection = (GameObject)Instantiate(bindiprefab);
+        GameObject bindiCollection = Instantiate(bindiprefab);
         bindiCollection.transform.SetParent(bindibuttonPos[PlayerManagment.BindiIndx].transform);
         bindiCollection.SetActive(true);
 
@@ -397,7 +397,7 @@ public class DollClothChanger : MonoBehaviour
         Vector2 afterlocalPos;
         RectTransformUtility.ScreenPointToLocalPointInRectangle(NoseRing.GetComponent<RectTransform>(), myCanvas.GetComponent<RectTransform>().localPosition, Camera.main, out afterlocalPos);
 
-        GameObject NoseRingCollection = (GameObject)Instantiate(NoseRingprefab);
+        GameObject NoseRingCollection = Instantiate(NoseRingprefab);
         NoseRingCollection.transform.SetParent(NoseRingbuttonPos[PlayerManagment.NoseringIndx].transform);
         NoseRingCollection.SetActive(true);
         NoseRingCollection.transform.localScale = Vector3.one * NoseRingbuttonPos[PlayerManagment.NoseringIndx].transform.GetChild(0).gameObject.GetComponent<RectTransform>().localScale.x * ResoluationWiseSet.Instance.scal;
@@ -433,7 +433,7 @@ public class DollClothChanger : MonoBehaviour
         Vector2 afterlocalPos;
         RectTransformUtility.ScreenPointToLocalPointInRectangle(Tika.GetComponent<RectTransform>(), myCanvas.GetComponent<RectTransform>().localPosition, Camera.main, out afterlocalPos);
 
-        GameObject tikaCollection = (GameObject)Instantiate(Tikaprefab);
+        GameObject tikaCollection = Instantiate(Tikaprefab);
         tikaCollection.transform.SetParent(TikabuttonPos[PlayerManagment.TikaIndx].transform);
         tikaCollection.SetActive(true);
         tikaCollection.transform.localScale = Vector3.one * TikabuttonPos[PlayerManagment.TikaIndx].transform.GetChild(0).gameObject.GetComponent<RectTransform>().localScale.x * ResoluationWiseSet.Instance.scal;
@@ -470,7 +470,7 @@ public class DollClothChanger : MonoBehaviour
         Vector2 afterlocalPos;
         RectTransformUtility.ScreenPointToLocalPointInRectangle(Earring.GetComponent<RectTransform>(), myCanvas.GetComponent<RectTransform>().localPosition, Camera.main, out afterlocalPos);
 
-        GameObject earringCollection = (GameObject)Instantiate(earringprefab);
+        GameObject earringCollection = Instantiate(earringprefab);
         earringCollection.transform.SetParent(earringbuttonPos[PlayerManagment.earringIndx].transform);
         earringCollection.SetActive(true);
         earringCollection.transform.localScale = Vector3.one * earringbuttonPos[PlayerManagment.earringIndx].transform.GetChild(0).gameObject.GetComponent<RectTransform>().localScale.x;
@@ -507,7 +507,7 @@ public class DollClothChanger : MonoBehaviour
         Vector2 afterlocalPos;
         RectTransformUtility.ScreenPointToLocalPointInRectangle(Back.GetComponent<RectTransform>(), myCanvas.GetComponent<RectTransform>().localPosition, Camera.main, out afterlocalPos);
 
-        GameObject backCollection = (GameObject)Instantiate(backprefab);
+        GameObject backCollection = Instantiate(backprefab);
         backCollection.transform.SetParent(backbuttonPos[PlayerManagment.backIndx].transform);
         backCollection.SetActive(true);
         backCollection.transform.localScale = Vector3.one * backbuttonPos[PlayerManagment.backIndx].transform.GetChild(0).gameObject.GetComponent<RectTransform>().localScale.x;
@@ -545,7 +545,7 @@ public class DollClothChanger : MonoBehaviour
         Vector2 afterlocalPos;
         RectTransformUtility.ScreenPointToLocalPointInRectangle(Bangles.GetComponent<RectTransform>(), myCanvas.GetComponent<RectTransform>().localPosition, Camera.main, out afterlocalPos);
 
-        GameObject banglesCollection = (GameObject)Instantiate(banglesprefab);
+        GameObject banglesCollection = Instantiate(banglesprefab);
         banglesCollection.transform.SetParent(banglesbuttonPos[PlayerManagment.banglesIndx].transform);
         banglesCollection.SetActive(true);
         banglesCollection.transform.localScale = Vector3.one * banglesbuttonPos[PlayerManagment.banglesIndx].transform.GetChild(0).gameObject.GetComponent<RectTransform>().localScale.x;
@@ -582,7 +582,7 @@ public class DollClothChanger : MonoBehaviour
         Vector2 afterlocalPos;
         RectTransformUtility.ScreenPointToLocalPointInRectangle(WaistBand.GetComponent<RectTransform>(), myCanvas.GetComponent<RectTransform>().localPosition, Camera.main, out afterlocalPos);
 
-        GameObject waistbandCollection = (GameObject)Instantiate(WaistBandprefab);
+        GameObject waistbandCollection = Instantiate(WaistBandprefab);
         waistbandCollection.transform.SetParent(WaistBandbuttonPos[PlayerManagment.waistbandIndx].transform);
         waistbandCollection.SetActive(true);
         waistbandCollection.transform.localScale = Vector3.one * WaistBandbuttonPos[PlayerManagment.waistbandIndx].transform.GetChild(0).gameObject.GetComponent<RectTransform>().localScale.x;

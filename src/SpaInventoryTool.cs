@@ -56,7 +56,7 @@ using UnityEngine.UI;
 		public void SpaInventoryMainScrollBar ()
 		{ 
 				for (int i=0; i<SpaInventoryMainPanel.Length; i++) {
-						InventoryPanel = (GameObject)Instantiate (SpaInventoryMainPanel [i].SpaInventoryPanelPrefab);
+						InventoryPanel = Instantiate (SpaInventoryMainPanel [i].SpaInventoryPanelPrefab);
 						// Setting parent directly keeps world position, so the local scale is
 						// forced back to 1.
 						InventoryPanel.transform.parent = SpaInventoryToolScrollPanel.transform;
@@ -65,7 +65,7 @@ using UnityEngine.UI;
 						InventoryPanel.transform.GetComponent<LayoutElement> ().preferredWidth = Screen.width;
 						
 						for (int j=0; j<SpaInventoryMainPanel[i].InventoryTool.Length; j++) {
-								InventoryToolItem = (GameObject)Instantiate (SpaInventoryMainPanel [i].InventoryTool [j]);
+								InventoryToolItem = Instantiate (SpaInventoryMainPanel [i].InventoryTool [j]);
 								InventoryToolItem.transform.parent = InventoryPanel.transform;
 								InventoryToolItem.transform.localScale = new Vector3 (1, 1, 1);
 						}

@@ -10,16 +10,16 @@ namespace WebP {
             // The packed value holds one byte each for major, minor and patch. For example,
             // 0x010203 gives "1.2.3".
             uint patch = version % 256;
-            uint minor = (version >> (ushort)8) % 256;
-            uint major = (version >> (ushort)16) % 256;
+            uint minor = (version >> 8) % 256;
+            uint major = (version >> 16) % 256;
             return major + "." + minor + "." + patch;
         }
         
         public static string GetEncoderVersion() {
             uint version = (uint)Extern.NativeBindings.WebPGetEncoderVersion();
             uint patch = version % 256;
-            uint minor = (version >> (ushort)8) % 256;
-            uint major = (version >> (ushort)16) % 256;
+            uint minor = (version >> 8) % 256;
+            uint major = (version >> 16) % 256;
             return major + "." + minor + "." + patch;
         }
     }
