@@ -221,11 +221,11 @@ public class ChicksDraw : MonoBehaviour {
 				// The brush uses the radius set in the inspector; the eraser below is fixed at
 				// 100.
 				Radius = (Mathf.RoundToInt(BrushRadius));
-				Vector2 _dummy = Vector2.zero;
+				Vector2 localPos = Vector2.zero;
 				//changes vactor3 to vacotr2
-				RectTransformUtility.ScreenPointToLocalPointInRectangle(ChicksImage.rectTransform, cb, Camera.main, out _dummy);
+				RectTransformUtility.ScreenPointToLocalPointInRectangle(ChicksImage.rectTransform, cb, Camera.main, out localPos);
 				//Cercle Circle Fn
-				Circle(Mathf.RoundToInt (_dummy.x), Mathf.RoundToInt (_dummy.y), Radius);
+				Circle(Mathf.RoundToInt (localPos.x), Mathf.RoundToInt (localPos.y), Radius);
 				//texter apply
 				ChicksImage.sprite.texture.Apply ();
 			}
@@ -236,11 +236,11 @@ public class ChicksDraw : MonoBehaviour {
 				float eraserRadius = 100f;
 				// Radius value
 				Radius = (Mathf.RoundToInt(eraserRadius));
-				Vector2 _dummy = Vector2.zero;
+				Vector2 localPos = Vector2.zero;
 				// changer Vector3 to vacotr2
-				RectTransformUtility.ScreenPointToLocalPointInRectangle(ChicksImage.rectTransform, cb, Camera.main, out _dummy);
+				RectTransformUtility.ScreenPointToLocalPointInRectangle(ChicksImage.rectTransform, cb, Camera.main, out localPos);
 				//call Circle function
-				Circle(Mathf.RoundToInt (_dummy.x), Mathf.RoundToInt (_dummy.y), Radius);
+				Circle(Mathf.RoundToInt (localPos.x), Mathf.RoundToInt (localPos.y), Radius);
 				// Apply uploads the changes made by SetPixel; without it the eraser's work stays
 				// invisible.
 				ChicksImage.sprite.texture.Apply ();
@@ -267,14 +267,10 @@ public class ChicksDraw : MonoBehaviour {
 					ny = cy - y;
 					// Copies the same pixel from the source so the colour matches the face
 					// exactly. This assumes both textures share one size and layout.
-					Color _tempColor = OriginalChicks [CIndex].texture.GetPixel(px, py);//store arry value as color
-					ChicksImage.sprite.texture.SetPixel(px, py,_tempColor);//set color value  
-					_tempColor = OriginalChicks [CIndex].texture.GetPixel(nx, py);
-					ChicksImage.sprite.texture.SetPixel(nx, py,_tempColor);
-					_tempColor= OriginalChicks [CIndex].texture.GetPixel(px, ny);
-					ChicksImage.sprite.texture.SetPixel(px, ny,_tempColor);
-					_tempColor= OriginalChicks [CIndex].texture.GetPixel(nx, ny);
-					ChicksImage.sprite.texture.SetPixel(nx, ny,_tempColor);
+					ChicksImage.sprite.texture.SetPixel(px, py, OriginalChicks [CIndex].texture.GetPixel(px, py));
+					ChicksImage.sprite.texture.SetPixel(nx, py, OriginalChicks [CIndex].texture.GetPixel(nx, py));
+					ChicksImage.sprite.texture.SetPixel(px, ny, OriginalChicks [CIndex].texture.GetPixel(px, ny));
+					ChicksImage.sprite.texture.SetPixel(nx, ny, OriginalChicks [CIndex].texture.GetPixel(nx, ny));
 				}
 				//when eraser active
 				else if(cbt == ChicksDraw.ChicksBrushType.Eraser){

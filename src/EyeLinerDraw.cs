@@ -187,9 +187,9 @@ public class EyeLinerDraw : MonoBehaviour {
 				LinerBrushPos.localPosition = new Vector3 (-Screen.width / 2, -Screen.height / 2)+ Input.mousePosition - (_tempPos*ResoluationWiseSet.Instance.scal);
 				cb = LinerBrushPos.anchoredPosition;
 				Radius = (Mathf.RoundToInt(BrushRadius));
-				Vector2 _dummy = Vector2.zero;
-				RectTransformUtility.ScreenPointToLocalPointInRectangle(EyeLinerImage.rectTransform, cb, Camera.main, out _dummy);
-				Circle(Mathf.RoundToInt (_dummy.x), Mathf.RoundToInt (_dummy.y), Radius);
+				Vector2 localPos = Vector2.zero;
+				RectTransformUtility.ScreenPointToLocalPointInRectangle(EyeLinerImage.rectTransform, cb, Camera.main, out localPos);
+				Circle(Mathf.RoundToInt (localPos.x), Mathf.RoundToInt (localPos.y), Radius);
 				EyeLinerImage.sprite.texture.Apply ();
 			}
 			else if(ELT == EyeLinerDraw.EyeLinerType.Eraser){
@@ -198,9 +198,9 @@ public class EyeLinerDraw : MonoBehaviour {
 				float eraserRadius = 100f;
 				// The eraser radius is fixed at 100 and ignores BrushRadius.
 				Radius = (Mathf.RoundToInt(eraserRadius));
-				Vector2 _dummy = Vector2.zero;
-				RectTransformUtility.ScreenPointToLocalPointInRectangle(EyeLinerImage.rectTransform, cb, Camera.main, out _dummy);
-				Circle(Mathf.RoundToInt (_dummy.x), Mathf.RoundToInt (_dummy.y), Radius);
+				Vector2 localPos = Vector2.zero;
+				RectTransformUtility.ScreenPointToLocalPointInRectangle(EyeLinerImage.rectTransform, cb, Camera.main, out localPos);
+				Circle(Mathf.RoundToInt (localPos.x), Mathf.RoundToInt (localPos.y), Radius);
 				EyeLinerImage.sprite.texture.Apply ();
 			}
 		}
@@ -221,14 +221,10 @@ public class EyeLinerDraw : MonoBehaviour {
 					ny = cy - y;
 					// Copies the source liner pixel at the same coordinates, which assumes the
 					// source and target textures line up.
-					Color linetColor = OriginalLiner [LinerIndex].texture.GetPixel(px, py);
-					EyeLinerImage.sprite.texture.SetPixel(px, py, linetColor);
-					linetColor = OriginalLiner [LinerIndex].texture.GetPixel(nx, py);
-					EyeLinerImage.sprite.texture.SetPixel(nx, py, linetColor);
-					linetColor = OriginalLiner [LinerIndex].texture.GetPixel(px, ny);
-					EyeLinerImage.sprite.texture.SetPixel(px, ny, linetColor);
-					linetColor = OriginalLiner [LinerIndex].texture.GetPixel(nx, ny);
-					EyeLinerImage.sprite.texture.SetPixel(nx, ny, linetColor);
+					EyeLinerImage.sprite.texture.SetPixel(px, py, OriginalLiner [LinerIndex].texture.GetPixel(px, py));
+					EyeLinerImage.sprite.texture.SetPixel(nx, py, OriginalLiner [LinerIndex].texture.GetPixel(nx, py));
+					EyeLinerImage.sprite.texture.SetPixel(px, ny, OriginalLiner [LinerIndex].texture.GetPixel(px, ny));
+					EyeLinerImage.sprite.texture.SetPixel(nx, ny, OriginalLiner [LinerIndex].texture.GetPixel(nx, ny));
 				}else if(ELT == EyeLinerDraw.EyeLinerType.Eraser){
 					px = cx + x;
 					nx = cx - x;

@@ -216,17 +216,13 @@ public class EyeShadowDraw : MonoBehaviour
                     // Paint copies the matching pixel from the finished shadow texture, so the
                     // brush reveals a fixed look instead of blending a colour; the two textures
                     // must share the same size and layout.
-                    Color lipstikCol1 = OriginalShadow[EyeIndex].texture.GetPixel(px, py);
-                    EyeShadowImage.sprite.texture.SetPixel(px, py, lipstikCol1);
+                    EyeShadowImage.sprite.texture.SetPixel(px, py, OriginalShadow[EyeIndex].texture.GetPixel(px, py));
 
-                    Color lipCol2 = OriginalShadow[EyeIndex].texture.GetPixel(nx, py);
-                    EyeShadowImage.sprite.texture.SetPixel(nx, py, lipCol2);
+                    EyeShadowImage.sprite.texture.SetPixel(nx, py, OriginalShadow[EyeIndex].texture.GetPixel(nx, py));
 
-                    Color lipstikCol3 = OriginalShadow[EyeIndex].texture.GetPixel(px, ny);
-                    EyeShadowImage.sprite.texture.SetPixel(px, ny, lipstikCol3);
+                    EyeShadowImage.sprite.texture.SetPixel(px, ny, OriginalShadow[EyeIndex].texture.GetPixel(px, ny));
 
-                    Color lipCol4 = OriginalShadow[EyeIndex].texture.GetPixel(nx, ny);
-                    EyeShadowImage.sprite.texture.SetPixel(nx, ny, lipCol4);
+                    EyeShadowImage.sprite.texture.SetPixel(nx, ny, OriginalShadow[EyeIndex].texture.GetPixel(nx, ny));
                 }
                 else if (EST == EyeShadBrushType.Eraser)
                 {

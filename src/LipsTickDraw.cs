@@ -213,17 +213,13 @@ public class LipsTickDraw : MonoBehaviour
                     ny = cy - y;
                     // The stroke reveals pixels of the finished lip texture at the same
                     // coordinates, so both textures must match in size and layout.
-                    Color lipstikCol1 = OriginalLip[LipstickIndex].texture.GetPixel(px, py);
-                    LipsTickImage.sprite.texture.SetPixel(px, py, lipstikCol1);
+                    LipsTickImage.sprite.texture.SetPixel(px, py, OriginalLip[LipstickIndex].texture.GetPixel(px, py));
 
-                    Color lipCol2 = OriginalLip[LipstickIndex].texture.GetPixel(nx, py);
-                    LipsTickImage.sprite.texture.SetPixel(nx, py, lipCol2);
+                    LipsTickImage.sprite.texture.SetPixel(nx, py, OriginalLip[LipstickIndex].texture.GetPixel(nx, py));
 
-                    Color lipstikCol3 = OriginalLip[LipstickIndex].texture.GetPixel(px, ny);
-                    LipsTickImage.sprite.texture.SetPixel(px, ny, lipstikCol3);
+                    LipsTickImage.sprite.texture.SetPixel(px, ny, OriginalLip[LipstickIndex].texture.GetPixel(px, ny));
 
-                    Color lipCol4 = OriginalLip[LipstickIndex].texture.GetPixel(nx, ny);
-                    LipsTickImage.sprite.texture.SetPixel(nx, ny, lipCol4);
+                    LipsTickImage.sprite.texture.SetPixel(nx, ny, OriginalLip[LipstickIndex].texture.GetPixel(nx, ny));
                 }
                 else if (LST == LipsTickType.Eraser)
                 {

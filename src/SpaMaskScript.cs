@@ -529,17 +529,13 @@ public class SpaMaskScript : MonoBehaviour
                     py = cy + y;
                     ny = cy - y;
 
-                    var pix1 = OriginalMask.texture.GetPixel(px, py);
-                    mask.sprite.texture.SetPixel(px, py, pix1);
+                    mask.sprite.texture.SetPixel(px, py, OriginalMask.texture.GetPixel(px, py));
 
-                    var pix2 = OriginalMask.texture.GetPixel(nx, py);
-                    mask.sprite.texture.SetPixel(nx, py, pix2);
+                    mask.sprite.texture.SetPixel(nx, py, OriginalMask.texture.GetPixel(nx, py));
 
-                    var pix3 = OriginalMask.texture.GetPixel(px, ny);
-                    mask.sprite.texture.SetPixel(px, ny, pix3);
+                    mask.sprite.texture.SetPixel(px, ny, OriginalMask.texture.GetPixel(px, ny));
 
-                    var pix4 = OriginalMask.texture.GetPixel(nx, ny);
-                    mask.sprite.texture.SetPixel(nx, ny, pix4);
+                    mask.sprite.texture.SetPixel(nx, ny, OriginalMask.texture.GetPixel(nx, ny));
                 }else if (tp == BrushType.Brush)
                 {
                     px = cx + x;
@@ -547,17 +543,13 @@ public class SpaMaskScript : MonoBehaviour
                     py = cy + y;
                     ny = cy - y;
 
-                    var pix1 = OriginalCreamMask.texture.GetPixel(px, py);
-                    mask.sprite.texture.SetPixel(px, py, pix1);
+                    mask.sprite.texture.SetPixel(px, py, OriginalCreamMask.texture.GetPixel(px, py));
 
-                    var pix2 = OriginalCreamMask.texture.GetPixel(nx, py);
-                    mask.sprite.texture.SetPixel(nx, py, pix2);
+                    mask.sprite.texture.SetPixel(nx, py, OriginalCreamMask.texture.GetPixel(nx, py));
 
-                    var pix3 = OriginalCreamMask.texture.GetPixel(px, ny);
-                    mask.sprite.texture.SetPixel(px, ny, pix3);
+                    mask.sprite.texture.SetPixel(px, ny, OriginalCreamMask.texture.GetPixel(px, ny));
 
-                    var pix4 = OriginalCreamMask.texture.GetPixel(nx, ny);
-                    mask.sprite.texture.SetPixel(nx, ny, pix4);
+                    mask.sprite.texture.SetPixel(nx, ny, OriginalCreamMask.texture.GetPixel(nx, ny));
                 }
 
             }
