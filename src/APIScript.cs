@@ -394,14 +394,13 @@ public class APIScript : MonoBehaviour
         }
         else
         {
-            string previousSessionTime = marketApiCallLastTime;
             // KMApiLastTime holds DateTime.Now.Ticks as a decimal string, so it is parsed back
             // with ToInt64. A value that is not numeric throws here, because nothing catches it.
-            DateTime previous = new DateTime(Convert.ToInt64(previousSessionTime));
+            DateTime previous = new DateTime(Convert.ToInt64(marketApiCallLastTime));
             // Marketing users refetch at most once every 300 seconds (5 minutes). For example, a
             // previous call stored 200 s ago falls through to the cached values, while one stored
             // 301 s ago triggers a new call and a new timestamp.
-            if (DateTime.Now.Subtract(previous).TotalSeconds >= Convert.ToDouble("300"))
+            if (DateTime.Now.Subtract(previous).TotalSeconds >= 300)
             {
                 // API Call
                 ApiCallSaveInDB();
@@ -913,10 +912,10 @@ public class APIScript : MonoBehaviour
         string returnData = string.Empty;
         // If the keyword appears more than once, the first entry wins. A missing keyword yields an
         // empty string, which then gets stored as empty.
-        List<RootObjectAPIJsonResponse.KeyValueDisc> kk = data.Where(a => a.keyword == key).ToList();
-        if (kk.Count() > 0)
+        List<RootObjectAPIJsonResponse.KeyValueDisc> entries = data.Where(a => a.keyword == key).ToList();
+        if (entries.Count > 0)
         {
-            returnData = kk.ToList().First().value.ToString();
+            returnData = entries.First().value.ToString();
         }
         return returnData;
     }

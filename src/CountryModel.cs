@@ -38,8 +38,8 @@ public class CountryModel {
 			// lookup nothing matches and both fields become empty.
 			List < RootCountryObject.CountryData > countries = rootCountry.Data.Where(a => countryDetail.countryCode != null && a.iso_2.ToUpper() == countryDetail.countryCode.ToUpper()).ToList();
 			if (countries.Count > 0) {
-				countryDetail.continent = countries.ToList().First().continent;
-				countryDetail.country = countries.ToList().First().name_en;
+				countryDetail.continent = countries.First().continent;
+				countryDetail.country = countries.First().name_en;
 			} else {
 				countryDetail.continent = string.Empty;
 				countryDetail.country = string.Empty;
@@ -51,7 +51,7 @@ public class CountryModel {
 		string countryName = string.Empty;
 		List < RootCountryObject.CountryData > countries = rootCountry.Data.Where(a => a.iso_2.ToUpper() == countryCode.ToUpper()).ToList();
 		if (countries.Count > 0) {
-			countryName = countries.ToList().First().name_en;
+			countryName = countries.First().name_en;
 		} else {
 			countryName = string.Empty;
 		}

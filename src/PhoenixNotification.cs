@@ -33,8 +33,7 @@ public class PhoenixNotification : MonoBehaviour {
 			
 			ClearWeeklyNotification();
 			// 86400 seconds is 24 hours.
-			double seccnd = Convert.ToDouble("86400");
-			SetNotifiction(PlayerManagment.LocalNotiLeaveMsg,seccnd,true);
+			SetNotifiction(PlayerManagment.LocalNotiLeaveMsg,86400,true);
 		}
 		else {
 			ClearWeeklyNotification();
@@ -54,8 +53,7 @@ public class PhoenixNotification : MonoBehaviour {
 				DatabaseScript.SetData(PhoenixDatabaseKey.DatabaseKey.KLocalNotiAndroidId,id.ToString(),true);
 				
 				// 691200 seconds is 8 days.
-				double newTime = Convert.ToDouble("691200");
-				id = NotificationManager.SendWithAppIcon(TimeSpan.FromSeconds(newTime), PlayerManagment.GameName, notificationMessage,
+				id = NotificationManager.SendWithAppIcon(TimeSpan.FromSeconds(691200), PlayerManagment.GameName, notificationMessage,
 				                                         new Color(0, 0.6f, 1), NotificationIcon.Bell);
 				DatabaseScript.SetData(PhoenixDatabaseKey.DatabaseKey.KLocalNotiAndroidWeekId,id.ToString(),true);
 			}
@@ -68,8 +66,7 @@ public class PhoenixNotification : MonoBehaviour {
 	}
 	
 	private string GetData() {
-		string str = PlayerPrefs.GetString("SetNoti");
-		return str;
+		return PlayerPrefs.GetString("SetNoti");
 	}
 
 	public void ClearWeeklyNotification() {

@@ -71,9 +71,7 @@ public class ScreenShotAndShare : MonoBehaviour
         RenderTexture.active = null;
         RenderTexture.ReleaseTemporary(tempRT);
 
-        Texture2D sstexture = CapturedScreenshot;
-        Sprite ss = Sprite.Create(sstexture, new Rect(0, 0, sstexture.width, sstexture.height), new Vector2(.5f, .5f));
-        ScreenShotImage.sprite = ss;
+        ScreenShotImage.sprite = Sprite.Create(CapturedScreenshot, new Rect(0, 0, CapturedScreenshot.width, CapturedScreenshot.height), new Vector2(.5f, .5f));
 
         ScreenShotPanel.SetActive(true);
 

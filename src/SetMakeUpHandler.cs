@@ -29,12 +29,10 @@ public class SetMakeUpHandler : MonoBehaviour {
 		EyeBack.sprite = eyebackSprite;
 		// -1 means no lens is chosen, and the lens images then keep their scene sprites.
 		if (PlayerManagment.LensIndex != -1) {
-			Image ri = RLens;
-			Image li = LLens;
 			Sprite s = ArrayManager.Instance.LensArray [PlayerManagment.LensIndex];
-			li.sprite = s;
+			LLens.sprite = s;
 			// Both eyes share one sprite so the left and right lenses always match.
-			ri.sprite = s;
+			RLens.sprite = s;
 		}
 		
 	}

@@ -36,7 +36,7 @@ using UnityEngine.UI;
 
 						// Page step is 1/(Length-1); with 5 pages it is 0.25, so page 2 gives 0.5.
 						// A single page divides by zero.
-						float oneStep = System.Convert.ToSingle ("1") / System.Convert.ToSingle (SpaInventoryMainPanel.Length - 1);
+						float oneStep = 1f / (SpaInventoryMainPanel.Length - 1);
 						float nextStep = NumberOfInventoryPanel * oneStep;
 						SpaInventoryScrollbar.value = nextStep;
 
@@ -48,7 +48,7 @@ using UnityEngine.UI;
 								NumberOfInventoryPanel--;
 						}
 		
-						float oneStep = System.Convert.ToSingle ("1") / System.Convert.ToSingle (SpaInventoryMainPanel.Length - 1);
+						float oneStep = 1f / (SpaInventoryMainPanel.Length - 1);
 						float nextStep = NumberOfInventoryPanel * oneStep;
 						SpaInventoryScrollbar.value = nextStep;
 
