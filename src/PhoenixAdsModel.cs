@@ -114,11 +114,11 @@ public class PhoenixAdsModel
     [Serializable]
     public struct RootPhoenixAdsObject
     {
-        public Android1 Android;
+        public Androids Android;
         public IOS iOS;
 
         [Serializable]
-        public struct Android1
+        public struct Androids
         {
             public string UnityGameId;
             public string UnityPlacementId;
@@ -130,11 +130,11 @@ public class PhoenixAdsModel
             public string IsFbPriority;
             public string IsFbTesting;
             public string IsAlternative;
-            public CountryCode1 CountryCode;
+            public CountryCodes CountryCode;
         }
 
         [Serializable]
-        public struct CountryCode1
+        public struct CountryCodes
         {
             public string Google;
             public string Facebook;
@@ -153,7 +153,7 @@ public class PhoenixAdsModel
             public string IsFbPriority;
             public string IsFbTesting;
             public string IsAlternative;
-            public CountryCode1 CountryCode;
+            public CountryCodes CountryCode;
         }
     }
     public static RootPhoenixAdsObject data;

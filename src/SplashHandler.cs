@@ -338,7 +338,7 @@ public struct MarketingRootObject
 	public List<Apps> Apps;
 }
 [System.Serializable]
-public struct Apps1
+public struct MarketDownloadApp
 {
 	public string App;
 	public string Date;
@@ -346,6 +346,6 @@ public struct Apps1
 [System.Serializable]
 public struct MarketDownloadRootObject
 {
-	public Apps1[] Apps;
+	public MarketDownloadApp[] Apps;
 }
 #endregion
