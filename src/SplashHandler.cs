@@ -126,34 +126,34 @@ public class SplashHandler : MonoBehaviour
         PlayerManagment.LensIndex = -1;
         // Sprite.texture is the whole texture, so every pixel is cleared, not only the sprite's
         // rect. GetPixels needs a readable texture.
-        Color[] pix = ChicksSprite.texture.GetPixels();
-        for (int i = 0; i < pix.Length; i++)
+        Color[] chicksPixels = ChicksSprite.texture.GetPixels();
+        for (int i = 0; i < chicksPixels.Length; i++)
         {
-            pix[i] = Color.clear;
+            chicksPixels[i] = Color.clear;
         }
-        ChicksSprite.texture.SetPixels(pix);
+        ChicksSprite.texture.SetPixels(chicksPixels);
         // Apply uploads the cleared pixels; without it the old paint still shows.
         ChicksSprite.texture.Apply();
-        Color[] pix1 = EyeShadowSprite.texture.GetPixels();
-        for (int i = 0; i < pix1.Length; i++)
+        Color[] eyeShadowPixels = EyeShadowSprite.texture.GetPixels();
+        for (int i = 0; i < eyeShadowPixels.Length; i++)
         {
-            pix1[i] = Color.clear;
+            eyeShadowPixels[i] = Color.clear;
         }
-        EyeShadowSprite.texture.SetPixels(pix1);
+        EyeShadowSprite.texture.SetPixels(eyeShadowPixels);
         EyeShadowSprite.texture.Apply();
-        Color[] pix2 = EyeLinerSprite.texture.GetPixels();
-        for (int i = 0; i < pix2.Length; i++)
+        Color[] eyeLinerPixels = EyeLinerSprite.texture.GetPixels();
+        for (int i = 0; i < eyeLinerPixels.Length; i++)
         {
-            pix2[i] = Color.clear;
+            eyeLinerPixels[i] = Color.clear;
         }
-        EyeLinerSprite.texture.SetPixels(pix2);
+        EyeLinerSprite.texture.SetPixels(eyeLinerPixels);
         EyeLinerSprite.texture.Apply();
-        Color[] pix3 = LipstickSprite.texture.GetPixels();
-        for (int i = 0; i < pix3.Length; i++)
+        Color[] lipstickPixels = LipstickSprite.texture.GetPixels();
+        for (int i = 0; i < lipstickPixels.Length; i++)
         {
-            pix3[i] = Color.clear;
+            lipstickPixels[i] = Color.clear;
         }
-        LipstickSprite.texture.SetPixels(pix3);
+        LipstickSprite.texture.SetPixels(lipstickPixels);
         LipstickSprite.texture.Apply();
 
         // The scene loads only after all four layers are cleared.
