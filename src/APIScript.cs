@@ -328,8 +328,8 @@ public class APIScript : MonoBehaviour
             }
             else
             {
-                string admiadds = DatabaseScript.GetData(PhoenixDatabaseKey.DatabaseKey.KIsAdminAdsShow);
-                PlayerManagment.IsAdminAdsShow = admiadds == string.Empty ? true : Convert.ToBoolean(admiadds);
+                string adminAds = DatabaseScript.GetData(PhoenixDatabaseKey.DatabaseKey.KIsAdminAdsShow);
+                PlayerManagment.IsAdminAdsShow = adminAds == string.Empty ? true : Convert.ToBoolean(adminAds);
             }
 
             // The session start is kept as a Ticks string, matching the other stored times.
@@ -421,8 +421,8 @@ public class APIScript : MonoBehaviour
     /// </summary>
     private void GetDatabaseValue()
     {
-        string admiadds = DatabaseScript.GetData(PhoenixDatabaseKey.DatabaseKey.KIsAdminAdsShow);
-        PlayerManagment.IsAdminAdsShow = admiadds == string.Empty ? true : Convert.ToBoolean(admiadds);
+        string adminAds = DatabaseScript.GetData(PhoenixDatabaseKey.DatabaseKey.KIsAdminAdsShow);
+        PlayerManagment.IsAdminAdsShow = adminAds == string.Empty ? true : Convert.ToBoolean(adminAds);
 
         PlayerManagment.AppStoreHomepage = DatabaseScript.GetData(PhoenixDatabaseKey.DatabaseKey.KAppStoreHomepage);
         PlayerManagment.PlayStoreHomepage = DatabaseScript.GetData(PhoenixDatabaseKey.DatabaseKey.KPlayStoreHomepage);
@@ -631,15 +631,15 @@ public class APIScript : MonoBehaviour
         // In this method, unlike SetDefaultValue's cached copy, each setting is taken from storage
         // first, and the default JSON only fills a key that is still empty. Values a previous
         // fetch saved are never overwritten here.
-        string admiadds = DatabaseScript.GetData(PhoenixDatabaseKey.DatabaseKey.KIsAdminAdsShow);
-        if (admiadds == string.Empty)
+        string adminAds = DatabaseScript.GetData(PhoenixDatabaseKey.DatabaseKey.KIsAdminAdsShow);
+        if (adminAds == string.Empty)
         {
-            admiadds = GetValue("KIsAdminAdsShow", res.data);
-            DatabaseScript.SetData(PhoenixDatabaseKey.DatabaseKey.KIsAdminAdsShow, admiadds);
+            adminAds = GetValue("KIsAdminAdsShow", res.data);
+            DatabaseScript.SetData(PhoenixDatabaseKey.DatabaseKey.KIsAdminAdsShow, adminAds);
         }
         // Here an empty boolean resolves to false, whereas GetDatabaseValue and ApiCall resolve an
         // empty one to true.
-        PlayerManagment.IsAdminAdsShow = admiadds == string.Empty ? false : Convert.ToBoolean(admiadds);
+        PlayerManagment.IsAdminAdsShow = adminAds == string.Empty ? false : Convert.ToBoolean(adminAds);
 
         string appstorehomepage = DatabaseScript.GetData(PhoenixDatabaseKey.DatabaseKey.KAppStoreHomepage);
         if (appstorehomepage == string.Empty)
@@ -681,21 +681,21 @@ public class APIScript : MonoBehaviour
         }
         PlayerManagment.FbAppAndroidId = fbappandroidId;
 
-        string isourdiffpack = DatabaseScript.GetData(PhoenixDatabaseKey.DatabaseKey.KIsOurStoreLoad);
-        if (isourdiffpack == string.Empty)
+        string isOurStoreLoad = DatabaseScript.GetData(PhoenixDatabaseKey.DatabaseKey.KIsOurStoreLoad);
+        if (isOurStoreLoad == string.Empty)
         {
-            isourdiffpack = GetValue("KIsOurStoreLoad", res.data);
-            DatabaseScript.SetData(PhoenixDatabaseKey.DatabaseKey.KIsOurStoreLoad, isourdiffpack);
+            isOurStoreLoad = GetValue("KIsOurStoreLoad", res.data);
+            DatabaseScript.SetData(PhoenixDatabaseKey.DatabaseKey.KIsOurStoreLoad, isOurStoreLoad);
         }
-        PlayerManagment.IsOurStoreLoad = isourdiffpack == string.Empty ? false : Convert.ToBoolean(isourdiffpack);
+        PlayerManagment.IsOurStoreLoad = isOurStoreLoad == string.Empty ? false : Convert.ToBoolean(isOurStoreLoad);
 
-        string dedicatedapi = DatabaseScript.GetData(PhoenixDatabaseKey.DatabaseKey.KAPIOurStoreLink);
-        if (dedicatedapi == string.Empty)
+        string ourStoreLink = DatabaseScript.GetData(PhoenixDatabaseKey.DatabaseKey.KAPIOurStoreLink);
+        if (ourStoreLink == string.Empty)
         {
-            dedicatedapi = GetValue("KAPIOurStoreLink", res.data);
-            DatabaseScript.SetData(PhoenixDatabaseKey.DatabaseKey.KAPIOurStoreLink, dedicatedapi);
+            ourStoreLink = GetValue("KAPIOurStoreLink", res.data);
+            DatabaseScript.SetData(PhoenixDatabaseKey.DatabaseKey.KAPIOurStoreLink, ourStoreLink);
         }
-        PlayerManagment.APIOurStoreLink = dedicatedapi;
+        PlayerManagment.APIOurStoreLink = ourStoreLink;
 
         string RateCompulsoryTimeSec = DatabaseScript.GetData(PhoenixDatabaseKey.DatabaseKey.KRateCompulsoryTimeSec);
         if (RateCompulsoryTimeSec == string.Empty)
@@ -705,13 +705,13 @@ public class APIScript : MonoBehaviour
         }
         PlayerManagment.RateCompulsoryTimeSec = RateCompulsoryTimeSec;
 
-        string minimumternalAdshowInSec = DatabaseScript.GetData(PhoenixDatabaseKey.DatabaseKey.KMinimumInterstitialShowInSec);
-        if (minimumternalAdshowInSec == string.Empty)
+        string minimumInterstitialShowInSec = DatabaseScript.GetData(PhoenixDatabaseKey.DatabaseKey.KMinimumInterstitialShowInSec);
+        if (minimumInterstitialShowInSec == string.Empty)
         {
-            minimumternalAdshowInSec = GetValue("KMinimumInterstitialShowInSec", res.data);
-            DatabaseScript.SetData(PhoenixDatabaseKey.DatabaseKey.KMinimumInterstitialShowInSec, minimumternalAdshowInSec);
+            minimumInterstitialShowInSec = GetValue("KMinimumInterstitialShowInSec", res.data);
+            DatabaseScript.SetData(PhoenixDatabaseKey.DatabaseKey.KMinimumInterstitialShowInSec, minimumInterstitialShowInSec);
         }
-        PlayerManagment.MinimumInterstitialShowInSec = minimumternalAdshowInSec;
+        PlayerManagment.MinimumInterstitialShowInSec = minimumInterstitialShowInSec;
 
 
         // The variable is reused. It first carries KRemoveAdsPopupShowInSec and then

@@ -38,12 +38,12 @@ public class FacebookLike : MonoBehaviour
             AndroidJavaObject packageManager = ca.Call<AndroidJavaObject>("getPackageManager");
 
             // Flags 0 lists every installed package, scanned until an exact name match.
-            AndroidJavaObject launchIntent = packageManager.Call<AndroidJavaObject>("getInstalledPackages", 0);
+            AndroidJavaObject appList = packageManager.Call<AndroidJavaObject>("getInstalledPackages", 0);
 
-            int size = launchIntent.Call<int>("size");
+            int size = appList.Call<int>("size");
             for (int i = 0; i < size; i++)
             {
-                AndroidJavaObject javaObject = launchIntent.Call<AndroidJavaObject>("get", i);
+                AndroidJavaObject javaObject = appList.Call<AndroidJavaObject>("get", i);
                 string p = javaObject.Get<string>("packageName");
                 if (p.CompareTo(package) == 0)
                 {

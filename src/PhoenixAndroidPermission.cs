@@ -77,21 +77,21 @@ public class PhoenixAndroidPermission : MonoBehaviour {
 		}
 	}
 
-	public bool RequestPermission(AndroidPermission AndroirdParam)
+	public bool RequestPermission(AndroidPermission permission)
 	{
 		// For other permissions: returns false without prompting when checkPackageAppIsPresent is
 		// false, and true without prompting when already granted.
-		if(AndroirdParam != AndroidPermission.ACCESS_FINE_LOCATION) {
+		if(permission != AndroidPermission.ACCESS_FINE_LOCATION) {
 			if(!MarketingScript.checkPackageAppIsPresent())
 				return false;
-			if (UniAndroidPermission.IsPermitted(AndroirdParam))
+			if (UniAndroidPermission.IsPermitted(permission))
 			{
 				return true;
 			}
 		}
 		// Must be set before the request because the callbacks read it.
-		currentPermission = AndroirdParam;
-		UniAndroidPermission.RequestPermission(AndroirdParam, OnAllow, OnDeny, OnDenyAndNeverAskAgain);
+		currentPermission = permission;
+		UniAndroidPermission.RequestPermission(permission, OnAllow, OnDeny, OnDenyAndNeverAskAgain);
 		return true;
 	}
 

@@ -30,9 +30,9 @@ public class PhoenixCrossPromo : MonoBehaviour
         Instance = this;
         // Awake and ShowCrossPromoUI both reset to the hidden state, so a banner left over from an
         // earlier call never shows while a new pick loads.
-        for (int i1 = 0; i1 < AdjustmentObject.Length; i1++)
+        for (int i = 0; i < AdjustmentObject.Length; i++)
         {
-            AdjustmentObject[i1].transform.localPosition = InitPos;
+            AdjustmentObject[i].transform.localPosition = InitPos;
         }
         GetComponent<Image>().enabled = false;
         rawImage.enabled = false;
@@ -52,9 +52,9 @@ public class PhoenixCrossPromo : MonoBehaviour
     {
         // A banner still waiting from an earlier call is dropped.
         StopAllCoroutines();
-        for (int i1 = 0; i1 < AdjustmentObject.Length; i1++)
+        for (int i = 0; i < AdjustmentObject.Length; i++)
         {
-            AdjustmentObject[i1].transform.localPosition = InitPos;
+            AdjustmentObject[i].transform.localPosition = InitPos;
         }
         GetComponent<Image>().enabled = false;
         rawImage.enabled = false;
@@ -88,17 +88,17 @@ public class PhoenixCrossPromo : MonoBehaviour
             // copied in.
             if (PhoenixCrossPromoModel.crossList.Count == 0)
             {
-                PhoenixCrossPromoModel.RootCrossPromoGames test = JsonUtility.FromJson<PhoenixCrossPromoModel.RootCrossPromoGames>(data);
+                PhoenixCrossPromoModel.RootCrossPromoGames games = JsonUtility.FromJson<PhoenixCrossPromoModel.RootCrossPromoGames>(data);
                 if(Application.platform == RuntimePlatform.Android)
                 {
-                    for (int i = 0; i < test.AndroidGames.Length; i++)
+                    for (int i = 0; i < games.AndroidGames.Length; i++)
                     {
-                        PhoenixCrossPromoModel.crossList.Add(new PhoenixCrossPromoModel.CrossPromoGamesList() { Name = test.AndroidGames[i].Name, Bundle = test.AndroidGames[i].Bundle, ic_Android = test.AndroidGames[i].ic_Android });
+                        PhoenixCrossPromoModel.crossList.Add(new PhoenixCrossPromoModel.CrossPromoGamesList() { Name = games.AndroidGames[i].Name, Bundle = games.AndroidGames[i].Bundle, ic_Android = games.AndroidGames[i].ic_Android });
                     }
                 }else{
-                    for (int i = 0; i < test.iOSGames.Length; i++)
+                    for (int i = 0; i < games.iOSGames.Length; i++)
                     {
-                        PhoenixCrossPromoModel.crossList.Add(new PhoenixCrossPromoModel.CrossPromoGamesList() { Name = test.iOSGames[i].Name, iOSStorelink = test.iOSGames[i].iOSStorelink, urlschema_iOS = test.iOSGames[i].urlschema_iOS, ic_iOS = test.iOSGames[i].ic_iOS });
+                        PhoenixCrossPromoModel.crossList.Add(new PhoenixCrossPromoModel.CrossPromoGamesList() { Name = games.iOSGames[i].Name, iOSStorelink = games.iOSGames[i].iOSStorelink, urlschema_iOS = games.iOSGames[i].urlschema_iOS, ic_iOS = games.iOSGames[i].ic_iOS });
                     }
                 }
             }
@@ -113,31 +113,31 @@ public class PhoenixCrossPromo : MonoBehaviour
             // The Play store id doubles as the package name looked up among installed apps.
             if (checkPackageAppIsPresent(CurrentPlatformBundle))
             {
-                bool flag = false;
+                bool failed = false;
                 AndroidJavaClass activityClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
                 AndroidJavaObject activity = activityClass.GetStatic<AndroidJavaObject>("currentActivity");
                 AndroidJavaObject packageManager = activity.Call<AndroidJavaObject>("getPackageManager");
-                AndroidJavaObject LaunchIntent = null;
+                AndroidJavaObject launchIntent = null;
                 // If getLaunchIntentForPackage throws, startActivity is skipped. The Java
                 // references are still disposed, and the intent only when it was obtained.
                 try
                 {
-                    LaunchIntent = packageManager.Call<AndroidJavaObject>("getLaunchIntentForPackage", CurrentPlatformBundle);
+                    launchIntent = packageManager.Call<AndroidJavaObject>("getLaunchIntentForPackage", CurrentPlatformBundle);
                 }
                 catch (System.Exception)
                 {
-                    flag = true;
+                    failed = true;
                 }
-                if (!flag)
+                if (!failed)
                 {
-                    activity.Call("startActivity", LaunchIntent);
+                    activity.Call("startActivity", launchIntent);
                 }
                 activityClass.Dispose();
                 activity.Dispose();
                 packageManager.Dispose();
-                if (LaunchIntent != null)
+                if (launchIntent != null)
                 {
-                    LaunchIntent.Dispose();
+                    launchIntent.Dispose();
                 }
             }
             else
@@ -207,9 +207,9 @@ public class PhoenixCrossPromo : MonoBehaviour
                 CurrentPlatformBundle = PhoenixCrossPromoModel.crossList[Rnd].urlschema_iOS;
                 this.iOSStoreLink = PhoenixCrossPromoModel.crossList[Rnd].iOSStorelink;
             }
-            for (int i1 = 0; i1 < AdjustmentObject.Length; i1++)
+            for (int i = 0; i < AdjustmentObject.Length; i++)
             {
-                AdjustmentObject[i1].transform.localPosition = UpdatePos;
+                AdjustmentObject[i].transform.localPosition = UpdatePos;
             }
             // Icons that were already fetched for this entry are not downloaded again.
             if (!PhoenixCrossPromoModel.crossList[Rnd].IsDownloaded) {
