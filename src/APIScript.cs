@@ -354,8 +354,8 @@ public class APIScript : MonoBehaviour
                 DatabaseScript.SetData(PhoenixDatabaseKey.DatabaseKey.KCurrentVersion, Application.version);
             }
 
-            // -1 equals SleepTimeout.NeverSleep, which keeps the screen on for the session.
-            Screen.sleepTimeout = -1;
+            // Keeps the screen on for the session.
+            Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
             PhoenixNotification.Instance.SetWeeklyNotification(true);
 
