@@ -18,11 +18,11 @@ public class CountryModel {
 		var
 		textAsset = Resources.Load("Location/Location") as TextAsset;
 		var
-		gj = AlneZo.PhoenixSecurity.Decrypt(textAsset.text, PhoenixSecurityKeys.locationKey);
+		json = AlneZo.PhoenixSecurity.Decrypt(textAsset.text, PhoenixSecurityKeys.locationKey);
 		// The decrypted text is a bare array, and JsonUtility cannot parse a top-level array, so
 		// it is wrapped as the Data field.
-		gj = "{ \"Data\" :" + gj + "}";
-		rootCountry = JsonUtility.FromJson < RootCountryObject > (gj);
+		json = "{ \"Data\" :" + json + "}";
+		rootCountry = JsonUtility.FromJson < RootCountryObject > (json);
 		GetGeoDetail();
 	}
 	public static void

@@ -638,7 +638,7 @@ namespace AlneZo
             // regard to case. For example, an entry "asia" matches a continent "Asia".
             List<string> country = (from m in PhoenixAdsModel.Google_Filter_Country
                                     where m.ToUpper() == CountryModel.countryDetail.countryCode.ToUpper() || m.ToUpper() == CountryModel.countryDetail.country.ToUpper() || m.ToUpper() == CountryModel.countryDetail.continent.ToUpper()
-                                    select m).ToList<string>();
+                                    select m).ToList();
 
             if (country.Count > 0)
             {
@@ -661,7 +661,7 @@ namespace AlneZo
                 return false;
             List<string> country = (from m in PhoenixAdsModel.Facebook_Filter_Country
                                     where m.ToUpper() == CountryModel.countryDetail.countryCode.ToUpper() || m.ToUpper() == CountryModel.countryDetail.country.ToUpper() || m.ToUpper() == CountryModel.countryDetail.continent.ToUpper()
-                                    select m).ToList<string>();
+                                    select m).ToList();
 
             if (country.Count > 0)
             {
